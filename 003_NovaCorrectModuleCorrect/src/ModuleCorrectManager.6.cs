@@ -1,0 +1,1337 @@
+using System;
+using System.Collections.Generic;
+using System.Data.OleDb;
+using System.Threading;
+using LCT3Lib;
+using Nova.CameraCtrl;
+using Nova.Correct.AppCaptureImage;
+using Nova.Correct.Application;
+using Nova.Correct.CoefDataManage;
+using Nova.Correct.CommonEnum;
+using Nova.Correct.DataConvert;
+using Nova.Correct.PolynomialChroma;
+using Nova.Correct.QSICaptureImage;
+using Nova.Correct.QSICoefDataManage;
+using Nova.Correct.QSISingleColorHandle;
+using Nova.Correct.RegularCalibration;
+using Nova.Correct.RGBAreaDataOper;
+using Nova.Correct.SingleColorHandle;
+using Nova.Database;
+using Nova.LCT.CorrectionProtocol;
+using Nova.Correct.Log;
+using Nova.Correct.Analyse;
+using Nova.Correct.CoefDataManage.Model;
+using Nova.Database.CoefsAccessor;
+
+namespace Nova.Correct.ModuleCorrect
+{
+    /// <summary>
+    /// 模组校正管理器类
+    /// </summary>
+    public partial class ModuleCorrectManager : StepDispatcher, IDisposable
+    {
+        /// <summary>
+        /// 开始拍照分析
+        /// </summary>
+        protected virtual void StartCaptureAndAnalyse(object sender, EventArgs e)
+        {
+            // Two paths: a digital camera runs plain per-colour jobs with no filter wheel and
+            // saves RGB data, while the other camera runs QSI jobs through filter wheels and saves
+            // XYZ data.
+            if (_isUseDigitalCamera)
+            {
+                // Capture bookkeeping lives in static lists shared by every job, so it is emptied
+                // before any job starts; otherwise pictures and counts from an earlier run would
+                // feed into this one.
+                SingleColorManage.CurrentNum.Clear();
+                CalibrationCapture.ReCaptureList.Clear();
+                CalibrationCapture.LastTwoPictureList.Clear();
+                // Set before any job is created so each job created below sees the same limit.
+                SingleColorManage.AllowedNum = 2;
+                // The sender must be a StepInfo whose StepValue maps onto StepsType; any other
+                // sender throws here, before any start event is raised.
+                StepsType stepsType = (StepsType)((StepInfo)sender).StepValue;
+                // The start of the overall step is reported before the config check, so a missing
+                // config still gets a matching end event with an error code.
+                OnCurrentStartStepEvent(sender, stepsType);
+                // Without a config there is no step list or result table to read, so the whole run
+                // stops with nothing started.
+                if (_captureAnalyseConfig == null)
+                {
+                    OnCurrentEndStepEvent(sender, stepsType, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                    ClearAllSteps();
+                    return;
+                }
+                // Must run before the factories below, because the jobs are created against the
+                // calibration state it prepares.
+                InitCalibration();
+                // Each colour runs only when it is listed in the config; an empty list starts
+                // nothing and the wait loop then ends on its first pass.
+                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                {
+                    // The old instance is handed to the factory, so the returned job may be the
+                    // same object as in an earlier run and may still hold handlers from that run.
+                    _redSingleColorManage = FactorySingleColorManage(_redSingleColorManage, 
+                                                                     LedColorType.Red, 
+                                                                     FilterWheelType.NONE);
+                    if (_redSingleColorManage != null)
+                    {
+                        // Removing each handler before adding it leaves exactly one subscription
+                        // even when the factory returns a reused job, because removing a handler
+                        // that is not attached does nothing; without this a reused job would
+                        // report each result twice.
+                        _redSingleColorManage.SingleColorResultEvent -= _redSingleColorManage_SingleColorResultEvent;
+                        _redSingleColorManage.LocationPointRectEvent -= singleColorManage_LocationPointRectEvent;
+                        _redSingleColorManage.ProcessStepInfoEvent -= SingleColorManage_ProcessStepInfoEvent;
+                        _redSingleColorManage.SingleColorResultEvent += _redSingleColorManage_SingleColorResultEvent;
+                        _redSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
+                        _redSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
+                        // Cleared before Start so a signal left over from an earlier run cannot be
+                        // taken as this run's completion; the result handler is expected to set it
+                        // again.
+                        _redManualResetEvent.Reset();
+                        OnCurrentStartStepEvent(sender, StepsType.RedCaptureAnalyse);
+                        // The current pause state is passed in so a job started while paused does
+                        // not begin capturing at once.
+                        if (!_redSingleColorManage.Start(_isPause))
+                        {
+                            // A failed start ends the whole run: colours already started are not
+                            // waited for, and ClearAllSteps drops the steps still queued.
+                            OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
+                            ClearAllSteps();
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        // A null from the factory is reported against the overall step, not the
+                        // colour step.
+                        OnCurrentEndStepEvent(sender, stepsType, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                        ClearAllSteps();
+                        return;
+                    }
+                }
+                // Green follows red, so once red has been started, a failure here still ends the
+                // run with red's job already running.
+                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                {
+                    _greenSingleColorManage = FactorySingleColorManage(_greenSingleColorManage,
+                                                                       LedColorType.Green,
+                                                                       FilterWheelType.NONE);
+                    if (_greenSingleColorManage != null)
+                    {
+                        _greenSingleColorManage.SingleColorResultEvent -= _greenSingleColorManage_SingleColorResultEvent;
+                        _greenSingleColorManage.LocationPointRectEvent -= singleColorManage_LocationPointRectEvent;
+                        _greenSingleColorManage.ProcessStepInfoEvent -= SingleColorManage_ProcessStepInfoEvent;
+                        _greenSingleColorManage.SingleColorResultEvent += _greenSingleColorManage_SingleColorResultEvent;
+                        _greenSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
+                        _greenSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
+                        _greenManualResetEvent.Reset();
+                        OnCurrentStartStepEvent(sender, StepsType.GreenCaptureAnalyse);
+                        if (!_greenSingleColorManage.Start(_isPause))
+                        {
+                            OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
+                            ClearAllSteps();
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                        ClearAllSteps();
+                        return;
+                    }
+                }
+                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                {
+                    _blueSingleColorManage = FactorySingleColorManage(_blueSingleColorManage,
+                                                                      LedColorType.Blue,
+                                                                      FilterWheelType.NONE);
+                    if (_blueSingleColorManage != null)
+                    {
+                        _blueSingleColorManage.SingleColorResultEvent -= _blueSingleColorManage_SingleColorResultEvent;
+                        _blueSingleColorManage.LocationPointRectEvent -= singleColorManage_LocationPointRectEvent;
+                        _blueSingleColorManage.ProcessStepInfoEvent -= SingleColorManage_ProcessStepInfoEvent;
+                        _blueSingleColorManage.SingleColorResultEvent += _blueSingleColorManage_SingleColorResultEvent;
+                        _blueSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
+                        _blueSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
+                        _blueManualResetEvent.Reset();
+                        OnCurrentStartStepEvent(sender, StepsType.BlueCaptureAnalyse);
+                        if (!_blueSingleColorManage.Start(_isPause))
+                        {
+                            OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
+                            ClearAllSteps();
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                        ClearAllSteps();
+                        return;
+                    }
+                }
+                // Holds one entry per colour whose success has already been reported; the loop
+                // ends once every configured colour has an entry.
+                Dictionary<StepsType, bool> tempResult = new Dictionary<StepsType, bool>();
+                // Kept apart from tempResult so the area data of a colour is saved once, even
+                // though its event keeps signalling on later passes.
+                bool isSaveRgbAndAreaRed = false, isSaveRgbAndAreaGreen = false, isSaveRgbAndAreaBlue = false;
+                while (true)
+                {
+                    // Cancel is checked first, so a cancel request during a pause also ends the
+                    // loop at once.
+                    if (_isCancel)
+                    {
+                        break;
+                    }
+                    // While paused, nothing is awaited and nothing is saved; the flag is polled
+                    // every 100 ms.
+                    if (_isPause)
+                    {
+                        Thread.Sleep(100);
+                        continue;
+                    }
+
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                    {
+                        // A ManualResetEvent stays signalled until reset, so after a colour
+                        // finishes this wait returns at once on every later pass. Each wait that
+                        // does not return at once can take up to _captureAndAnalyseTimes ms; with
+                        // three colours and, say, 1000 ms, one pass can last about 3 s before the
+                        // pause and cancel flags are checked again.
+                        if (_redManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                        {
+                            // The first signal reports success for the colour; on later passes the
+                            // same signal, still set, is used to release the finished job.
+                            if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                            {
+                                tempResult.Add(StepsType.RedCaptureAnalyse, true);
+                                OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, ErrorCode.SUCCESS);
+                            }
+                            else
+                            {
+                                if (_redSingleColorManage != null)
+                                {
+                                    // The job is released only on a later pass, after the success
+                                    // report and save have run on the first one; the field is set
+                                    // to null so the null check stops a second Dispose.
+                                    _redSingleColorManage.Dispose(true);
+                                    _redSingleColorManage = null;
+                                    GC.Collect();
+                                }
+                            }
+                            // A cancel that arrives while waiting is caught here; the colour gets
+                            // a cancel end event only if its success was not yet reported.
+                            if (_isCancel)
+                            {
+                                if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                {
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                        ErrorCode.CURRENT_CANCEL_MANUAL);
+                                }
+                                ClearAllSteps();
+                                return;
+                            }
+                            // The signal only means the job stopped; the job's real outcome is
+                            // read from the config's result table, which must hold an entry for
+                            // this step, or the lookup throws.
+                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCaptureAnalyse] !=
+                                ErrorCode.SUCCESS)
+                            {
+                                OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                                      _captureAnalyseConfig.CaptureAnalyseResult[
+                                                          StepsType.RedCaptureAnalyse]);
+                                ClearAllSteps();
+                                // Unlike the cancel and save paths, this leaves the loop instead
+                                // of returning, so DisposeSingleManage below still runs when no
+                                // cancel is pending.
+                                break;
+                            }
+                            // Runs on the first signal only and after the result check, so only a
+                            // successful colour is saved.
+                            if (!isSaveRgbAndAreaRed)
+                            {
+                                // A failed save ends the run at once with the save's own error
+                                // code against the colour step.
+                                uint result = SaveRgbAndArea(LedColorType.Red);
+                                if (result != ErrorCode.SUCCESS)
+                                {
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, result);
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                isSaveRgbAndAreaRed = true;
+                            }
+                        }
+                    }
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                    {
+                        if (_greenManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                        {
+                            if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                            {
+                                tempResult.Add(StepsType.GreenCaptureAnalyse, true);
+                                OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, ErrorCode.SUCCESS);
+                            }
+                            else
+                            {
+                                if (_greenSingleColorManage != null)
+                                {
+                                    _greenSingleColorManage.Dispose(true);
+                                    _greenSingleColorManage = null;
+                                    GC.Collect();
+                                }
+                            }
+                            if (_isCancel)
+                            {
+                                if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                {
+                                    OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                        ErrorCode.CURRENT_CANCEL_MANUAL);
+                                }
+                                ClearAllSteps();
+                                return;
+                            }
+                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCaptureAnalyse] !=
+                                ErrorCode.SUCCESS)
+                            {
+                                // This failure is reported against the overall step, with green's
+                                // result code.
+                                OnCurrentEndStepEvent(sender, stepsType,
+                                                      _captureAnalyseConfig.CaptureAnalyseResult[
+                                                          StepsType.GreenCaptureAnalyse]);
+                                ClearAllSteps();
+                                break;
+                            }
+                            if (!isSaveRgbAndAreaGreen)
+                            {
+                                uint result = SaveRgbAndArea(LedColorType.Green);
+                                if (result != ErrorCode.SUCCESS)
+                                {
+                                    OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, result);
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                isSaveRgbAndAreaGreen = true;
+                            }
+                        }
+                    }
+
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                    {
+                        if (_blueManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                        {
+                            if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                            {
+                                tempResult.Add(StepsType.BlueCaptureAnalyse, true);
+                                OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, ErrorCode.SUCCESS);
+                            }
+                            else
+                            {
+                                if (_blueSingleColorManage != null)
+                                {
+                                    _blueSingleColorManage.Dispose(true);
+                                    _blueSingleColorManage = null;
+                                    GC.Collect();
+                                }
+                            }
+                            if (_isCancel)
+                            {
+                                if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                {
+                                    OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                        ErrorCode.CURRENT_CANCEL_MANUAL);
+                                }
+                                ClearAllSteps();
+                                return;
+                            }
+                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCaptureAnalyse] !=
+                                ErrorCode.SUCCESS)
+                            {
+                                OnCurrentEndStepEvent(sender, stepsType,
+                                                      _captureAnalyseConfig.CaptureAnalyseResult[
+                                                          StepsType.BlueCaptureAnalyse]);
+                                ClearAllSteps();
+                                break;
+                            }
+                            if (!isSaveRgbAndAreaBlue)
+                            {
+                                uint result = SaveRgbAndArea(LedColorType.Blue);
+                                if (result != ErrorCode.SUCCESS)
+                                {
+                                    OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, result);
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                isSaveRgbAndAreaBlue = true;
+                            }
+                        }
+                    }
+
+                    // Recomputed from scratch on every pass; a colour that is not configured never
+                    // blocks completion.
+                    bool isSingleColorAnalyseComplete = true;
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                    {
+                        if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                        {
+                            isSingleColorAnalyseComplete = false;
+                        }
+                    }
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                    {
+                        if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                        {
+                            isSingleColorAnalyseComplete = false;
+                        }
+                    }
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                    {
+                        if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                        {
+                            isSingleColorAnalyseComplete = false;
+                        }
+                    }
+                    // With no colours configured this is true on the first unpaused pass, so the
+                    // loop ends without waiting.
+                    if (isSingleColorAnalyseComplete)
+                    {
+                        break;
+                    }
+                }
+                // After a cancel the jobs are left as they are; ClearAllSteps has already run on
+                // the cancel paths inside the loop.
+                if (!_isCancel)
+                {
+                    DisposeSingleManage();
+                }
+            }
+            else
+            {
+                // The QSI path clears its own static capture lists, but the limit below is set on
+                // the shared SingleColorManage type, as in the other path.
+                QSISingleColorManage.CurrentObj.Clear();
+                QSICalibrationCapture.ReCaptureList.Clear();
+                QSICalibrationCapture.LastTwoPictureList.Clear();
+                SingleColorManage.AllowedNum = 2;
+                // Same sender rule as the other path: the sender must be a StepInfo.
+                StepsType stepsType = (StepsType)((StepInfo)sender).StepValue;
+                OnCurrentStartStepEvent(sender, stepsType);
+                if (_captureAnalyseConfig == null)
+                {
+                    OnCurrentEndStepEvent(sender, stepsType, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                    ClearAllSteps();
+                    return;
+                }
+                InitCalibration();
+                // In this path the first job of each colour uses the Y filter position; its data
+                // is saved as XYZ data for that filter.
+                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                {
+                    _redSingleColorManage = FactorySingleColorManage(_redSingleColorManage, 
+                                                                     LedColorType.Red, 
+                                                                     FilterWheelType.Y);
+                    if (_redSingleColorManage != null)
+                    {
+                        _redSingleColorManage.SingleColorResultEvent -= _redSingleColorManage_SingleColorResultEvent;
+                        _redSingleColorManage.LocationPointRectEvent -= singleColorManage_LocationPointRectEvent;
+                        _redSingleColorManage.ProcessStepInfoEvent -= SingleColorManage_ProcessStepInfoEvent;
+                        _redSingleColorManage.SingleColorResultEvent += _redSingleColorManage_SingleColorResultEvent;
+                        _redSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
+                        _redSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
+                        _redManualResetEvent.Reset();
+                        OnCurrentStartStepEvent(sender, StepsType.RedCaptureAnalyse);
+                        if (!_redSingleColorManage.Start(_isPause))
+                        {
+                            OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
+                            ClearAllSteps();
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        OnCurrentEndStepEvent(sender, stepsType, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                        ClearAllSteps();
+                        return;
+                    }
+                }
+                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                {
+                    _greenSingleColorManage = FactorySingleColorManage(_greenSingleColorManage,
+                                                                       LedColorType.Green,
+                                                                       FilterWheelType.Y);
+                    if (_greenSingleColorManage != null)
+                    {
+                        _greenSingleColorManage.SingleColorResultEvent -= _greenSingleColorManage_SingleColorResultEvent;
+                        _greenSingleColorManage.LocationPointRectEvent -= singleColorManage_LocationPointRectEvent;
+                        _greenSingleColorManage.ProcessStepInfoEvent -= SingleColorManage_ProcessStepInfoEvent;
+                        _greenSingleColorManage.SingleColorResultEvent += _greenSingleColorManage_SingleColorResultEvent;
+                        _greenSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
+                        _greenSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
+                        _greenManualResetEvent.Reset();
+                        OnCurrentStartStepEvent(sender, StepsType.GreenCaptureAnalyse);
+                        if (!_greenSingleColorManage.Start(_isPause))
+                        {
+                            OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
+                            ClearAllSteps();
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                        ClearAllSteps();
+                        return;
+                    }
+                }
+                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                {
+                    _blueSingleColorManage = FactorySingleColorManage(_blueSingleColorManage,
+                                                                      LedColorType.Blue,
+                                                                      FilterWheelType.Y);
+                    if (_blueSingleColorManage != null)
+                    {
+                        _blueSingleColorManage.SingleColorResultEvent -= _blueSingleColorManage_SingleColorResultEvent;
+                        _blueSingleColorManage.LocationPointRectEvent -= singleColorManage_LocationPointRectEvent;
+                        _blueSingleColorManage.ProcessStepInfoEvent -= SingleColorManage_ProcessStepInfoEvent;
+                        _blueSingleColorManage.SingleColorResultEvent += _blueSingleColorManage_SingleColorResultEvent;
+                        _blueSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
+                        _blueSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
+                        _blueManualResetEvent.Reset();
+                        OnCurrentStartStepEvent(sender, StepsType.BlueCaptureAnalyse);
+                        if (!_blueSingleColorManage.Start(_isPause))
+                        {
+                            OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
+                            ClearAllSteps();
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                        ClearAllSteps();
+                        return;
+                    }
+                }
+                // Spectrophotometer mode adds an X and a Z job for each configured colour, all
+                // started before any waiting, so up to nine jobs can be running at once.
+                if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.SPECTROPHOTOMETER)
+                {
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                    {
+                        // The X and Z jobs are kept in their own fields and have their own events,
+                        // so each filter position is awaited and released on its own.
+                        _redXSingleColorManage = FactorySingleColorManage(_redXSingleColorManage, 
+                                                                          LedColorType.Red, 
+                                                                          FilterWheelType.X);
+                        if (_redXSingleColorManage != null)
+                        {
+                            // The X job reports through the same result handler as the Y job of
+                            // the same colour.
+                            _redXSingleColorManage.SingleColorResultEvent -= _redSingleColorManage_SingleColorResultEvent;
+                            _redXSingleColorManage.LocationPointRectEvent -= singleColorManage_LocationPointRectEvent;
+                            _redXSingleColorManage.ProcessStepInfoEvent -= SingleColorManage_ProcessStepInfoEvent;
+                            _redXSingleColorManage.SingleColorResultEvent += _redSingleColorManage_SingleColorResultEvent;
+                            _redXSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
+                            _redXSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
+                            _redXManualResetEvent.Reset();
+                            // The colour's start event is raised once for each filter job, so a
+                            // configured colour gets up to three start events in this mode.
+                            OnCurrentStartStepEvent(sender, StepsType.RedCaptureAnalyse);
+                            if (!_redXSingleColorManage.Start(_isPause))
+                            {
+                                OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                    ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
+                                ClearAllSteps();
+                                return;
+                            }
+                        }
+                        else
+                        {
+                            // A null X job for red is reported against the overall step, like the
+                            // red Y job.
+                            OnCurrentEndStepEvent(sender, stepsType, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                            ClearAllSteps();
+                            return;
+                        }
+                    }
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                    {
+                        _greenXSingleColorManage = FactorySingleColorManage(_greenXSingleColorManage,
+                                                                            LedColorType.Green,
+                                                                            FilterWheelType.X);
+                        if (_greenXSingleColorManage != null)
+                        {
+                            _greenXSingleColorManage.SingleColorResultEvent -= _greenSingleColorManage_SingleColorResultEvent;
+                            _greenXSingleColorManage.LocationPointRectEvent -= singleColorManage_LocationPointRectEvent;
+                            _greenXSingleColorManage.ProcessStepInfoEvent -= SingleColorManage_ProcessStepInfoEvent;
+                            _greenXSingleColorManage.SingleColorResultEvent += _greenSingleColorManage_SingleColorResultEvent;
+                            _greenXSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
+                            _greenXSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
+                            _greenXManualResetEvent.Reset();
+                            OnCurrentStartStepEvent(sender, StepsType.GreenCaptureAnalyse);
+                            if (!_greenXSingleColorManage.Start(_isPause))
+                            {
+                                OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                    ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
+                                ClearAllSteps();
+                                return;
+                            }
+                        }
+                        else
+                        {
+                            OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                            ClearAllSteps();
+                            return;
+                        }
+                    }
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                    {
+                        _blueXSingleColorManage = FactorySingleColorManage(_blueXSingleColorManage,
+                                                                           LedColorType.Blue,
+                                                                           FilterWheelType.X);
+                        if (_blueXSingleColorManage != null)
+                        {
+                            _blueXSingleColorManage.SingleColorResultEvent -= _blueSingleColorManage_SingleColorResultEvent;
+                            _blueXSingleColorManage.LocationPointRectEvent -= singleColorManage_LocationPointRectEvent;
+                            _blueXSingleColorManage.ProcessStepInfoEvent -= SingleColorManage_ProcessStepInfoEvent;
+                            _blueXSingleColorManage.SingleColorResultEvent += _blueSingleColorManage_SingleColorResultEvent;
+                            _blueXSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
+                            _blueXSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
+                            _blueXManualResetEvent.Reset();
+                            OnCurrentStartStepEvent(sender, StepsType.BlueCaptureAnalyse);
+                            if (!_blueXSingleColorManage.Start(_isPause))
+                            {
+                                OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                    ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
+                                ClearAllSteps();
+                                return;
+                            }
+                        }
+                        else
+                        {
+                            OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                            ClearAllSteps();
+                            return;
+                        }
+                    }
+                    // Z jobs are started last; in this mode only a Z signal records a colour as
+                    // finished, so the loop cannot end until every configured colour's Z job has
+                    // signalled.
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                    {
+                        _redZSingleColorManage = FactorySingleColorManage(_redZSingleColorManage,
+                                                                          LedColorType.Red,
+                                                                          FilterWheelType.Z);
+                        if (_redZSingleColorManage != null)
+                        {
+                            _redZSingleColorManage.SingleColorResultEvent -= _redSingleColorManage_SingleColorResultEvent;
+                            _redZSingleColorManage.LocationPointRectEvent -= singleColorManage_LocationPointRectEvent;
+                            _redZSingleColorManage.ProcessStepInfoEvent -= SingleColorManage_ProcessStepInfoEvent;
+                            _redZSingleColorManage.SingleColorResultEvent += _redSingleColorManage_SingleColorResultEvent;
+                            _redZSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
+                            _redZSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
+                            _redZManualResetEvent.Reset();
+                            OnCurrentStartStepEvent(sender, StepsType.RedCaptureAnalyse);
+                            if (!_redZSingleColorManage.Start(_isPause))
+                            {
+                                OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                    ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
+                                ClearAllSteps();
+                                return;
+                            }
+                        }
+                        else
+                        {
+                            // A null Z job for red is also reported against the overall step.
+                            OnCurrentEndStepEvent(sender, stepsType, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                            ClearAllSteps();
+                            return;
+                        }
+                    }
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                    {
+                        _greenZSingleColorManage = FactorySingleColorManage(_greenZSingleColorManage,
+                                                                            LedColorType.Green,
+                                                                            FilterWheelType.Z);
+                        if (_greenZSingleColorManage != null)
+                        {
+                            _greenZSingleColorManage.SingleColorResultEvent -= _greenSingleColorManage_SingleColorResultEvent;
+                            _greenZSingleColorManage.LocationPointRectEvent -= singleColorManage_LocationPointRectEvent;
+                            _greenZSingleColorManage.ProcessStepInfoEvent -= SingleColorManage_ProcessStepInfoEvent;
+                            _greenZSingleColorManage.SingleColorResultEvent += _greenSingleColorManage_SingleColorResultEvent;
+                            _greenZSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
+                            _greenZSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
+                            _greenZManualResetEvent.Reset();
+                            OnCurrentStartStepEvent(sender, StepsType.GreenCaptureAnalyse);
+                            if (!_greenZSingleColorManage.Start(_isPause))
+                            {
+                                OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                    ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
+                                ClearAllSteps();
+                                return;
+                            }
+                        }
+                        else
+                        {
+                            OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                            ClearAllSteps();
+                            return;
+                        }
+                    }
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                    {
+                        _blueZSingleColorManage = FactorySingleColorManage(_blueZSingleColorManage,
+                                                                           LedColorType.Blue,
+                                                                           FilterWheelType.Z);
+                        if (_blueZSingleColorManage != null)
+                        {
+                            _blueZSingleColorManage.SingleColorResultEvent -= _blueSingleColorManage_SingleColorResultEvent;
+                            _blueZSingleColorManage.LocationPointRectEvent -= singleColorManage_LocationPointRectEvent;
+                            _blueZSingleColorManage.ProcessStepInfoEvent -= SingleColorManage_ProcessStepInfoEvent;
+                            _blueZSingleColorManage.SingleColorResultEvent += _blueSingleColorManage_SingleColorResultEvent;
+                            _blueZSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
+                            _blueZSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
+                            _blueZManualResetEvent.Reset();
+                            OnCurrentStartStepEvent(sender, StepsType.BlueCaptureAnalyse);
+                            if (!_blueZSingleColorManage.Start(_isPause))
+                            {
+                                OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                    ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
+                                ClearAllSteps();
+                                return;
+                            }
+                        }
+                        else
+                        {
+                            OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                            ClearAllSteps();
+                            return;
+                        }
+                    }
+                }
+                // Red, green and blue hold the Y save flags; the X and Z flags exist only for
+                // spectrophotometer mode.
+                Dictionary<StepsType, bool> tempResult = new Dictionary<StepsType, bool>();
+                bool isSaveRgbAndAreaRed = false, isSaveRgbAndAreaGreen = false, isSaveRgbAndAreaBlue = false,
+                     isSaveXyzAndAreaRedX = false, isSaveXyzAndAreaGreenX = false, isSaveXyzAndAreaBlueX = false,
+                     isSaveXyzAndAreaRedZ = false, isSaveXyzAndAreaGreenZ = false, isSaveXyzAndAreaBlueZ = false;
+                while (true)
+                {
+                    if (_isCancel)
+                    {
+                        break;
+                    }
+                    if (_isPause)
+                    {
+                        Thread.Sleep(100);
+                        continue;
+                    }
+
+                    // Checked on each pass against the current mode, not the mode at start time;
+                    // the jobs above were created for the mode seen at start.
+                    if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.SPECTROPHOTOMETER)
+                    {
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                        {
+                            // Y and X signals add nothing to tempResult in this mode and report no
+                            // success, so they never count toward completion.
+                            if (_redManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                            {
+                                // The Y job is released only once the same colour's Z job has
+                                // finished and recorded the colour, since until then tempResult
+                                // has no entry for it.
+                                if (tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                {
+                                    if (_redSingleColorManage != null)
+                                    {
+                                        _redSingleColorManage.Dispose(true);
+                                        _redSingleColorManage = null;
+                                        GC.Collect();
+                                    }
+                                }
+                                // A cancel seen after the Y signal gets a cancel end event for the
+                                // colour only when Z has not yet recorded it.
+                                if (_isCancel)
+                                {
+                                    if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                            ErrorCode.CURRENT_CANCEL_MANUAL);
+                                    }
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                // The Y data is saved on the first Y signal without reading the
+                                // result table; only the Z wait reads it.
+                                if (!isSaveRgbAndAreaRed)
+                                {
+                                    // A failed Y save ends the whole run, even if X and Z are
+                                    // still running.
+                                    uint result = SaveXYZAndArea(LedColorType.Red, FilterWheelType.Y);
+                                    if (result != ErrorCode.SUCCESS)
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, result);
+                                        ClearAllSteps();
+                                        return;
+                                    }
+                                    isSaveRgbAndAreaRed = true;
+                                }
+                            }
+                        }
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                        {
+                            if (_greenManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                            {
+                                if (tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                {
+                                    if (_greenSingleColorManage != null)
+                                    {
+                                        _greenSingleColorManage.Dispose(true);
+                                        _greenSingleColorManage = null;
+                                        GC.Collect();
+                                    }
+                                }
+                                if (_isCancel)
+                                {
+                                    if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                            ErrorCode.CURRENT_CANCEL_MANUAL);
+                                    }
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                if (!isSaveRgbAndAreaGreen)
+                                {
+                                    uint result = SaveXYZAndArea(LedColorType.Green, FilterWheelType.Y);
+                                    if (result != ErrorCode.SUCCESS)
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, result);
+                                        ClearAllSteps();
+                                        return;
+                                    }
+                                    isSaveRgbAndAreaGreen = true;
+                                }
+                            }
+                        }
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                        {
+                            if (_blueManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                            {
+                                if (tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                {
+                                    if (_blueSingleColorManage != null)
+                                    {
+                                        _blueSingleColorManage.Dispose(true);
+                                        _blueSingleColorManage = null;
+                                        GC.Collect();
+                                    }
+                                }
+                                if (_isCancel)
+                                {
+                                    if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                            ErrorCode.CURRENT_CANCEL_MANUAL);
+                                    }
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                if (!isSaveRgbAndAreaBlue)
+                                {
+                                    uint result = SaveXYZAndArea(LedColorType.Blue, FilterWheelType.Y);
+                                    if (result != ErrorCode.SUCCESS)
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, result);
+                                        ClearAllSteps();
+                                        return;
+                                    }
+                                    isSaveRgbAndAreaBlue = true;
+                                }
+                            }
+                        }
+                        // The X waits come after all Y waits in each pass, so a pass in this mode
+                        // can block for up to nine timeouts: three colours times three filter
+                        // positions.
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                        {
+                            if (_redXManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                            {
+                                // As with Y, the X job is kept until the Z job of the same colour
+                                // has recorded the colour.
+                                if (tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                {
+                                    if (_redXSingleColorManage != null)
+                                    {
+                                        _redXSingleColorManage.Dispose(true);
+                                        _redXSingleColorManage = null;
+                                        GC.Collect();
+                                    }
+                                }
+                                if (_isCancel)
+                                {
+                                    if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                            ErrorCode.CURRENT_CANCEL_MANUAL);
+                                    }
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                // The X data has its own flag so it is saved once, apart from the
+                                // Y and Z data of the same colour.
+                                if (!isSaveXyzAndAreaRedX)
+                                {
+                                    uint result = SaveXYZAndArea(LedColorType.Red, FilterWheelType.X);
+                                    if (result != ErrorCode.SUCCESS)
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, result);
+                                        ClearAllSteps();
+                                        return;
+                                    }
+                                    isSaveXyzAndAreaRedX = true;
+                                }
+                            }
+                        }
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                        {
+                            if (_greenXManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                            {
+                                if (tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                {
+                                    if (_greenXSingleColorManage != null)
+                                    {
+                                        _greenXSingleColorManage.Dispose(true);
+                                        _greenXSingleColorManage = null;
+                                        GC.Collect();
+                                    }
+                                }
+                                if (_isCancel)
+                                {
+                                    if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                            ErrorCode.CURRENT_CANCEL_MANUAL);
+                                    }
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                if (!isSaveXyzAndAreaGreenX)
+                                {
+                                    uint result = SaveXYZAndArea(LedColorType.Green, FilterWheelType.X);
+                                    if (result != ErrorCode.SUCCESS)
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, result);
+                                        ClearAllSteps();
+                                        return;
+                                    }
+                                    isSaveXyzAndAreaGreenX = true;
+                                }
+                            }
+                        }
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                        {
+                            if (_blueXManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                            {
+                                if (tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                {
+                                    if (_blueXSingleColorManage != null)
+                                    {
+                                        _blueXSingleColorManage.Dispose(true);
+                                        _blueXSingleColorManage = null;
+                                        GC.Collect();
+                                    }
+                                }
+                                if (_isCancel)
+                                {
+                                    if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                            ErrorCode.CURRENT_CANCEL_MANUAL);
+                                    }
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                if (!isSaveXyzAndAreaBlueX)
+                                {
+                                    uint result = SaveXYZAndArea(LedColorType.Blue, FilterWheelType.X);
+                                    if (result != ErrorCode.SUCCESS)
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, result);
+                                        ClearAllSteps();
+                                        return;
+                                    }
+                                    isSaveXyzAndAreaBlueX = true;
+                                }
+                            }
+                        }
+                        // Only the Z signal adds the colour to tempResult and reports its success,
+                        // so a colour whose Y or X job never signals can still be marked done.
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                        {
+                            if (_redZManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                            {
+                                // Because Z runs last in a pass, the Y and X jobs of this colour
+                                // are released on a later pass, when their still-set events find
+                                // the colour already recorded.
+                                if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                {
+                                    tempResult.Add(StepsType.RedCaptureAnalyse, true);
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, ErrorCode.SUCCESS);
+                                }
+                                else
+                                {
+                                    if (_redZSingleColorManage != null)
+                                    {
+                                        _redZSingleColorManage.Dispose(true);
+                                        _redZSingleColorManage = null;
+                                        GC.Collect();
+                                    }
+                                }
+                                if (_isCancel)
+                                {
+                                    if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                            ErrorCode.CURRENT_CANCEL_MANUAL);
+                                    }
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                // The result table has one entry per colour step, shared by the Y,
+                                // X and Z jobs of that colour; it is read only after the Z signal.
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCaptureAnalyse] !=
+                                    ErrorCode.SUCCESS)
+                                {
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                                          _captureAnalyseConfig.CaptureAnalyseResult[
+                                                              StepsType.RedCaptureAnalyse]);
+                                    ClearAllSteps();
+                                    // Leaves the loop so DisposeSingleManage can still run for all
+                                    // filter jobs when no cancel is pending.
+                                    break;
+                                }
+                                // Z data is saved last; a failed save ends the run with the
+                                // colour's step carrying the save error.
+                                if (!isSaveXyzAndAreaRedZ)
+                                {
+                                    uint result = SaveXYZAndArea(LedColorType.Red, FilterWheelType.Z);
+                                    if (result != ErrorCode.SUCCESS)
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, result);
+                                        ClearAllSteps();
+                                        return;
+                                    }
+                                    isSaveXyzAndAreaRedZ = true;
+                                }
+                            }
+                        }
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                        {
+                            if (_greenZManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                            {
+                                if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                {
+                                    tempResult.Add(StepsType.GreenCaptureAnalyse, true);
+                                    OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, ErrorCode.SUCCESS);
+                                }
+                                else
+                                {
+                                    if (_greenZSingleColorManage != null)
+                                    {
+                                        _greenZSingleColorManage.Dispose(true);
+                                        _greenZSingleColorManage = null;
+                                        GC.Collect();
+                                    }
+                                }
+                                if (_isCancel)
+                                {
+                                    if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                            ErrorCode.CURRENT_CANCEL_MANUAL);
+                                    }
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCaptureAnalyse] !=
+                                    ErrorCode.SUCCESS)
+                                {
+                                    // This failure is reported against the overall step, with
+                                    // green's result code.
+                                    OnCurrentEndStepEvent(sender, stepsType,
+                                                          _captureAnalyseConfig.CaptureAnalyseResult[
+                                                              StepsType.GreenCaptureAnalyse]);
+                                    ClearAllSteps();
+                                    break;
+                                }
+                                if (!isSaveXyzAndAreaGreenZ)
+                                {
+                                    uint result = SaveXYZAndArea(LedColorType.Green, FilterWheelType.Z);
+                                    if (result != ErrorCode.SUCCESS)
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, result);
+                                        ClearAllSteps();
+                                        return;
+                                    }
+                                    isSaveXyzAndAreaGreenZ = true;
+                                }
+                            }
+                        }
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                        {
+                            if (_blueZManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                            {
+                                if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                {
+                                    tempResult.Add(StepsType.BlueCaptureAnalyse, true);
+                                    OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, ErrorCode.SUCCESS);
+                                }
+                                else
+                                {
+                                    if (_blueZSingleColorManage != null)
+                                    {
+                                        _blueZSingleColorManage.Dispose(true);
+                                        _blueZSingleColorManage = null;
+                                        GC.Collect();
+                                    }
+                                }
+                                if (_isCancel)
+                                {
+                                    if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                            ErrorCode.CURRENT_CANCEL_MANUAL);
+                                    }
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCaptureAnalyse] !=
+                                    ErrorCode.SUCCESS)
+                                {
+                                    OnCurrentEndStepEvent(sender, stepsType,
+                                                          _captureAnalyseConfig.CaptureAnalyseResult[
+                                                              StepsType.BlueCaptureAnalyse]);
+                                    ClearAllSteps();
+                                    break;
+                                }
+                                if (!isSaveXyzAndAreaBlueZ)
+                                {
+                                    uint result = SaveXYZAndArea(LedColorType.Blue, FilterWheelType.Z);
+                                    if (result != ErrorCode.SUCCESS)
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, result);
+                                        ClearAllSteps();
+                                        return;
+                                    }
+                                    isSaveXyzAndAreaBlueZ = true;
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        // Outside spectrophotometer mode only the Y jobs exist, and each colour
+                        // follows the same report, result check and save order as the digital
+                        // camera path, but saves XYZ data for the Y filter.
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                        {
+                            if (_redManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                            {
+                                // Here the Y signal records the colour and reports its success,
+                                // because no Z job was started.
+                                if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                {
+                                    tempResult.Add(StepsType.RedCaptureAnalyse, true);
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, ErrorCode.SUCCESS);
+                                }
+                                else
+                                {
+                                    if (_redSingleColorManage != null)
+                                    {
+                                        _redSingleColorManage.Dispose(true);
+                                        _redSingleColorManage = null;
+                                        GC.Collect();
+                                    }
+                                }
+                                if (_isCancel)
+                                {
+                                    if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                            ErrorCode.CURRENT_CANCEL_MANUAL);
+                                    }
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCaptureAnalyse] !=
+                                    ErrorCode.SUCCESS)
+                                {
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                                          _captureAnalyseConfig.CaptureAnalyseResult[
+                                                              StepsType.RedCaptureAnalyse]);
+                                    ClearAllSteps();
+                                    break;
+                                }
+                                // The flag named for RGB guards the Y-filter XYZ save here.
+                                if (!isSaveRgbAndAreaRed)
+                                {
+                                    uint result = SaveXYZAndArea(LedColorType.Red, FilterWheelType.Y);
+                                    if (result != ErrorCode.SUCCESS)
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, result);
+                                        ClearAllSteps();
+                                        return;
+                                    }
+                                    isSaveRgbAndAreaRed = true;
+                                }
+                            }
+                        }
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                        {
+                            if (_greenManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                            {
+                                if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                {
+                                    tempResult.Add(StepsType.GreenCaptureAnalyse, true);
+                                    OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, ErrorCode.SUCCESS);
+                                }
+                                else
+                                {
+                                    if (_greenSingleColorManage != null)
+                                    {
+                                        _greenSingleColorManage.Dispose(true);
+                                        _greenSingleColorManage = null;
+                                        GC.Collect();
+                                    }
+                                }
+                                if (_isCancel)
+                                {
+                                    if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                            ErrorCode.CURRENT_CANCEL_MANUAL);
+                                    }
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCaptureAnalyse] !=
+                                    ErrorCode.SUCCESS)
+                                {
+                                    OnCurrentEndStepEvent(sender, stepsType,
+                                                          _captureAnalyseConfig.CaptureAnalyseResult[
+                                                              StepsType.GreenCaptureAnalyse]);
+                                    ClearAllSteps();
+                                    break;
+                                }
+                                if (!isSaveRgbAndAreaGreen)
+                                {
+                                    uint result = SaveXYZAndArea(LedColorType.Green, FilterWheelType.Y);
+                                    if (result != ErrorCode.SUCCESS)
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, result);
+                                        ClearAllSteps();
+                                        return;
+                                    }
+                                    isSaveRgbAndAreaGreen = true;
+                                }
+                            }
+                        }
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                        {
+                            if (_blueManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
+                            {
+                                if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                {
+                                    tempResult.Add(StepsType.BlueCaptureAnalyse, true);
+                                    OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, ErrorCode.SUCCESS);
+                                }
+                                else
+                                {
+                                    if (_blueSingleColorManage != null)
+                                    {
+                                        _blueSingleColorManage.Dispose(true);
+                                        _blueSingleColorManage = null;
+                                        GC.Collect();
+                                    }
+                                }
+                                if (_isCancel)
+                                {
+                                    if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                            ErrorCode.CURRENT_CANCEL_MANUAL);
+                                    }
+                                    ClearAllSteps();
+                                    return;
+                                }
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCaptureAnalyse] !=
+                                    ErrorCode.SUCCESS)
+                                {
+                                    OnCurrentEndStepEvent(sender, stepsType,
+                                                          _captureAnalyseConfig.CaptureAnalyseResult[
+                                                              StepsType.BlueCaptureAnalyse]);
+                                    ClearAllSteps();
+                                    break;
+                                }
+                                if (!isSaveRgbAndAreaBlue)
+                                {
+                                    uint result = SaveXYZAndArea(LedColorType.Blue, FilterWheelType.Y);
+                                    if (result != ErrorCode.SUCCESS)
+                                    {
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, result);
+                                        ClearAllSteps();
+                                        return;
+                                    }
+                                    isSaveRgbAndAreaBlue = true;
+                                }
+                            }
+                        }
+                    }
+                    // The same completion test serves both modes, since only tempResult is read:
+                    // in spectrophotometer mode it follows the Z jobs, and otherwise the Y jobs.
+                    bool isSingleColorAnalyseComplete = true;
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                    {
+                        if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                        {
+                            isSingleColorAnalyseComplete = false;
+                        }
+                    }
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                    {
+                        if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                        {
+                            isSingleColorAnalyseComplete = false;
+                        }
+                    }
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                    {
+                        if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                        {
+                            isSingleColorAnalyseComplete = false;
+                        }
+                    }
+                    if (isSingleColorAnalyseComplete)
+                    {
+                        break;
+                    }
+                }
+                // As in the other path, the jobs are released here only when no cancel is pending;
+                // a result failure still reaches this point through the loop's break.
+                if (!_isCancel)
+                {
+                    DisposeSingleManage();
+                }
+            }
+        }
+    }
+}
