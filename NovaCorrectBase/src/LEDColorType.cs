@@ -1,0 +1,13 @@
+namespace Nova.Correct.Base
+{
+    /// <summary>
+    /// 灯点颜色类型
+    /// </summary>
+    public enum LEDColorType
+    {
+        Red = 0,
+        Green = 1,
+        Blue = 2,
+        White = 3,
+    }
+}
