@@ -6,7 +6,7 @@ namespace Nova.Correct
     /// <summary>
     /// 程序入口：Program.exe COMMAND [参数]
     /// </summary>
-    public static class Program
+    public static partial class Program
     {
         /// <summary>
         /// 命令名、参数说明与执行函数（返回退出码）
