@@ -12,7 +12,10 @@ namespace Nova.Correct
         /// 命令名、参数说明与执行函数（返回退出码）
         /// </summary>
         private static readonly List<Tuple<string, string, Func<string[], int>>> Commands =
-            new List<Tuple<string, string, Func<string[], int>>>();
+            new List<Tuple<string, string, Func<string[], int>>>
+            {
+                Tuple.Create<string, string, Func<string[], int>>("grid", "COLS ROWS [CABW CABH]  cabinet grid: select cabinets", Grid),
+            };
 
         [STAThread]
         public static int Main(string[] args)
