@@ -127,7 +127,7 @@ namespace Nova.Correct.ModuleCorrect
                     return;
                 }
                 // 如果读取失败
-                if (_netFreamResults != NetFreamResults.lngOpen)
+                if (_netFreamResults != NetFreamResults.NoErr)
                 {
                     uint err = LctErr.ConvertToErrType(_netFreamResults);
                     ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() +
@@ -179,7 +179,7 @@ namespace Nova.Correct.ModuleCorrect
                     return;
                 }
                 // 如果读取失败
-                if (_netFreamResults != NetFreamResults.lngOpen)
+                if (_netFreamResults != NetFreamResults.NoErr)
                 {
                     uint err = LctErr.ConvertToErrType(_netFreamResults);
                     ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() +

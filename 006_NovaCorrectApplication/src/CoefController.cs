@@ -49,7 +49,7 @@ namespace Nova.Correct.Application
         }
         private bool _isSupportHWDisplay = false;//是否支持硬件打亮点
         //上传完成，控制标志；断开连接，控制标志系数上传过程中断开了，结束整个校正流程；系数上传的结果
-        private NetFreamResults _netResult = NetFreamResults.FRAMERESULTSOK;
+        private NetFreamResults _netResult = NetFreamResults.NoErr;
         private bool _bIsUploadOver = false;
         private bool _bIsLctDisConnect = false;
         /// <summary>
@@ -95,7 +95,7 @@ namespace Nova.Correct.Application
             {
                 // All three flags are reset before the upload starts, so a result or disconnect
                 // left over from an earlier call cannot be mistaken for this one.
-                _netResult = NetFreamResults.FRAMERESULTSOK;
+                _netResult = NetFreamResults.NoErr;
                 _bIsUploadOver = false;
                 _bIsLctDisConnect = false;
                 ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "开始写入校正系数-上传");
@@ -126,7 +126,7 @@ namespace Nova.Correct.Application
                     zoneCoefficient.Coefficient);
                 // A nonzero return means the write was rejected at once, and no result event is
                 // awaited.
-                if (retVal != (long)NetFreamResults.FRAMERESULTSOK)
+                if (retVal != (long)NetFreamResults.NoErr)
                 {
                     ErrMessageWrite.OutputTraceString("_lctCorrection.LCT3_WriteCoefficients上传失败");
                     return err = LctErr.ConvertToErrType((NetFreamResults)retVal);
@@ -144,7 +144,7 @@ namespace Nova.Correct.Application
                 if (_manualWaitEvent.WaitOne(waitTimeWriteCoef * 1000, false))
                 {
                     ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "上传校正系数完成。。。。" + _netResult.ToString());
-                    if (_netResult != NetFreamResults.FRAMERESULTSOK)//校正系数上传失败
+                    if (_netResult != NetFreamResults.NoErr)//校正系数上传失败
                     {
                         return err = LctErr.ConvertToErrType(_netResult);
                     }
@@ -155,11 +155,11 @@ namespace Nova.Correct.Application
                     return ErrType.ERR_NETTIMEOUT;
                 }
                 // The event is also set on disconnect, so a signalled wait alone does not prove
-                // the upload finished.
+                // the upload finished; a disconnect during the wait gives the network error.
                 if (!_bIsUploadOver)//校正系数上传失败
                 {
                     ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "上传校正系数完成。。。。超时--2");
-                    return ErrType.ERR_NETTIMEOUT;
+                    return _bIsLctDisConnect ? ErrType.ERR_NETERR : ErrType.ERR_NETTIMEOUT;
                 }
                 ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "系数上传完成，开始打屏");
                 // The hardware pattern lights the zone at brightness 30 with 76 on each colour,
@@ -215,7 +215,7 @@ namespace Nova.Correct.Application
         public uint WriteCoefBlue(LedZoneCoefficient zoneCoefficient, int waitTimeWriteCoef)
         {
             uint err = 0;
-            _netResult = NetFreamResults.FRAMERESULTSOK;
+            _netResult = NetFreamResults.NoErr;
             _bIsUploadOver = false;
             _bIsLctDisConnect = false;
             ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "开始写入校正系数-上传");
@@ -243,7 +243,7 @@ namespace Nova.Correct.Application
 
             long retVal = _lctCorrection.LCT3_CommonWriteCoefficients(_coefInfo);
 
-            if (retVal != (long)NetFreamResults.FRAMERESULTSOK)
+            if (retVal != (long)NetFreamResults.NoErr)
             {
                 err = LctErr.ConvertToErrType((NetFreamResults)retVal);
                 return err;
@@ -256,7 +256,7 @@ namespace Nova.Correct.Application
             if (_manualWaitEvent.WaitOne(waitTimeWriteCoef * 1000, false))
             {
                 ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "上传校正系数完成。。。。" + _netResult.ToString());
-                if (_netResult != NetFreamResults.FRAMERESULTSOK)//校正系数上传失败
+                if (_netResult != NetFreamResults.NoErr)//校正系数上传失败
                 {
                     return err = LctErr.ConvertToErrType(_netResult);
                 }
@@ -311,7 +311,7 @@ namespace Nova.Correct.Application
         public uint WriteCoefNoDisplay(LedZoneCoefficient zoneCoefficient, int waitTimeWriteCoef)
         {
             uint err = 0;
-            _netResult = NetFreamResults.FRAMERESULTSOK;
+            _netResult = NetFreamResults.NoErr;
             _bIsUploadOver = false;
             _bIsLctDisConnect = false;
             ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "开始写入校正系数-上传");
@@ -334,7 +334,7 @@ namespace Nova.Correct.Application
                 zoneCoefficient.LedZone.PixelBegRow + zoneCoefficient.LedZone.PixelRowCount - 1,
                 zoneCoefficient.Coefficient);
 
-            if (retVal != (long)NetFreamResults.FRAMERESULTSOK)
+            if (retVal != (long)NetFreamResults.NoErr)
             {
                 err = LctErr.ConvertToErrType((NetFreamResults)retVal);
                 return err;
@@ -347,7 +347,7 @@ namespace Nova.Correct.Application
             if (_manualWaitEvent.WaitOne(waitTimeWriteCoef * 1000, false))
             {
                 ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "上传校正系数完成。。。。" + _netResult.ToString());
-                if (_netResult != NetFreamResults.FRAMERESULTSOK)//校正系数上传失败
+                if (_netResult != NetFreamResults.NoErr)//校正系数上传失败
                 {
                     return err = LctErr.ConvertToErrType(_netResult);
                 }

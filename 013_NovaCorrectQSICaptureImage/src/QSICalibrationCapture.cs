@@ -55,7 +55,7 @@ namespace Nova.Correct.QSICaptureImage
         private bool _bCancelCapture = false;
         private bool _cameraIsShutDown = false;
         private bool _lctIsDisConnect = false;
-        private NetFreamResults _netFreamResultsSetBmp = NetFreamResults.Success;
+        private NetFreamResults _netFreamResultsSetBmp = NetFreamResults.NoErr;
         private bool _isThisSetBmp = false;
         private bool _isTest = false;
         private bool _isSupportHWDisplay = false;
@@ -785,7 +785,7 @@ namespace Nova.Correct.QSICaptureImage
                             return (uint)CalibrationCaptureErrorCode.CalibrationCaptureErrorCode_LCT_TIMEOUT; //set bmp timeout
                         }
                         _isThisSetBmp = false;
-                        if (_netFreamResultsSetBmp != NetFreamResults.Success)
+                        if (_netFreamResultsSetBmp != NetFreamResults.NoErr)
                         {
                             errType = LctErr.ConvertToErrType(_netFreamResultsSetBmp);
                             _bCapturing = false;
@@ -1208,7 +1208,7 @@ namespace Nova.Correct.QSICaptureImage
                         return (uint)CalibrationCaptureErrorCode.CalibrationCaptureErrorCode_LCT_TIMEOUT; //set bmp timeout
                     }
                     _isThisSetBmp = false;
-                    if (_netFreamResultsSetBmp != NetFreamResults.Success)
+                    if (_netFreamResultsSetBmp != NetFreamResults.NoErr)
                     {
                         ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "bmp打屏失败，_netFreamResultsSetBmp=" + _netFreamResultsSetBmp);
                         errType = LctErr.ConvertToErrType(_netFreamResultsSetBmp);
@@ -2121,7 +2121,7 @@ namespace Nova.Correct.QSICaptureImage
                         }
 
                         _isThisSetBmp = false;
-                        if (_netFreamResultsSetBmp != NetFreamResults.Success)
+                        if (_netFreamResultsSetBmp != NetFreamResults.NoErr)
                         {
                             errType = LctErr.ConvertToErrType(_netFreamResultsSetBmp);
                             _bCapturing = false;

@@ -18,6 +18,10 @@ namespace Nova.LCT.CorrectionProtocol
         OverMaxColTime,
         ShadeMechanismRunningErr,
         OverRunningTime,
+        /// <summary>
+        /// No answer of the controller yet, or no connection to it.
+        /// </summary>
+        Wrong,
     }
 
     /// <summary>
