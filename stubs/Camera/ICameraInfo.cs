@@ -1,0 +1,20 @@
+// Stand-in for the camera SDK's image information interface (namespace CameraCtrl), written from its
+// callers (007 AreaLocationSelf, 012 Form_Preview, 003 ModuleCorrectManager); not the maker's code.
+namespace CameraCtrl
+{
+    /// <summary>
+    /// 相机图像信息
+    /// </summary>
+    public interface ICameraInfo
+    {
+        /// <summary>
+        /// 图像宽（像素）
+        /// </summary>
+        int NImageWidth { get; }
+
+        /// <summary>
+        /// 图像高（像素）
+        /// </summary>
+        int NImageHeight { get; }
+    }
+}
