@@ -5,6 +5,9 @@ namespace Nova.Database
     /// </summary>
     public enum DBOperationType
     {
+        /// <summary>
+        /// 操作成功（全屏数据库的AddDeadLed、WriteCoefficients成功时也返回它）
+        /// </summary>
         CabinetDB_Operate_Success,
         CabinetDB_Operate_InsertSuccess,
         CabinetDB_Operate_UpdateSuccess,
