@@ -128,7 +128,7 @@ namespace Nova.Correct.LocationExtend
         public uint LocationAreaRect(LEDColorType ledColorType, ScreenViewInfo screenViewInfo)
         {
             // The recapture list is cleared first, before any check can return early.
-            CalibrationCapture.ReCaptureList.Clear();
+            QSICaptureImage.QSICalibrationCapture.ReCaptureList.Clear();
             if (null == _calibrationCapture)
             {
                 return (uint)ErrorType.ProcessObjectNull;
@@ -149,23 +149,23 @@ namespace Nova.Correct.LocationExtend
             _calibrationCapture.IsTest = _isTest;
             _ledColorType = ledColorType;
 
-            DisplayColorType displaycolortype = DisplayColorType.RED;
+            DisplayColorType displaycolortype = DisplayColorType.Red;
             switch (ledColorType)
             {
-                case LEDColorType.red:
+                case LEDColorType.Red:
                     _captureParam.Bright = (int)_calibrationCapture.CameraProperys.RLed.lum;
                     _captureParam.ImageSaveFileName = Path.Combine(_fileDirectory, "red-area");
-                    displaycolortype = DisplayColorType.RED;
+                    displaycolortype = DisplayColorType.Red;
                     break;
-                case LEDColorType.green:
+                case LEDColorType.Green:
                     _captureParam.Bright = (int)_calibrationCapture.CameraProperys.GLed.lum;
                     _captureParam.ImageSaveFileName = Path.Combine(_fileDirectory, "green-area");
-                    displaycolortype = DisplayColorType.GREEN;
+                    displaycolortype = DisplayColorType.Green;
                     break;
-                case LEDColorType.blue:
+                case LEDColorType.Blue:
                     _captureParam.Bright = (int)_calibrationCapture.CameraProperys.BLed.lum;
                     _captureParam.ImageSaveFileName = Path.Combine(_fileDirectory, "blue-area");
-                    displaycolortype = DisplayColorType.BLUE;
+                    displaycolortype = DisplayColorType.Blue;
                     break;
                 // Only red, green and blue are accepted; any other color returns before anything
                 // is queued.

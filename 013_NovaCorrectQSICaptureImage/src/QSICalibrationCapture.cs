@@ -595,14 +595,14 @@ namespace Nova.Correct.QSICaptureImage
                 {
                     // SingleColorData uses the red settings, both for brightness here and for
                     // exposure below.
-                    case DisplayColorType.RED:
+                    case DisplayColorType.Red:
                     case DisplayColorType.SingleColorData://单色显示，采集红。
                         switch (filterWheelType)
                         {
                             case FilterWheelType.X:
                                 bright = _cameraProperys.RLed.XLum;
                                 break;
-                            case FilterWheelType.Normal:
+                            case FilterWheelType.Y:
                                 bright = _cameraProperys.RLed.lum;
                                 break;
                             case FilterWheelType.Z:
@@ -610,13 +610,13 @@ namespace Nova.Correct.QSICaptureImage
                                 break;
                         }
                         break;
-                    case DisplayColorType.GREEN:
+                    case DisplayColorType.Green:
                         switch (filterWheelType)
                         {
                             case FilterWheelType.X:
                                 bright = _cameraProperys.GLed.XLum;
                                 break;
-                            case FilterWheelType.Normal:
+                            case FilterWheelType.Y:
                                 bright = _cameraProperys.GLed.lum;
                                 break;
                             case FilterWheelType.Z:
@@ -624,13 +624,13 @@ namespace Nova.Correct.QSICaptureImage
                                 break;
                         }
                         break;
-                    case DisplayColorType.BLUE:
+                    case DisplayColorType.Blue:
                         switch (filterWheelType)
                         {
                             case FilterWheelType.X:
                                 bright = _cameraProperys.BLed.XLum;
                                 break;
-                            case FilterWheelType.Normal:
+                            case FilterWheelType.Y:
                                 bright = _cameraProperys.BLed.lum;
                                 break;
                             case FilterWheelType.Z:
@@ -677,17 +677,17 @@ namespace Nova.Correct.QSICaptureImage
                         displayParameter.RedBrightValue = 255 * bright / 100;
                         switch (colorType)
                         {
-                            case DisplayColorType.RED:
+                            case DisplayColorType.Red:
                                 displayParameter.BlueBrightValue = 0;
                                 displayParameter.GreenBrightValue = 0;
                                 displayParameter.RedBrightValue = 255 * bright / 100;
                                 break;
-                            case DisplayColorType.GREEN:
+                            case DisplayColorType.Green:
                                 displayParameter.BlueBrightValue = 0;
                                 displayParameter.GreenBrightValue = 255 * bright / 100;
                                 displayParameter.RedBrightValue = 0;
                                 break;
-                            case DisplayColorType.BLUE:
+                            case DisplayColorType.Blue:
                                 displayParameter.BlueBrightValue = 255 * bright / 100;
                                 displayParameter.GreenBrightValue = 0;
                                 displayParameter.RedBrightValue = 0;
@@ -729,17 +729,17 @@ namespace Nova.Correct.QSICaptureImage
                         displayParameter.RedBrightValue = 255 * bright / 100;
                         switch (colorType)
                         {
-                            case DisplayColorType.RED:
+                            case DisplayColorType.Red:
                                 displayParameter.BlueBrightValue = 0;
                                 displayParameter.GreenBrightValue = 0;
                                 displayParameter.RedBrightValue = 255 * bright / 100;
                                 break;
-                            case DisplayColorType.GREEN:
+                            case DisplayColorType.Green:
                                 displayParameter.BlueBrightValue = 0;
                                 displayParameter.GreenBrightValue = 255 * bright / 100;
                                 displayParameter.RedBrightValue = 0;
                                 break;
-                            case DisplayColorType.BLUE:
+                            case DisplayColorType.Blue:
                                 displayParameter.BlueBrightValue = 255 * bright / 100;
                                 displayParameter.GreenBrightValue = 0;
                                 displayParameter.RedBrightValue = 0;
@@ -822,14 +822,14 @@ namespace Nova.Correct.QSICaptureImage
                 SetDisplayNotOnLineEventArgs tmp = new SetDisplayNotOnLineEventArgs();
                 switch (colorType)
                 {
-                    case DisplayColorType.RED:
-                        tmp.CurrectLedColorType = LEDColorType.RLEDColorType;
+                    case DisplayColorType.Red:
+                        tmp.CurrectLedColorType = LEDColorType.Red;
                         break;
-                    case DisplayColorType.GREEN:
-                        tmp.CurrectLedColorType = LEDColorType.GLEDColorType;
+                    case DisplayColorType.Green:
+                        tmp.CurrectLedColorType = LEDColorType.Green;
                         break;
-                    case DisplayColorType.BLUE:
-                        tmp.CurrectLedColorType = LEDColorType.BLEDColorType;
+                    case DisplayColorType.Blue:
+                        tmp.CurrectLedColorType = LEDColorType.Blue;
                         break;
                 }
                 tmp.Bright = bright;
@@ -913,7 +913,7 @@ namespace Nova.Correct.QSICaptureImage
             string isoP = "100";
             switch (colorType)
             {
-                case DisplayColorType.RED:
+                case DisplayColorType.Red:
                 case DisplayColorType.SingleColorData:
                     avP = _cameraProperys.RLed.Av;
                     tvP = _cameraProperys.RLed.Tv;
@@ -924,7 +924,7 @@ namespace Nova.Correct.QSICaptureImage
                         case FilterWheelType.X:
                             tvP = _cameraProperys.RLed.XTv;
                             break;
-                        case FilterWheelType.Normal:
+                        case FilterWheelType.Y:
                             tvP = _cameraProperys.RLed.Tv;
                             break;
                         case FilterWheelType.Z:
@@ -932,7 +932,7 @@ namespace Nova.Correct.QSICaptureImage
                             break;
                     }
                     break;
-                case DisplayColorType.GREEN:
+                case DisplayColorType.Green:
                     avP = _cameraProperys.GLed.Av;
                     tvP = _cameraProperys.GLed.Tv;
                     isoP = _cameraProperys.GLed.Iso;
@@ -941,7 +941,7 @@ namespace Nova.Correct.QSICaptureImage
                         case FilterWheelType.X:
                             tvP = _cameraProperys.GLed.XTv;
                             break;
-                        case FilterWheelType.Normal:
+                        case FilterWheelType.Y:
                             tvP = _cameraProperys.GLed.Tv;
                             break;
                         case FilterWheelType.Z:
@@ -949,7 +949,7 @@ namespace Nova.Correct.QSICaptureImage
                             break;
                     }
                     break;
-                case DisplayColorType.BLUE:
+                case DisplayColorType.Blue:
                     avP = _cameraProperys.BLed.Av;
                     tvP = _cameraProperys.BLed.Tv;
                     isoP = _cameraProperys.BLed.Iso;
@@ -958,7 +958,7 @@ namespace Nova.Correct.QSICaptureImage
                         case FilterWheelType.X:
                             tvP = _cameraProperys.BLed.XTv;
                             break;
-                        case FilterWheelType.Normal:
+                        case FilterWheelType.Y:
                             tvP = _cameraProperys.BLed.Tv;
                             break;
                         case FilterWheelType.Z:
@@ -990,14 +990,14 @@ namespace Nova.Correct.QSICaptureImage
             // cleared. The other overloads reset first and sleep after.
             WaitTime();
             _manualWaitEvent.Reset();
-            // Wheel positions are X=0, Normal=1, Z=2. The result of setting the wheel is not
+            // Wheel positions are X=0, Y=1, Z=2. The result of setting the wheel is not
             // checked before the capture.
             switch (filterWheelType)
             {
                 case FilterWheelType.X:
                     _iCameraController.SetFilterWheelPosition(0);
                     break;
-                case FilterWheelType.Normal:
+                case FilterWheelType.Y:
                     _iCameraController.SetFilterWheelPosition(1);
                     break;
                 case FilterWheelType.Z:
@@ -1092,14 +1092,14 @@ namespace Nova.Correct.QSICaptureImage
             {
                 switch (colorType)
                 {
-                    case DisplayColorType.RED:
+                    case DisplayColorType.Red:
                     case DisplayColorType.SingleColorData:
                         switch (filterWheelType)
                         {
                             case FilterWheelType.X:
                                 bright = _cameraProperys.RLed.XLum;
                                 break;
-                            case FilterWheelType.Normal:
+                            case FilterWheelType.Y:
                                 bright = _cameraProperys.RLed.lum;
                                 break;
                             case FilterWheelType.Z:
@@ -1107,13 +1107,13 @@ namespace Nova.Correct.QSICaptureImage
                                 break;
                         }
                         break;
-                    case DisplayColorType.GREEN:
+                    case DisplayColorType.Green:
                         switch (filterWheelType)
                         {
                             case FilterWheelType.X:
                                 bright = _cameraProperys.GLed.XLum;
                                 break;
-                            case FilterWheelType.Normal:
+                            case FilterWheelType.Y:
                                 bright = _cameraProperys.GLed.lum;
                                 break;
                             case FilterWheelType.Z:
@@ -1121,13 +1121,13 @@ namespace Nova.Correct.QSICaptureImage
                                 break;
                         }
                         break;
-                    case DisplayColorType.BLUE:
+                    case DisplayColorType.Blue:
                         switch (filterWheelType)
                         {
                             case FilterWheelType.X:
                                 bright = _cameraProperys.BLed.XLum;
                                 break;
-                            case FilterWheelType.Normal:
+                            case FilterWheelType.Y:
                                 bright = _cameraProperys.BLed.lum;
                                 break;
                             case FilterWheelType.Z:
@@ -1253,14 +1253,14 @@ namespace Nova.Correct.QSICaptureImage
                 SetDisplayNotOnLineEventArgs tmp = new SetDisplayNotOnLineEventArgs();
                 switch (colorType)
                 {
-                    case DisplayColorType.RED:
-                        tmp.CurrectLedColorType = LEDColorType.RLEDColorType;
+                    case DisplayColorType.Red:
+                        tmp.CurrectLedColorType = LEDColorType.Red;
                         break;
-                    case DisplayColorType.GREEN:
-                        tmp.CurrectLedColorType = LEDColorType.GLEDColorType;
+                    case DisplayColorType.Green:
+                        tmp.CurrectLedColorType = LEDColorType.Green;
                         break;
-                    case DisplayColorType.BLUE:
-                        tmp.CurrectLedColorType = LEDColorType.BLEDColorType;
+                    case DisplayColorType.Blue:
+                        tmp.CurrectLedColorType = LEDColorType.Blue;
                         break;
                 }
                 tmp.Bright = bright;
@@ -1336,7 +1336,7 @@ namespace Nova.Correct.QSICaptureImage
             string isoP = "100";
             switch (colorType)
             {
-                case DisplayColorType.RED:
+                case DisplayColorType.Red:
                 case DisplayColorType.SingleColorData:
                     avP = _cameraProperys.RLed.Av;
                     tvP = _cameraProperys.RLed.Tv;
@@ -1346,7 +1346,7 @@ namespace Nova.Correct.QSICaptureImage
                         case FilterWheelType.X:
                             tvP = _cameraProperys.RLed.XTv;
                             break;
-                        case FilterWheelType.Normal:
+                        case FilterWheelType.Y:
                             tvP = _cameraProperys.RLed.Tv;
                             break;
                         case FilterWheelType.Z:
@@ -1354,7 +1354,7 @@ namespace Nova.Correct.QSICaptureImage
                             break;
                     }
                     break;
-                case DisplayColorType.GREEN:
+                case DisplayColorType.Green:
                     avP = _cameraProperys.GLed.Av;
                     tvP = _cameraProperys.GLed.Tv;
                     isoP = _cameraProperys.GLed.Iso;
@@ -1363,7 +1363,7 @@ namespace Nova.Correct.QSICaptureImage
                         case FilterWheelType.X:
                             tvP = _cameraProperys.GLed.XTv;
                             break;
-                        case FilterWheelType.Normal:
+                        case FilterWheelType.Y:
                             tvP = _cameraProperys.GLed.Tv;
                             break;
                         case FilterWheelType.Z:
@@ -1371,7 +1371,7 @@ namespace Nova.Correct.QSICaptureImage
                             break;
                     }
                     break;
-                case DisplayColorType.BLUE:
+                case DisplayColorType.Blue:
                     avP = _cameraProperys.BLed.Av;
                     tvP = _cameraProperys.BLed.Tv;
                     isoP = _cameraProperys.BLed.Iso;
@@ -1380,7 +1380,7 @@ namespace Nova.Correct.QSICaptureImage
                         case FilterWheelType.X:
                             tvP = _cameraProperys.BLed.XTv;
                             break;
-                        case FilterWheelType.Normal:
+                        case FilterWheelType.Y:
                             tvP = _cameraProperys.BLed.Tv;
                             break;
                         case FilterWheelType.Z:
@@ -1412,7 +1412,7 @@ namespace Nova.Correct.QSICaptureImage
                 case FilterWheelType.X:
                     _iCameraController.SetFilterWheelPosition(0);
                     break;
-                case FilterWheelType.Normal:
+                case FilterWheelType.Y:
                     _iCameraController.SetFilterWheelPosition(1);
                     break;
                 case FilterWheelType.Z:
@@ -1569,7 +1569,7 @@ namespace Nova.Correct.QSICaptureImage
 
             switch (colorType)
             {
-                case DisplayColorType.RED:
+                case DisplayColorType.Red:
                 case DisplayColorType.SingleColorData:
                     avP = _cameraProperys.RLed.Av;
                     tvP = _cameraProperys.RLed.Tv;
@@ -1579,7 +1579,7 @@ namespace Nova.Correct.QSICaptureImage
                         case FilterWheelType.X:
                             tvP = _cameraProperys.RLed.XTv;
                             break;
-                        case FilterWheelType.Normal:
+                        case FilterWheelType.Y:
                             tvP = _cameraProperys.RLed.Tv;
                             break;
                         case FilterWheelType.Z:
@@ -1587,7 +1587,7 @@ namespace Nova.Correct.QSICaptureImage
                             break;
                     }
                     break;
-                case DisplayColorType.GREEN:
+                case DisplayColorType.Green:
                     avP = _cameraProperys.GLed.Av;
                     tvP = _cameraProperys.GLed.Tv;
                     isoP = _cameraProperys.GLed.Iso;
@@ -1596,7 +1596,7 @@ namespace Nova.Correct.QSICaptureImage
                         case FilterWheelType.X:
                             tvP = _cameraProperys.GLed.XTv;
                             break;
-                        case FilterWheelType.Normal:
+                        case FilterWheelType.Y:
                             tvP = _cameraProperys.GLed.Tv;
                             break;
                         case FilterWheelType.Z:
@@ -1604,7 +1604,7 @@ namespace Nova.Correct.QSICaptureImage
                             break;
                     }
                     break;
-                case DisplayColorType.BLUE:
+                case DisplayColorType.Blue:
                     avP = _cameraProperys.BLed.Av;
                     tvP = _cameraProperys.BLed.Tv;
                     isoP = _cameraProperys.BLed.Iso;
@@ -1613,7 +1613,7 @@ namespace Nova.Correct.QSICaptureImage
                         case FilterWheelType.X:
                             tvP = _cameraProperys.BLed.XTv;
                             break;
-                        case FilterWheelType.Normal:
+                        case FilterWheelType.Y:
                             tvP = _cameraProperys.BLed.Tv;
                             break;
                         case FilterWheelType.Z:
@@ -1643,7 +1643,7 @@ namespace Nova.Correct.QSICaptureImage
                 case FilterWheelType.X:
                     _iCameraController.SetFilterWheelPosition(0);
                     break;
-                case FilterWheelType.Normal:
+                case FilterWheelType.Y:
                     _iCameraController.SetFilterWheelPosition(1);
                     break;
                 case FilterWheelType.Z:
@@ -1934,14 +1934,14 @@ namespace Nova.Correct.QSICaptureImage
             {
                 switch (colorType)
                 {
-                    case DisplayColorType.RED:
+                    case DisplayColorType.Red:
                     case DisplayColorType.SingleColorData:
                         switch (filterWheelType)
                         {
                             case FilterWheelType.X:
                                 bright = _cameraProperys.RLed.XLum;
                                 break;
-                            case FilterWheelType.Normal:
+                            case FilterWheelType.Y:
                                 bright = _cameraProperys.RLed.lum;
                                 break;
                             case FilterWheelType.Z:
@@ -1949,13 +1949,13 @@ namespace Nova.Correct.QSICaptureImage
                                 break;
                         }
                         break;
-                    case DisplayColorType.GREEN:
+                    case DisplayColorType.Green:
                         switch (filterWheelType)
                         {
                             case FilterWheelType.X:
                                 bright = _cameraProperys.GLed.XLum;
                                 break;
-                            case FilterWheelType.Normal:
+                            case FilterWheelType.Y:
                                 bright = _cameraProperys.GLed.lum;
                                 break;
                             case FilterWheelType.Z:
@@ -1963,13 +1963,13 @@ namespace Nova.Correct.QSICaptureImage
                                 break;
                         }
                         break;
-                    case DisplayColorType.BLUE:
+                    case DisplayColorType.Blue:
                         switch (filterWheelType)
                         {
                             case FilterWheelType.X:
                                 bright = _cameraProperys.BLed.XLum;
                                 break;
-                            case FilterWheelType.Normal:
+                            case FilterWheelType.Y:
                                 bright = _cameraProperys.BLed.lum;
                                 break;
                             case FilterWheelType.Z:
@@ -2003,17 +2003,17 @@ namespace Nova.Correct.QSICaptureImage
                         displayParameter.RedBrightValue = 255 * bright / 100;
                         switch (colorType)
                         {
-                            case DisplayColorType.RED:
+                            case DisplayColorType.Red:
                                 displayParameter.BlueBrightValue = 0;
                                 displayParameter.GreenBrightValue = 0;
                                 displayParameter.RedBrightValue = 255 * bright / 100;
                                 break;
-                            case DisplayColorType.GREEN:
+                            case DisplayColorType.Green:
                                 displayParameter.BlueBrightValue = 0;
                                 displayParameter.GreenBrightValue = 255 * bright / 100;
                                 displayParameter.RedBrightValue = 0;
                                 break;
-                            case DisplayColorType.BLUE:
+                            case DisplayColorType.Blue:
                                 displayParameter.BlueBrightValue = 255 * bright / 100;
                                 displayParameter.GreenBrightValue = 0;
                                 displayParameter.RedBrightValue = 0;
@@ -2068,17 +2068,17 @@ namespace Nova.Correct.QSICaptureImage
                         displayParameter.RedBrightValue = 255 * bright / 100;
                         switch (colorType)
                         {
-                            case DisplayColorType.RED:
+                            case DisplayColorType.Red:
                                 displayParameter.BlueBrightValue = 0;
                                 displayParameter.GreenBrightValue = 0;
                                 displayParameter.RedBrightValue = 255 * bright / 100;
                                 break;
-                            case DisplayColorType.GREEN:
+                            case DisplayColorType.Green:
                                 displayParameter.BlueBrightValue = 0;
                                 displayParameter.GreenBrightValue = 255 * bright / 100;
                                 displayParameter.RedBrightValue = 0;
                                 break;
-                            case DisplayColorType.BLUE:
+                            case DisplayColorType.Blue:
                                 displayParameter.BlueBrightValue = 255 * bright / 100;
                                 displayParameter.GreenBrightValue = 0;
                                 displayParameter.RedBrightValue = 0;
@@ -2215,14 +2215,14 @@ namespace Nova.Correct.QSICaptureImage
                 SetDisplayNotOnLineEventArgs tmp = new SetDisplayNotOnLineEventArgs();
                 switch (colorType)
                 {
-                    case DisplayColorType.RED:
-                        tmp.CurrectLedColorType = LEDColorType.RLEDColorType;
+                    case DisplayColorType.Red:
+                        tmp.CurrectLedColorType = LEDColorType.Red;
                         break;
-                    case DisplayColorType.GREEN:
-                        tmp.CurrectLedColorType = LEDColorType.GLEDColorType;
+                    case DisplayColorType.Green:
+                        tmp.CurrectLedColorType = LEDColorType.Green;
                         break;
-                    case DisplayColorType.BLUE:
-                        tmp.CurrectLedColorType = LEDColorType.BLEDColorType;
+                    case DisplayColorType.Blue:
+                        tmp.CurrectLedColorType = LEDColorType.Blue;
                         break;
                 }
                 tmp.Bright = bright;
@@ -2317,7 +2317,7 @@ namespace Nova.Correct.QSICaptureImage
             string isoP = "100";
             switch (colorType)
             {
-                case DisplayColorType.RED:
+                case DisplayColorType.Red:
                 case DisplayColorType.SingleColorData:
                     avP = _cameraProperys.RLed.Av;
                     tvP = _cameraProperys.RLed.Tv;
@@ -2327,7 +2327,7 @@ namespace Nova.Correct.QSICaptureImage
                         case FilterWheelType.X:
                             tvP = _cameraProperys.RLed.XTv;
                             break;
-                        case FilterWheelType.Normal:
+                        case FilterWheelType.Y:
                             tvP = _cameraProperys.RLed.Tv;
                             break;
                         case FilterWheelType.Z:
@@ -2335,7 +2335,7 @@ namespace Nova.Correct.QSICaptureImage
                             break;
                     }
                     break;
-                case DisplayColorType.GREEN:
+                case DisplayColorType.Green:
                     avP = _cameraProperys.GLed.Av;
                     tvP = _cameraProperys.GLed.Tv;
                     isoP = _cameraProperys.GLed.Iso;
@@ -2344,7 +2344,7 @@ namespace Nova.Correct.QSICaptureImage
                         case FilterWheelType.X:
                             tvP = _cameraProperys.GLed.XTv;
                             break;
-                        case FilterWheelType.Normal:
+                        case FilterWheelType.Y:
                             tvP = _cameraProperys.GLed.Tv;
                             break;
                         case FilterWheelType.Z:
@@ -2352,7 +2352,7 @@ namespace Nova.Correct.QSICaptureImage
                             break;
                     }
                     break;
-                case DisplayColorType.BLUE:
+                case DisplayColorType.Blue:
                     avP = _cameraProperys.BLed.Av;
                     tvP = _cameraProperys.BLed.Tv;
                     isoP = _cameraProperys.BLed.Iso;
@@ -2361,7 +2361,7 @@ namespace Nova.Correct.QSICaptureImage
                         case FilterWheelType.X:
                             tvP = _cameraProperys.BLed.XTv;
                             break;
-                        case FilterWheelType.Normal:
+                        case FilterWheelType.Y:
                             tvP = _cameraProperys.BLed.Tv;
                             break;
                         case FilterWheelType.Z:
@@ -2407,7 +2407,7 @@ namespace Nova.Correct.QSICaptureImage
                 case FilterWheelType.X:
                     _iCameraController.SetFilterWheelPosition(0);
                     break;
-                case FilterWheelType.Normal:
+                case FilterWheelType.Y:
                     _iCameraController.SetFilterWheelPosition(1);
                     break;
                 case FilterWheelType.Z:
