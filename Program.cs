@@ -15,6 +15,7 @@ namespace Nova.Correct
             new List<Tuple<string, string, Func<string[], int>>>
             {
                 Tuple.Create<string, string, Func<string[], int>>("grid", "COLS ROWS [CABW CABH]  cabinet grid: select cabinets", Grid),
+                Tuple.Create<string, string, Func<string[], int>>("locate", "[--digital] [COL ROW COLS ROWS] [red|green|blue]  locate the lit zone in a photo: four corners", Locate),
             };
 
         [STAThread]
