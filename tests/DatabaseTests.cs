@@ -36,7 +36,7 @@ namespace Program.Tests
             Assert.Equal(CabinetDBOperateResType.ReadWriteValueIsOverRange,
                 cabinet.WriteCabMeasValues("test-overrange", new CIE_XYZ(-1, 0.69, 0.3), green, blue, CorrectModeType.SMG));
             Assert.Equal(CabinetDBOperateResType.ReadWriteValueIsOverRange,
-                cabinet.WriteCabMeasValues("test-overrange", new CIE_XYZ(double.NaN, 0.69, 0.3), green, blue, CorrectModeType.SMG));
+                cabinet.WriteCabMeasValues("test-overrange", new CIE_XYZ(double.NaN, 0.69, 0.3), green, blue, Nova.Database.CorrectModeType.SMG));
             Assert.Equal(1, Count("SELECT COUNT(*) FROM cab_meas_value WHERE cabinet_name = @n AND red_lum = 120.5 AND correct_mode = 'Normal'", "test-overrange"));
             cabinet.Close();
         }
