@@ -31,10 +31,10 @@ namespace Program.Tests
             CIE_XYZ green = new CIE_XYZ(400, 0.17, 0.7);
             CIE_XYZ blue = new CIE_XYZ(40, 0.14, 0.05);
             Assert.Equal(CabinetDBOperateResType.Success,
-                cabinet.WriteCabMeasValues("test-overrange", new CIE_XYZ(120.5, 0.69, 0.3), green, blue, CorrectModeType.Normal));
+                cabinet.WriteCabMeasValues("test-overrange", new CIE_XYZ(120.5, 0.69, 0.3), green, blue, Nova.Database.CorrectModeType.Normal));
 
             Assert.Equal(CabinetDBOperateResType.ReadWriteValueIsOverRange,
-                cabinet.WriteCabMeasValues("test-overrange", new CIE_XYZ(-1, 0.69, 0.3), green, blue, CorrectModeType.SMG));
+                cabinet.WriteCabMeasValues("test-overrange", new CIE_XYZ(-1, 0.69, 0.3), green, blue, Nova.Database.CorrectModeType.SMG));
             Assert.Equal(CabinetDBOperateResType.ReadWriteValueIsOverRange,
                 cabinet.WriteCabMeasValues("test-overrange", new CIE_XYZ(double.NaN, 0.69, 0.3), green, blue, Nova.Database.CorrectModeType.SMG));
             Assert.Equal(1, Count("SELECT COUNT(*) FROM cab_meas_value WHERE cabinet_name = @n AND red_lum = 120.5 AND correct_mode = 'Normal'", "test-overrange"));
