@@ -1,6 +1,7 @@
 using Matrix;
 using Nova.Control.Correct.AdjustmentTarget;
 using Nova.Correct.ComputeCommon;
+using Nova.Correct.Base;
 using System;
 using System.Diagnostics;
 
@@ -92,7 +93,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
         {
             // This value is also what callers receive when the method returns true or the matrix
             // is null.
-            ledColorType =  LEDColorType.YELLOW;
+            ledColorType =  LEDColorType.Yellow;
             
             // A row sum above 1.0 means the primary would need more than full output. The extra
             // 0.01 allows for measurement and rounding noise.
@@ -111,7 +112,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             test_value = Math.Round(test_value, 5);
             if (test_value > isOkValue)
             {
-                ledColorType = LEDColorType.RED;
+                ledColorType = LEDColorType.Red;
                 pMatr = null;
                 return false;
             }
@@ -120,7 +121,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             test_value = Math.Round(test_value, 5);
             if (test_value > isOkValue)
             {
-                ledColorType = LEDColorType.GREEN;
+                ledColorType = LEDColorType.Green;
                 pMatr = null;
                 return false;
             }
@@ -131,7 +132,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
 
             if (test_value > isOkValue)
             {
-                ledColorType = LEDColorType.BLUE;
+                ledColorType = LEDColorType.Blue;
                 pMatr = null;
                 return false;
             }

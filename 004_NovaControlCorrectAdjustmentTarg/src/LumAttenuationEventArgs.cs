@@ -1,5 +1,6 @@
 using System;
 using Nova.Correct.ComputeCommon;
+using Nova.Correct.Base;
 
 namespace Nova.Control.Correct.AdjustmentTarget
 {

@@ -1,3 +1,5 @@
+using Nova.NVControl;
+
 namespace Nova.Control.Correct.AdjustmentTarget
 {
     partial class UCAdjustmentTarget

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Nova.Control.ColorGamut;
 using Nova.Correct.ComputeCommon;
+using Nova.Correct.Base;
 using Nova.Resource.Language;
 
 namespace Nova.Control.Correct.AdjustmentTarget
@@ -249,13 +250,13 @@ namespace Nova.Control.Correct.AdjustmentTarget
             {
                 switch (Args.LEDColor)
                 {
-                    case LEDColorType.RED:
+                    case LEDColorType.Red:
                         _targetGamutInfo.RLum = (float)(_measureGamutInfo.RLum*(1-Args.AttenuationValue));
                         break;
-                    case LEDColorType.GREEN:
+                    case LEDColorType.Green:
                         _targetGamutInfo.GLum = (float)(_measureGamutInfo.GLum*(1-Args.AttenuationValue));
                         break;
-                    case LEDColorType.BLUE:
+                    case LEDColorType.Blue:
                         _targetGamutInfo.BLum = (float)(_measureGamutInfo.BLum * (1 - Args.AttenuationValue));
                         break;
                 }
@@ -274,15 +275,15 @@ namespace Nova.Control.Correct.AdjustmentTarget
             LEDColorType ledClor = Args.LedColor;
             switch (ledClor)
             {
-                case LEDColorType.BLUE:
+                case LEDColorType.Blue:
                     _targetGamutInfo.BCx = float.Parse(Args.LedCx.ToString());
                     _targetGamutInfo.BCy = float.Parse(Args.LedCy.ToString());
                     break;
-                case LEDColorType.GREEN:
+                case LEDColorType.Green:
                     _targetGamutInfo.GCx = float.Parse(Args.LedCx.ToString());
                     _targetGamutInfo.GCy = float.Parse(Args.LedCy.ToString());
                     break;
-                case LEDColorType.RED:
+                case LEDColorType.Red:
                     _targetGamutInfo.RCx = float.Parse(Args.LedCx.ToString());
                     _targetGamutInfo.RCy = float.Parse(Args.LedCy.ToString());
                     break;
@@ -836,13 +837,13 @@ namespace Nova.Control.Correct.AdjustmentTarget
             {
                 switch (colorType)
                 {
-                    case LEDColorType.BLUE:
+                    case LEDColorType.Blue:
                         textBox_bLum.BackColor = Color.Red;
                         break;
-                    case LEDColorType.GREEN:
+                    case LEDColorType.Green:
                         textBox_gLum.BackColor = Color.Red;
                         break;
-                    case LEDColorType.RED:
+                    case LEDColorType.Red:
                         textBox_rLum.BackColor = Color.Red;
                         break;
                 }
@@ -1120,13 +1121,13 @@ namespace Nova.Control.Correct.AdjustmentTarget
         {
             switch (ledColor)
             {
-                case LEDColorType.RED:
+                case LEDColorType.Red:
                     textBox_rLum.BackColor = backColor;
                     break;
-                case LEDColorType.GREEN:
+                case LEDColorType.Green:
                     textBox_gLum.BackColor = backColor;
                     break;
-                case LEDColorType.BLUE:
+                case LEDColorType.Blue:
                     textBox_bLum.BackColor = backColor;
                     break;
                 case LEDColorType.White:
@@ -1144,15 +1145,15 @@ namespace Nova.Control.Correct.AdjustmentTarget
         {
             switch (ledColor)
             {
-                case LEDColorType.RED:
+                case LEDColorType.Red:
                     textBox_rCx.BackColor = backColor;
                     textBox_rCy.BackColor = backColor;
                     break;
-                case LEDColorType.GREEN:
+                case LEDColorType.Green:
                     textBox_gCx.BackColor = backColor;
                     textBox_gCy.BackColor = backColor;
                     break;
-                case LEDColorType.BLUE:
+                case LEDColorType.Blue:
                     textBox_bCx.BackColor = backColor;
                     textBox_bCy.BackColor = backColor;
                     break;

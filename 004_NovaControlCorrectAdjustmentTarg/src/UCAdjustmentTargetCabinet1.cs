@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Collections;
 
 using Nova.Correct.ComputeCommon;
+using Nova.Correct.Base;
 using Nova.Resource.Language;
 using Nova.Control.ColorGamut;
 

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Nova.Control.ColorGamut;
 using Nova.Correct.ComputeCommon;
+using Nova.Correct.Base;
 using Nova.Resource.Language;
 using Nova.Correct.Log;
 

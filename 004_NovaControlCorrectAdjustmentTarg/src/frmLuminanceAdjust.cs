@@ -6,6 +6,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
     using System.Collections;
 
     using Nova.Correct.ComputeCommon;
+    using Nova.Correct.Base;
     using Nova.Correct.Log;
 
     public class frmLuminanceAdjust : Form

@@ -9,5 +9,9 @@ namespace Nova.Correct.Base
         Green = 1,
         Blue = 2,
         White = 3,
+        /// <summary>
+        /// 黄色（目标检查通过时的返回值）
+        /// </summary>
+        Yellow = 4,
     }
 }
