@@ -9,6 +9,7 @@ using Nova.Correct.PolynomialChroma;
 using Nova.LCT.CorrectionProtocol;
 using Nova.Correct.Log;
 using Nova.Database;
+using CorrectModeType = Nova.Correct.Application.CorrectModeType;
 
 namespace Nova.Correct.ModuleCorrect
 {
@@ -92,9 +93,9 @@ namespace Nova.Correct.ModuleCorrect
                 {
                 }
 
-                if (f != null)
+                if (LocationPointRectEvent != null)
                 {
-                    f(sender, e);
+                    LocationPointRectEvent(sender, e);
                 }
             }
         }
@@ -153,9 +154,9 @@ namespace Nova.Correct.ModuleCorrect
                     }
                 }
 
-                // A non-zero ErrType is reported to subscribers and no wait handle is set, so the
-                // step waiting on this colour is never released by this call. After a cancel, the
-                // error is not reported at all.
+                // A non-zero ErrType is reported to subscribers. In both cases the wait handle of
+                // the colour (and filter) is set below, so the waiting step reads the recorded
+                // result and ends. After a cancel, the error is not reported and nothing is set.
                 if (e.ErrType != 0)
                 {
                     if (_isCancel)
@@ -164,7 +165,6 @@ namespace Nova.Correct.ModuleCorrect
                     }
                     OnSingleColorResulEvent(sender, e);
                 }
-                else
                 {
                     if (_isUseDigitalCamera)
                     {
@@ -172,12 +172,12 @@ namespace Nova.Correct.ModuleCorrect
                     }
                     else
                     {
-                        // Each filter position has its own wait handle: None sets the X handle, Y
+                        // Each filter position has its own wait handle: X sets the X handle, Y
                         // sets the plain handle, and Z sets the Z handle. With a digital camera
                         // there is no filter, so only the plain handle is used.
                         switch (e.CaptureParam.FilterWheelType)
                         {
-                            case FilterWheelType.None:
+                            case FilterWheelType.X:
                                 _blueXManualResetEvent.Set();
                                 break;
                             case FilterWheelType.Y:
@@ -249,7 +249,6 @@ namespace Nova.Correct.ModuleCorrect
                     OnSingleColorResulEvent(sender, e);
 
                 }
-                else
                 {
                     if (_isUseDigitalCamera)
                     {
@@ -259,7 +258,7 @@ namespace Nova.Correct.ModuleCorrect
                     {
                         switch (e.CaptureParam.FilterWheelType)
                         {
-                            case FilterWheelType.None:
+                            case FilterWheelType.X:
                                 _greenXManualResetEvent.Set();
                                 break;
                             case FilterWheelType.Y:
@@ -340,7 +339,6 @@ namespace Nova.Correct.ModuleCorrect
                     }
                     OnSingleColorResulEvent(sender, e);
                 }
-                else
                 {
                     if (_isUseDigitalCamera)
                     {
@@ -350,7 +348,7 @@ namespace Nova.Correct.ModuleCorrect
                     {
                         switch (e.CaptureParam.FilterWheelType)
                         {
-                            case FilterWheelType.None:
+                            case FilterWheelType.X:
                                 _redXManualResetEvent.Set();
                                 break;
                             case FilterWheelType.Y:
@@ -375,9 +373,9 @@ namespace Nova.Correct.ModuleCorrect
                 return;
             }
 
-            if (i != null)
+            if (ProcessStepInfoEvent != null)
             {
-                i(sender, e);
+                ProcessStepInfoEvent(sender, e);
             }
         }
 
@@ -614,10 +612,10 @@ namespace Nova.Correct.ModuleCorrect
         {
             // The target list is published to subscribers only when someone is subscribed.
             // Otherwise ListLxy is not refreshed.
-            if (k != null)
+            if (SetTargetEvent != null)
             {
                 ListLxy = _coefManage.ListLxy;
-                k();
+                SetTargetEvent();
             }
 
             _coefManage.GapInfo = _gapInfo;

@@ -7,6 +7,7 @@ using Nova.Correct.Base;
 using LCT3Lib;
 using Nova.Correct.SingleColorHandle;
 using Nova.Correct.QSISingleColorHandle;
+using Nova.Correct.QSICaptureImage;
 
 namespace Nova.Correct.ModuleCorrect
 {
@@ -83,12 +84,12 @@ namespace Nova.Correct.ModuleCorrect
                         {
                             // Contains with a fresh instance finds a match only if CaptureObj
                             // compares by value.
-                            if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.FilterWheelX, Ledcolor = LEDColorType.Red }))
+                            if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.X, Ledcolor = LEDColorType.Red }))
                             {
                                 // Every entry except the X/red target is removed.
                                 for (int j = 0; j < QSISingleColorManage.CurrentObj.Count; j++)
                                 {
-                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel != FilterWheelType.FilterWheelX || QSISingleColorManage.CurrentObj[j].Ledcolor != LEDColorType.Red)
+                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel != FilterWheelType.X || QSISingleColorManage.CurrentObj[j].Ledcolor != LEDColorType.Red)
                                     {
                                         QSISingleColorManage.CurrentObj.RemoveAt(j);
                                         // Stepping back after RemoveAt keeps the next element from
@@ -97,39 +98,39 @@ namespace Nova.Correct.ModuleCorrect
                                     }
                                 }
                             }
-                            else if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.FilterWheelX, Ledcolor = LEDColorType.Green }))
+                            else if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.X, Ledcolor = LEDColorType.Green }))
                             {
                                 // X/red is absent here, so removing the other wheels and X/blue
                                 // leaves only X/green.
                                 for (int j = 0; j < QSISingleColorManage.CurrentObj.Count; j++)
                                 {
-                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel != FilterWheelType.FilterWheelX || QSISingleColorManage.CurrentObj[j].Ledcolor == LEDColorType.Blue)
+                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel != FilterWheelType.X || QSISingleColorManage.CurrentObj[j].Ledcolor == LEDColorType.Blue)
                                     {
                                         QSISingleColorManage.CurrentObj.RemoveAt(j);
                                         j--;
                                     }
                                 }
                             }
-                            else if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.FilterWheelX, Ledcolor = LEDColorType.Blue }))
+                            else if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.X, Ledcolor = LEDColorType.Blue }))
                             {
                                 // Only X/blue can remain on wheel X, so removing the other wheels
                                 // is enough.
                                 for (int j = 0; j < QSISingleColorManage.CurrentObj.Count; j++)
                                 {
-                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel != FilterWheelType.FilterWheelX)
+                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel != FilterWheelType.X)
                                     {
                                         QSISingleColorManage.CurrentObj.RemoveAt(j);
                                         j--;
                                     }
                                 }
                             }
-                            else if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.FilterWheelY, Ledcolor = LEDColorType.Red }))
+                            else if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.Y, Ledcolor = LEDColorType.Red }))
                             {
                                 // Wheel X holds nothing at this point. Removing all of Z and the
                                 // non-red Y entries leaves Y/red.
                                 for (int j = 0; j < QSISingleColorManage.CurrentObj.Count; j++)
                                 {
-                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel == FilterWheelType.FilterWheelZ)
+                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel == FilterWheelType.Z)
                                     {
                                         QSISingleColorManage.CurrentObj.RemoveAt(j);
                                         j--;
@@ -137,64 +138,64 @@ namespace Nova.Correct.ModuleCorrect
                                         // element now at j has not been examined yet.
                                         continue;
                                     }
-                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel == FilterWheelType.FilterWheelY && QSISingleColorManage.CurrentObj[j].Ledcolor != LEDColorType.Red)
+                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel == FilterWheelType.Y && QSISingleColorManage.CurrentObj[j].Ledcolor != LEDColorType.Red)
                                     {
                                         QSISingleColorManage.CurrentObj.RemoveAt(j);
                                         j--;
                                     }
                                 }
                             }
-                            else if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.FilterWheelY, Ledcolor = LEDColorType.Green }))
+                            else if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.Y, Ledcolor = LEDColorType.Green }))
                             {
                                 // Drops all of Z and Y/blue, leaving Y/green as the only target.
                                 for (int j = 0; j < QSISingleColorManage.CurrentObj.Count; j++)
                                 {
-                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel == FilterWheelType.FilterWheelZ)
+                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel == FilterWheelType.Z)
                                     {
                                         QSISingleColorManage.CurrentObj.RemoveAt(j);
                                         j--;
                                         continue;
                                     }
-                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel == FilterWheelType.FilterWheelY && QSISingleColorManage.CurrentObj[j].Ledcolor == LEDColorType.Blue)
+                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel == FilterWheelType.Y && QSISingleColorManage.CurrentObj[j].Ledcolor == LEDColorType.Blue)
                                     {
                                         QSISingleColorManage.CurrentObj.RemoveAt(j);
                                         j--;
                                     }
                                 }
                             }
-                            else if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.FilterWheelY, Ledcolor = LEDColorType.Blue }))
+                            else if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.Y, Ledcolor = LEDColorType.Blue }))
                             {
                                 // Y/red and Y/green are absent here, so only Y/blue remains after
                                 // Z is removed.
                                 for (int j = 0; j < QSISingleColorManage.CurrentObj.Count; j++)
                                 {
-                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel == FilterWheelType.FilterWheelZ)
+                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel == FilterWheelType.Z)
                                     {
                                         QSISingleColorManage.CurrentObj.RemoveAt(j);
                                         j--;
                                     }
                                 }
                             }
-                            else if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.FilterWheelZ, Ledcolor = LEDColorType.Red }))
+                            else if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.Z, Ledcolor = LEDColorType.Red }))
                             {
                                 // Only Z entries remain, so dropping Z/green and Z/blue leaves
                                 // Z/red.
                                 for (int j = 0; j < QSISingleColorManage.CurrentObj.Count; j++)
                                 {
-                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel == FilterWheelType.FilterWheelZ && QSISingleColorManage.CurrentObj[j].Ledcolor != LEDColorType.Red)
+                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel == FilterWheelType.Z && QSISingleColorManage.CurrentObj[j].Ledcolor != LEDColorType.Red)
                                     {
                                         QSISingleColorManage.CurrentObj.RemoveAt(j);
                                         j--;
                                     }
                                 }
                             }
-                            else if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.FilterWheelZ, Ledcolor = LEDColorType.Green }))
+                            else if (QSISingleColorManage.CurrentObj.Contains(new CaptureObj() { FilterWheel = FilterWheelType.Z, Ledcolor = LEDColorType.Green }))
                             {
                                 // A list holding only Z/blue matches no branch and is left
                                 // unchanged.
                                 for (int j = 0; j < QSISingleColorManage.CurrentObj.Count; j++)
                                 {
-                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel == FilterWheelType.FilterWheelZ && QSISingleColorManage.CurrentObj[j].Ledcolor == LEDColorType.Blue)
+                                    if (QSISingleColorManage.CurrentObj[j].FilterWheel == FilterWheelType.Z && QSISingleColorManage.CurrentObj[j].Ledcolor == LEDColorType.Blue)
                                     {
                                         QSISingleColorManage.CurrentObj.RemoveAt(j);
                                         j--;
@@ -233,16 +234,16 @@ namespace Nova.Correct.ModuleCorrect
                     // This walks backward and inserts each picture at index 0, which keeps the
                     // original order at the head of the queue. For a list [A, B], B is inserted
                     // first and then A goes in front of it, giving [A, B, ...].
-                    for (int _iSave = CalibrationCapture.LastTwoPictureList.Count - 1; _iSave >= 0; _iSave--)
+                    for (int _iSave = QSICalibrationCapture.LastTwoPictureList.Count - 1; _iSave >= 0; _iSave--)
                     {
                         //历史信息可能出现错误 为0直接过滤
-                        if (CalibrationCapture.LastTwoPictureList[_iSave].Bright != 0)
+                        if (QSICalibrationCapture.LastTwoPictureList[_iSave].Bright != 0)
                         {
                             // Each re-queued picture lowers its processor's remaining count by
                             // one, since it will be counted again when it is processed.
-                            switch (CalibrationCapture.LastTwoPictureList[_iSave].ColorType)
+                            switch (QSICalibrationCapture.LastTwoPictureList[_iSave].ColorType)
                             {
-                                case DisplayColorType.Display_Red://red
+                                case DisplayColorType.Red://red
                                     // With the digital camera, counts are kept per LED colour in
                                     // CurrentCountDic. Otherwise they are kept per filter wheel
                                     // and colour in CurrentDic.
@@ -253,25 +254,25 @@ namespace Nova.Correct.ModuleCorrect
                                     else
                                     {
                                         CaptureObj temp = new CaptureObj();
-                                        temp.FilterWheel = CalibrationCapture.LastTwoPictureList[_iSave].FilterWheelType;
+                                        temp.FilterWheel = QSICalibrationCapture.LastTwoPictureList[_iSave].FilterWheelType;
                                         temp.Ledcolor = LEDColorType.Red;
                                         // Wheel Y maps to the unsuffixed processor, and wheels X
                                         // and Z map to the X and Z processors.
-                                        if (temp.FilterWheel == FilterWheelType.FilterWheelY)
+                                        if (temp.FilterWheel == FilterWheelType.Y)
                                         {
                                             if (_redSingleColorManage != null) _redSingleColorManage.CurrentDic[temp] -= 1;
                                         }
-                                        if (temp.FilterWheel == FilterWheelType.FilterWheelX)
+                                        if (temp.FilterWheel == FilterWheelType.X)
                                         {
                                             if (_redXSingleColorManage != null) _redXSingleColorManage.CurrentDic[temp] -= 1;
                                         }
-                                        if (temp.FilterWheel == FilterWheelType.FilterWheelZ)
+                                        if (temp.FilterWheel == FilterWheelType.Z)
                                         {
                                             if (_redZSingleColorManage != null) _redZSingleColorManage.CurrentDic[temp] -= 1;
                                         }
                                     }
                                     break;
-                                case DisplayColorType.Display_Green://green
+                                case DisplayColorType.Green://green
                                     if (IsUseDigitalCamera == true)
                                     {
                                         if (_greenSingleColorManage != null) _greenSingleColorManage.CurrentCountDic[LEDColorType.Green] -= 1;
@@ -279,23 +280,23 @@ namespace Nova.Correct.ModuleCorrect
                                     else
                                     {
                                         CaptureObj temp = new CaptureObj();
-                                        temp.FilterWheel = CalibrationCapture.LastTwoPictureList[_iSave].FilterWheelType;
+                                        temp.FilterWheel = QSICalibrationCapture.LastTwoPictureList[_iSave].FilterWheelType;
                                         temp.Ledcolor = LEDColorType.Green;
-                                        if (temp.FilterWheel == FilterWheelType.FilterWheelY)
+                                        if (temp.FilterWheel == FilterWheelType.Y)
                                         {
                                             if (_greenSingleColorManage != null) _greenSingleColorManage.CurrentDic[temp] -= 1;
                                         }
-                                        if (temp.FilterWheel == FilterWheelType.FilterWheelX)
+                                        if (temp.FilterWheel == FilterWheelType.X)
                                         {
                                             if (_greenXSingleColorManage != null) _greenXSingleColorManage.CurrentDic[temp] -= 1;
                                         }
-                                        if (temp.FilterWheel == FilterWheelType.FilterWheelZ)
+                                        if (temp.FilterWheel == FilterWheelType.Z)
                                         {
                                             if (_greenZSingleColorManage != null) _greenZSingleColorManage.CurrentDic[temp] -= 1;
                                         }
                                     }
                                     break;
-                                case DisplayColorType.Display_Blue://blue
+                                case DisplayColorType.Blue://blue
                                     if (IsUseDigitalCamera == true)
                                     {
                                         if (_blueSingleColorManage != null) _blueSingleColorManage.CurrentCountDic[LEDColorType.Blue] -= 1;
@@ -303,17 +304,17 @@ namespace Nova.Correct.ModuleCorrect
                                     else
                                     {
                                         CaptureObj temp = new CaptureObj();
-                                        temp.FilterWheel = CalibrationCapture.LastTwoPictureList[_iSave].FilterWheelType;
+                                        temp.FilterWheel = QSICalibrationCapture.LastTwoPictureList[_iSave].FilterWheelType;
                                         temp.Ledcolor = LEDColorType.Blue;
-                                        if (temp.FilterWheel == FilterWheelType.FilterWheelY)
+                                        if (temp.FilterWheel == FilterWheelType.Y)
                                         {
                                             if (_blueSingleColorManage != null) _blueSingleColorManage.CurrentDic[temp] -= 1;
                                         }
-                                        if (temp.FilterWheel == FilterWheelType.FilterWheelX)
+                                        if (temp.FilterWheel == FilterWheelType.X)
                                         {
                                             if (_blueXSingleColorManage != null) _blueXSingleColorManage.CurrentDic[temp] -= 1;
                                         }
-                                        if (temp.FilterWheel == FilterWheelType.FilterWheelZ)
+                                        if (temp.FilterWheel == FilterWheelType.Z)
                                         {
                                             if (_blueZSingleColorManage != null) _blueZSingleColorManage.CurrentDic[temp] -= 1;
                                         }
@@ -323,7 +324,7 @@ namespace Nova.Correct.ModuleCorrect
                         }
                         // This runs for every picture, including those with Bright 0. Those
                         // pictures are re-queued without any count being lowered.
-                        _calibrationCapture.InsertIndexCapture(0, CalibrationCapture.LastTwoPictureList[_iSave], true);
+                        _calibrationCapture.InsertIndexCapture(0, QSICalibrationCapture.LastTwoPictureList[_iSave], true);
                     }
                 }
             }

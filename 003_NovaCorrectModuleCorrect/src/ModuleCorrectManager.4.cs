@@ -12,6 +12,8 @@ using Nova.Correct.Log;
 using Nova.Correct.SingleColorHandle;
 using Nova.Correct.QSISingleColorHandle;
 using Nova.Correct.QSICaptureImage;
+using Nova.Correct.Base;
+using CorrectModeType = Nova.Correct.Application.CorrectModeType;
 
 namespace Nova.Correct.ModuleCorrect
 {
@@ -246,9 +248,9 @@ namespace Nova.Correct.ModuleCorrect
         /// <param name="e"></param>
         protected virtual void LocateArea(object sender, EventArgs e)
         {
-            // Locating runs only when h is set. When it is not, this step does nothing and raises
-            // no start or end event.
-            if (h != null)
+            // Locating runs only when AreaLocateEvent has a subscriber. When it has none, this step
+            // does nothing and raises no start or end event.
+            if (AreaLocateEvent != null)
             {
                 RectPointEventArgs eventArgs = new RectPointEventArgs();
                 OnAreaLocate(sender, eventArgs);
@@ -278,13 +280,13 @@ namespace Nova.Correct.ModuleCorrect
                 SingleColorManage.CurrentNum.Clear();
                 // The lists left by an earlier capture are cleared so this run starts with no
                 // retakes and no previous pictures.
-                CalibrationCapture.ReCaptureList.Clear();
-                CalibrationCapture.LastTwoPictureList.Clear();
+                QSICalibrationCapture.ReCaptureList.Clear();
+                QSICalibrationCapture.LastTwoPictureList.Clear();
                 StepsType type = (StepsType)((StepInfo)sender).StepValue;
                 OnCurrentStartStepEvent(sender, type);
                 InitCalibration();
-                _redSingleColorManage = FactorySingleColorManage(_redSingleColorManage, LedColorType.R,
-                    FilterWheelType.Blank);
+                _redSingleColorManage = FactorySingleColorManage(_redSingleColorManage, LEDColorType.Red,
+                    FilterWheelType.None);
                 if (_redSingleColorManage != null)
                 {
                     _redSingleColorManage.SingleColorResultEvent -=
@@ -305,7 +307,7 @@ namespace Nova.Correct.ModuleCorrect
                     _redManualResetEvent.Reset();
                     if (!_redSingleColorManage.Start(_isPause))
                     {
-                        OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, Errors.ErrRedFailed);
+                        OnCurrentEndStepEvent(sender, StepsType.RedCorrect, Errors.ErrRedFailed);
                         ClearAllSteps();
                         return;
                     }
@@ -319,7 +321,7 @@ namespace Nova.Correct.ModuleCorrect
                     {
                         Thread.Sleep(100);
                     }
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.CorrectRgb))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                     {
                         // A timed-out wait returns false, and the loop tries again. Only a signal
                         // leads to the cancel, result and save checks.
@@ -328,28 +330,28 @@ namespace Nova.Correct.ModuleCorrect
                             _redManualResetEvent.Reset();
                             if (_isCancel)
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, Errors.ErrCancel);
+                                OnCurrentEndStepEvent(sender, StepsType.RedCorrect, Errors.ErrCancel);
                                 ClearAllSteps();
                                 break;
                             }
                             //如果失败则退出
-                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.CorrectRgb] != Errors.ErrNoErr)
+                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] != Errors.ErrNoErr)
                             {
                                 OnCurrentEndStepEvent(sender, type,
-                                    (uint)_captureAnalyseConfig.CaptureAnalyseResult[StepsType.CorrectRgb]);
+                                    (uint)_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect]);
                                 ClearAllSteps();
                                 break;
                             }
                             //红通道返回区域块信息
-                            uint err = SaveRgbAndArea(LedColorType.R);
+                            uint err = SaveRgbAndArea(LEDColorType.Red);
                             if (err != Errors.ErrNoErr)
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, err);
+                                OnCurrentEndStepEvent(sender, StepsType.RedCorrect, err);
                                 ClearAllSteps();
                                 return;
                             }
                             //读取平均系数等
-                            OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, Errors.ErrNoErr);
+                            OnCurrentEndStepEvent(sender, StepsType.RedCorrect, Errors.ErrNoErr);
                             break;
                         }
                     }
@@ -382,7 +384,7 @@ namespace Nova.Correct.ModuleCorrect
             {
                 // Any manager that cannot be created ends the step with
                 // ErrCreateCaptureAndAnalyseManageFialed before a capture begins.
-                _redXSingleColorManage = FactorySingleColorManage(_redXSingleColorManage, LedColorType.R,
+                _redXSingleColorManage = FactorySingleColorManage(_redXSingleColorManage, LEDColorType.Red,
                     FilterWheelType.X);
                 if (_redXSingleColorManage != null)
                 {
@@ -404,7 +406,7 @@ namespace Nova.Correct.ModuleCorrect
                     _redXManualResetEvent.Reset();
                     if (!_redXSingleColorManage.Start(_isPause))
                     {
-                        OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, Errors.ErrRedFailed);
+                        OnCurrentEndStepEvent(sender, StepsType.RedCorrect, Errors.ErrRedFailed);
                         ClearAllSteps();
                         return;
                     }
@@ -416,7 +418,7 @@ namespace Nova.Correct.ModuleCorrect
                     return;
                 }
             }
-            _redSingleColorManage = FactorySingleColorManage(_redSingleColorManage, LedColorType.R,
+            _redSingleColorManage = FactorySingleColorManage(_redSingleColorManage, LEDColorType.Red,
                 FilterWheelType.Y);
             if (_redSingleColorManage != null)
             {
@@ -436,7 +438,7 @@ namespace Nova.Correct.ModuleCorrect
                 _redManualResetEvent.Reset();
                 if (!_redSingleColorManage.Start(_isPause))
                 {
-                    OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, Errors.ErrRedFailed);
+                    OnCurrentEndStepEvent(sender, StepsType.RedCorrect, Errors.ErrRedFailed);
                     ClearAllSteps();
                     return;
                 }
@@ -449,7 +451,7 @@ namespace Nova.Correct.ModuleCorrect
             }
             if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.Xyz)
             {
-                _redZSingleColorManage = FactorySingleColorManage(_redZSingleColorManage, LedColorType.R,
+                _redZSingleColorManage = FactorySingleColorManage(_redZSingleColorManage, LEDColorType.Red,
                     FilterWheelType.Z);
                 if (_redZSingleColorManage != null)
                 {
@@ -469,7 +471,7 @@ namespace Nova.Correct.ModuleCorrect
                     _redZManualResetEvent.Reset();
                     if (!_redZSingleColorManage.Start(_isPause))
                     {
-                        OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, Errors.ErrRedFailed);
+                        OnCurrentEndStepEvent(sender, StepsType.RedCorrect, Errors.ErrRedFailed);
                         ClearAllSteps();
                         return;
                     }
@@ -501,7 +503,7 @@ namespace Nova.Correct.ModuleCorrect
                     continue;
                 }
                 //校正参数包含红
-                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.CorrectRgb))
+                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                 {
                     if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.Xyz)
                     {
@@ -517,17 +519,25 @@ namespace Nova.Correct.ModuleCorrect
                             }                       
                             if (_isCancel)
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, Errors.ErrCancel);
+                                OnCurrentEndStepEvent(sender, StepsType.RedCorrect, Errors.ErrCancel);
+                                ClearAllSteps();
+                                break;
+                            }
+                            //如果失败退出
+                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] != Errors.ErrNoErr)
+                            {
+                                OnCurrentEndStepEvent(sender, currentType, (uint)_captureAnalyseConfig
+                                    .CaptureAnalyseResult[StepsType.RedCorrect]);
                                 ClearAllSteps();
                                 break;
                             }
                             if (!isX)
                             {
                                 //红通道返回区域块信息
-                                uint err = SaveXYZAndArea(LedColorType.R, FilterWheelType.X);
+                                uint err = SaveXYZAndArea(LEDColorType.Red, FilterWheelType.X);
                                 if (err != Errors.ErrNoErr)
                                 {
-                                    OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, err);
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCorrect, err);
                                     ClearAllSteps();
                                     return;
                                 }
@@ -546,17 +556,25 @@ namespace Nova.Correct.ModuleCorrect
                             }            
                             if (_isCancel)
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, Errors.ErrCancel);
+                                OnCurrentEndStepEvent(sender, StepsType.RedCorrect, Errors.ErrCancel);
+                                ClearAllSteps();
+                                break;
+                            }
+                            //如果失败退出
+                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] != Errors.ErrNoErr)
+                            {
+                                OnCurrentEndStepEvent(sender, currentType, (uint)_captureAnalyseConfig
+                                    .CaptureAnalyseResult[StepsType.RedCorrect]);
                                 ClearAllSteps();
                                 break;
                             }
                             if (!isY)
                             {
                                 //红通道返回区域块信息
-                                uint err = SaveXYZAndArea(LedColorType.R, FilterWheelType.Y);
+                                uint err = SaveXYZAndArea(LEDColorType.Red, FilterWheelType.Y);
                                 if (err != Errors.ErrNoErr)
                                 {
-                                    OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, err);
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCorrect, err);
                                     ClearAllSteps();
                                     return;
                                 }
@@ -573,30 +591,36 @@ namespace Nova.Correct.ModuleCorrect
                             }                          
                             if (_isCancel)
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, Errors.ErrCancel);
+                                OnCurrentEndStepEvent(sender, StepsType.RedCorrect, Errors.ErrCancel);
                                 ClearAllSteps();
                                 break;
                             }
                             //如果失败退出
-                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.CorrectRgb] != Errors.ErrNoErr)
+                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] != Errors.ErrNoErr)
                             {
                                 OnCurrentEndStepEvent(sender, currentType, (uint)_captureAnalyseConfig
-                                    .CaptureAnalyseResult[StepsType.CorrectRgb]);
+                                    .CaptureAnalyseResult[StepsType.RedCorrect]);
                                 ClearAllSteps();
                                 break;
                             }
                             if (!isZ)
                             {
                                 //红通道返回区域块信息
-                                uint err = SaveXYZAndArea(LedColorType.R, FilterWheelType.Z);
+                                uint err = SaveXYZAndArea(LEDColorType.Red, FilterWheelType.Z);
                                 if (err != Errors.ErrNoErr)
                                 {
-                                    OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, err);
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCorrect, err);
                                     ClearAllSteps();
                                     return;
                                 }
                                 isZ = true;
                             }
+                        }
+                        // All three filters are saved: the red step ends.
+                        if (isX && isY && isZ)
+                        {
+                            OnCurrentEndStepEvent(sender, StepsType.RedCorrect, Errors.ErrNoErr);
+                            break;
                         }
                     }
                     else
@@ -613,28 +637,28 @@ namespace Nova.Correct.ModuleCorrect
                             }                     
                             if (_isCancel)
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, Errors.ErrCancel);
+                                OnCurrentEndStepEvent(sender, StepsType.RedCorrect, Errors.ErrCancel);
                                 ClearAllSteps();
                                 break;
                             }
                             //如果失败退出
-                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.CorrectRgb] != Errors.ErrNoErr)
+                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] != Errors.ErrNoErr)
                             {
                                 OnCurrentEndStepEvent(sender, currentType, (uint)_captureAnalyseConfig
-                                    .CaptureAnalyseResult[StepsType.CorrectRgb]);
+                                    .CaptureAnalyseResult[StepsType.RedCorrect]);
                                 ClearAllSteps();
                                 break;
                             }
                             //红通道返回区域块信息
-                            uint err = SaveXYZAndArea(LedColorType.R, FilterWheelType.Y);
+                            uint err = SaveXYZAndArea(LEDColorType.Red, FilterWheelType.Y);
                             if (err != Errors.ErrNoErr)
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, err);
+                                OnCurrentEndStepEvent(sender, StepsType.RedCorrect, err);
                                 ClearAllSteps();
                                 return;
                             }
                             //读取平均系数等
-                            OnCurrentEndStepEvent(sender, StepsType.CorrectRgb, Errors.ErrNoErr);
+                            OnCurrentEndStepEvent(sender, StepsType.RedCorrect, Errors.ErrNoErr);
                             break;
                         }
                     }

@@ -4,6 +4,8 @@ using Nova.Correct.Application;
 using Nova.Correct.SingleColorHandle;
 using Nova.Database;
 using Nova.LCT.AccessDataBase;
+using Nova.Correct.Base;
+using CorrectModeType = Nova.Correct.Application.CorrectModeType;
 
 namespace Nova.Correct.ModuleCorrect
 {
@@ -48,8 +50,8 @@ namespace Nova.Correct.ModuleCorrect
             if (_isUseDigitalCamera)
             {
                 SingleColorManage.CurrentNum.Clear();
-                CalibrationCapture.ReCaptureList.Clear();
-                CalibrationCapture.LastTwoPictureList.Clear();
+                QSICaptureImage.QSICalibrationCapture.ReCaptureList.Clear();
+                QSICaptureImage.QSICalibrationCapture.LastTwoPictureList.Clear();
 
                 var currentStep = (StepsType)((StepInfo)sender).StepValue;
                 OnCurrentStartStepEvent(sender, currentStep);
@@ -61,7 +63,7 @@ namespace Nova.Correct.ModuleCorrect
                 // The current field is passed in so the factory can work from any manager left
                 // over from an earlier run. A null result skips the start, but the wait loop below
                 // still runs.
-                _greenSingleColorManage = FactorySingleColorManage(_greenSingleColorManage, LedColorType.G,
+                _greenSingleColorManage = FactorySingleColorManage(_greenSingleColorManage, LEDColorType.Green,
                                                                    FilterWheelType.None);
                 if (_greenSingleColorManage != null)
                 {
@@ -83,7 +85,7 @@ namespace Nova.Correct.ModuleCorrect
                     {
                         // A start failure is reported under the fixed green step type, not under
                         // the step taken from the sender.
-                        OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, StepResultStartFailed);
+                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, StepResultStartFailed);
                         //清空没有完成的步骤
                         ClearAllSteps();
                         // Returning here skips DisposeSingleManage, so any managers already
@@ -107,7 +109,7 @@ namespace Nova.Correct.ModuleCorrect
                     }
 
                     //若此步骤需要分析工作 则等待返回
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.CM_GREENWEIGHTED))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                     {
                         //分析结果返回 开始计算RGB值,和提示图片换挡
                         if (_greenManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
@@ -119,7 +121,7 @@ namespace Nova.Correct.ModuleCorrect
                             if (_isCancel) //若取消
                             {
                                 //清空未完成
-                                OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, (uint)AbortStatus.User);
+                                OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, (uint)AbortStatus.User);
                                 //清空没有完成的步骤
                                 ClearAllSteps();
                                 return;
@@ -127,14 +129,14 @@ namespace Nova.Correct.ModuleCorrect
 
                             // This code takes a result entry for the green step to be present once
                             // the event has fired.
-                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.CM_GREENWEIGHTED] !=
+                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCorrect] !=
                                 StepResultOk)
                             {
                                 // Analysis errors are reported under the sender's step, while the
                                 // other outcomes use the fixed green step type.
                                 OnCurrentEndStepEvent(sender, currentStep,
                                                       _captureAnalyseConfig.CaptureAnalyseResult[
-                                                          StepsType.CM_GREENWEIGHTED]);
+                                                          StepsType.GreenCorrect]);
                                 //清空没有完成的步骤
                                 ClearAllSteps();
                                 // This is a break rather than a return, so a failed analysis still
@@ -143,16 +145,16 @@ namespace Nova.Correct.ModuleCorrect
                             }
 
                             //保存绿色色坐标
-                            uint result = SaveRgbAndArea(LedColorType.G);
+                            uint result = SaveRgbAndArea(LEDColorType.Green);
                             // Any non-zero code from saving becomes the step result as it is.
                             if (result != StepResultOk)
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, result);
+                                OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, result);
                                 //清空没有完成的步骤
                                 ClearAllSteps();
                                 return;
                             }
-                            OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, StepResultOk);
+                            OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, StepResultOk);
                             break;
                         }
                     }
@@ -198,13 +200,13 @@ namespace Nova.Correct.ModuleCorrect
                 }
                 // XYZY mode needs separate X and Z filter managers in addition to the Y manager.
                 // Other modes capture through the Y filter only.
-                if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.XYZY)
+                if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.Xyz)
                 {
 
                     // The X manager feeds the same green result handler as the Y manager. That
                     // handler must therefore be able to tell the sources apart, since each has its
                     // own reset event.
-                    _greenXSingleColorManage = FactorySingleColorManage(_greenXSingleColorManage, LedColorType.G,
+                    _greenXSingleColorManage = FactorySingleColorManage(_greenXSingleColorManage, LEDColorType.Green,
                                                                        FilterWheelType.X);
                     if (_greenXSingleColorManage != null)
                     {
@@ -219,7 +221,7 @@ namespace Nova.Correct.ModuleCorrect
                         _greenXManualResetEvent.Reset();
                         if (!_greenXSingleColorManage.Start(_isPause))
                         {
-                            OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, StepResultStartFailed);
+                            OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, StepResultStartFailed);
                             //清空没有完成的步骤
                             ClearAllSteps();
                             return;
@@ -238,7 +240,7 @@ namespace Nova.Correct.ModuleCorrect
 
                 // The Y manager is stored in the plain green field, so the wait loop and
                 // DisposeSingleManage treat it as the main green manager.
-                _greenSingleColorManage = FactorySingleColorManage(_greenSingleColorManage, LedColorType.G,
+                _greenSingleColorManage = FactorySingleColorManage(_greenSingleColorManage, LEDColorType.Green,
                                                                    FilterWheelType.Y);
                 if (_greenSingleColorManage != null)
                 {
@@ -254,7 +256,7 @@ namespace Nova.Correct.ModuleCorrect
                     {
                         // If Y fails to start, the X manager may already be running. The return
                         // leaves it in its field.
-                        OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, StepResultStartFailed);
+                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, StepResultStartFailed);
                         //清空没有完成的步骤
                         ClearAllSteps();
                         return;
@@ -268,12 +270,12 @@ namespace Nova.Correct.ModuleCorrect
                     return;
                 }
 
-                if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.XYZY)
+                if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.Xyz)
                 {
 
                     // Z is started last. All three managers are started before any result is
                     // awaited.
-                    _greenZSingleColorManage = FactorySingleColorManage(_greenZSingleColorManage, LedColorType.G,
+                    _greenZSingleColorManage = FactorySingleColorManage(_greenZSingleColorManage, LEDColorType.Green,
                                                                        FilterWheelType.Z);
                     if (_greenZSingleColorManage != null)
                     {
@@ -286,7 +288,7 @@ namespace Nova.Correct.ModuleCorrect
                         _greenZManualResetEvent.Reset();
                         if (!_greenZSingleColorManage.Start(_isPause))
                         {
-                            OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, StepResultStartFailed);
+                            OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, StepResultStartFailed);
                             //清空没有完成的步骤
                             ClearAllSteps();
                             return;
@@ -322,11 +324,11 @@ namespace Nova.Correct.ModuleCorrect
                     }
                     //若此步骤需要分析工作 则等待返回
                     #region 若此步骤需要分析工作
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.CM_GREENWEIGHTED))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                     {
                         // Each pass waits for X, then Y, then Z, up to the timeout each. One pass
                         // can therefore take up to three timeouts before it loops.
-                        if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.XYZY)
+                        if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.Xyz)
                         {
                             if (_greenXManualResetEvent.WaitOne(_captureAndAnalyseTimes, false)) //分析结果返回 开始计算XYZ值,和提示图片换挡
                             {
@@ -346,20 +348,30 @@ namespace Nova.Correct.ModuleCorrect
                                 if (_isCancel) //若取消
                                 {
                                     //清空未完成
-                                    OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, (uint)AbortStatus.User);
+                                    OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, (uint)AbortStatus.User);
                                     //清空没有完成的步骤
                                     ClearAllSteps();
                                     return;
                                 }
                                 // The flag stops the X values being saved again on later passes,
                                 // when the still-set event returns at once.
+                                //如果失败退出
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCorrect] != StepResultOk)
+                                {
+                                    OnCurrentEndStepEvent(sender, currentStep,
+                                                  _captureAnalyseConfig.CaptureAnalyseResult[
+                                                      StepsType.GreenCorrect]);
+                                    //清空没有完成的步骤
+                                    ClearAllSteps();
+                                    break;
+                                }
                                 if (!xFlag)
                                 {
                                     //保存绿色色坐标
-                                    uint result = SaveXYZAndArea(LedColorType.G, FilterWheelType.X);
+                                    uint result = SaveXYZAndArea(LEDColorType.Green, FilterWheelType.X);
                                     if (result != StepResultOk)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, result);
                                         //清空没有完成的步骤
                                         ClearAllSteps();
                                         return;
@@ -382,19 +394,29 @@ namespace Nova.Correct.ModuleCorrect
                                 if (_isCancel) //若取消
                                 {
                                     //清空未完成
-                                    OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, (uint)AbortStatus.User);
+                                    OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, (uint)AbortStatus.User);
                                     //清空没有完成的步骤
                                     ClearAllSteps();
                                     return;
                                 }
                                 // Same guard for the Y values as for X.
+                                //如果失败退出
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCorrect] != StepResultOk)
+                                {
+                                    OnCurrentEndStepEvent(sender, currentStep,
+                                                  _captureAnalyseConfig.CaptureAnalyseResult[
+                                                      StepsType.GreenCorrect]);
+                                    //清空没有完成的步骤
+                                    ClearAllSteps();
+                                    break;
+                                }
                                 if (!yFlag)
                                 {
                                     //保存绿色色坐标
-                                    uint result = SaveXYZAndArea(LedColorType.G, FilterWheelType.Y);
+                                    uint result = SaveXYZAndArea(LEDColorType.Green, FilterWheelType.Y);
                                     if (result != StepResultOk)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, result);
                                         //清空没有完成的步骤
                                         ClearAllSteps();
                                         return;
@@ -402,8 +424,7 @@ namespace Nova.Correct.ModuleCorrect
                                     yFlag = true;
                                 }
                             }
-                            // Only the Z branch checks the analysis result for the step. This is
-                            // the last of the three filters.
+                            // Z is the last of the three filters.
                             if (_greenZManualResetEvent.WaitOne(_captureAndAnalyseTimes, false)) //分析结果返回 开始计算XYZ值,和提示图片换挡
                             {
                                 if (_greenZSingleColorManage != null)
@@ -415,39 +436,43 @@ namespace Nova.Correct.ModuleCorrect
                                 if (_isCancel) //若取消
                                 {
                                     //清空未完成
-                                    OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, (uint)AbortStatus.User);
+                                    OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, (uint)AbortStatus.User);
                                     //清空没有完成的步骤
                                     ClearAllSteps();
                                     return;
                                 }
-                                // In XYZY mode the step result is checked only after Z has
-                                // signalled. X and Y values may already be saved by then.
-                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.CM_GREENWEIGHTED] != StepResultOk)
+                                // Each filter checks the step result before its values are saved.
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCorrect] != StepResultOk)
                                 {
                                     OnCurrentEndStepEvent(sender, currentStep,
                                                   _captureAnalyseConfig.CaptureAnalyseResult[
-                                                      StepsType.CM_GREENWEIGHTED]);
+                                                      StepsType.GreenCorrect]);
                                     //清空没有完成的步骤
                                     ClearAllSteps();
                                     // This is a break, not a return, so disposal below still runs
                                     // unless the run was cancelled.
                                     break;
                                 }
-                                // Same guard for the Z values. In XYZY mode no success end event
-                                // is raised after this save.
+                                // Same guard for the Z values.
                                 if (!zFlag)
                                 {
                                     //保存绿色色坐标
-                                    uint result = SaveXYZAndArea(LedColorType.G, FilterWheelType.Z);
+                                    uint result = SaveXYZAndArea(LEDColorType.Green, FilterWheelType.Z);
                                     if (result != StepResultOk)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, result);
                                         //清空没有完成的步骤
                                         ClearAllSteps();
                                         return;
                                     }
                                     zFlag = true;
                                 }
+                            }
+                            // All three filters are saved: the green step ends.
+                            if (xFlag && yFlag && zFlag)
+                            {
+                                OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, StepResultOk);
+                                break;
                             }
                         }
                         else
@@ -467,32 +492,31 @@ namespace Nova.Correct.ModuleCorrect
                                 if (_isCancel) //若取消
                                 {
                                     //清空未完成
-                                    OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, (uint)AbortStatus.User);
+                                    OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, (uint)AbortStatus.User);
                                     //清空没有完成的步骤
                                     ClearAllSteps();
                                     return;
                                 }
-                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.CM_GREENWEIGHTED] != StepResultOk)
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCorrect] != StepResultOk)
                                 {
                                     OnCurrentEndStepEvent(sender, currentStep,
                                                   _captureAnalyseConfig.CaptureAnalyseResult[
-                                                      StepsType.CM_GREENWEIGHTED]);
+                                                      StepsType.GreenCorrect]);
                                     //清空没有完成的步骤
                                     ClearAllSteps();
                                     break;
                                 }
                                 //保存绿色色坐标
-                                uint result = SaveXYZAndArea(LedColorType.G, FilterWheelType.Y);
+                                uint result = SaveXYZAndArea(LEDColorType.Green, FilterWheelType.Y);
                                 if (result != StepResultOk)
                                 {
-                                    OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, result);
+                                    OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, result);
                                     //清空没有完成的步骤
                                     ClearAllSteps();
                                     return;
                                 }
-                                // This is the only place on the external path that reports success
-                                // for the green step.
-                                OnCurrentEndStepEvent(sender, StepsType.CM_GREENWEIGHTED, StepResultOk);
+                                // In single-filter mode the green step ends here.
+                                OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, StepResultOk);
                                 break;
                             }
                         }
@@ -522,12 +546,12 @@ namespace Nova.Correct.ModuleCorrect
         protected virtual void StartBlueCorrect(object sender, EventArgs e)
         {
             // The blue step follows the green method step for step, but with blue managers, blue
-            // events and the CM_BLUEWEIGHTED step type.
+            // events and the BlueCorrect step type.
             if (_isUseDigitalCamera)
             {
                 SingleColorManage.CurrentNum.Clear();
-                CalibrationCapture.ReCaptureList.Clear();
-                CalibrationCapture.LastTwoPictureList.Clear();
+                QSICaptureImage.QSICalibrationCapture.ReCaptureList.Clear();
+                QSICaptureImage.QSICalibrationCapture.LastTwoPictureList.Clear();
 
                 var currentStep = (StepsType)((StepInfo)sender).StepValue;
                 OnCurrentStartStepEvent(sender, currentStep);
@@ -538,7 +562,7 @@ namespace Nova.Correct.ModuleCorrect
 
                 // A null manager here skips the start, and the loop below still waits on the blue
                 // event.
-                _blueSingleColorManage = FactorySingleColorManage(_blueSingleColorManage, LedColorType.B,
+                _blueSingleColorManage = FactorySingleColorManage(_blueSingleColorManage, LEDColorType.Blue,
                                                                   FilterWheelType.None);
                 if (_blueSingleColorManage != null)
                 {
@@ -555,7 +579,7 @@ namespace Nova.Correct.ModuleCorrect
                     _blueManualResetEvent.Reset();
                     if (!_blueSingleColorManage.Start(_isPause))
                     {
-                        OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, StepResultStartFailed);
+                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, StepResultStartFailed);
                         //清空没有完成的步骤
                         ClearAllSteps();
                         return;
@@ -573,7 +597,7 @@ namespace Nova.Correct.ModuleCorrect
                     }
 
                     //若此步骤需要分析工作 则等待返回
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.CM_BLUEWEIGHTED))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                     {
                         //分析结果返回 开始计算RGB值,和提示图片换挡
                         if (_blueManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
@@ -586,20 +610,20 @@ namespace Nova.Correct.ModuleCorrect
                             if (_isCancel) //若取消
                             {
                                 //清空未完成
-                                OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, (uint)AbortStatus.User);
+                                OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, (uint)AbortStatus.User);
                                 //清空没有完成的步骤
                                 ClearAllSteps();
                                 return;
                             }
 
-                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.CM_BLUEWEIGHTED] !=
+                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCorrect] !=
                                 StepResultOk)
                             {
                                 // Analysis errors are reported under the sender's step. The other
                                 // outcomes use the fixed blue step type.
                                 OnCurrentEndStepEvent(sender, currentStep,
                                                       _captureAnalyseConfig.CaptureAnalyseResult[
-                                                          StepsType.CM_BLUEWEIGHTED]);
+                                                          StepsType.BlueCorrect]);
                                 //清空没有完成的步骤
                                 ClearAllSteps();
                                 // This break still reaches DisposeSingleManage unless the run was
@@ -607,15 +631,15 @@ namespace Nova.Correct.ModuleCorrect
                                 break;
                             }
                             //保存蓝色色坐标
-                            uint result = SaveRgbAndArea(LedColorType.B);
+                            uint result = SaveRgbAndArea(LEDColorType.Blue);
                             if (result != StepResultOk)
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, result);
+                                OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, result);
                                 //清空没有完成的步骤
                                 ClearAllSteps();
                                 return;
                             }
-                            OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, StepResultOk);
+                            OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, StepResultOk);
                             break;
                         }
                     }
@@ -660,10 +684,10 @@ namespace Nova.Correct.ModuleCorrect
                     return;
                 }
                 // In XYZY mode the X and Z filter managers are added around the Y manager.
-                if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.XYZY)
+                if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.Xyz)
                 {
 
-                    _blueXSingleColorManage = FactorySingleColorManage(_blueXSingleColorManage, LedColorType.B,
+                    _blueXSingleColorManage = FactorySingleColorManage(_blueXSingleColorManage, LEDColorType.Blue,
                                                                        FilterWheelType.X);
                     if (_blueXSingleColorManage != null)
                     {
@@ -677,7 +701,7 @@ namespace Nova.Correct.ModuleCorrect
                         _blueXManualResetEvent.Reset();
                         if (!_blueXSingleColorManage.Start(_isPause))
                         {
-                            OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, StepResultStartFailed);
+                            OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, StepResultStartFailed);
                             //清空没有完成的步骤
                             ClearAllSteps();
                             return;
@@ -692,7 +716,7 @@ namespace Nova.Correct.ModuleCorrect
                     }
                 }
 
-                _blueSingleColorManage = FactorySingleColorManage(_blueSingleColorManage, LedColorType.B,
+                _blueSingleColorManage = FactorySingleColorManage(_blueSingleColorManage, LEDColorType.Blue,
                                                                   FilterWheelType.Y);
                 if (_blueSingleColorManage != null)
                 {
@@ -707,7 +731,7 @@ namespace Nova.Correct.ModuleCorrect
                     {
                         // If Y fails to start, the X manager may already be running and stays in
                         // its field.
-                        OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, StepResultStartFailed);
+                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, StepResultStartFailed);
                         //清空没有完成的步骤
                         ClearAllSteps();
                         return;
@@ -721,10 +745,10 @@ namespace Nova.Correct.ModuleCorrect
                     return;
                 }
 
-                if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.XYZY)
+                if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.Xyz)
                 {
 
-                    _blueZSingleColorManage = FactorySingleColorManage(_blueZSingleColorManage, LedColorType.B,
+                    _blueZSingleColorManage = FactorySingleColorManage(_blueZSingleColorManage, LEDColorType.Blue,
                                                                        FilterWheelType.Z);
                     if (_blueZSingleColorManage != null)
                     {
@@ -737,7 +761,7 @@ namespace Nova.Correct.ModuleCorrect
                         _blueZManualResetEvent.Reset();
                         if (!_blueZSingleColorManage.Start(_isPause))
                         {
-                            OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, StepResultStartFailed);
+                            OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, StepResultStartFailed);
                             //清空没有完成的步骤
                             ClearAllSteps();
                             return;
@@ -774,9 +798,9 @@ namespace Nova.Correct.ModuleCorrect
                     }
                     //若此步骤需要分析工作 则等待返回
                     #region 若此步骤需要分析工作
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.CM_BLUEWEIGHTED))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                     {
-                        if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.XYZY)
+                        if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.Xyz)
                         {
                             // The X, Y and Z waits run in that order on each pass, each with its
                             // own timeout.
@@ -793,18 +817,28 @@ namespace Nova.Correct.ModuleCorrect
                                 if (_isCancel) //若取消
                                 {
                                     //清空未完成
-                                    OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, (uint)AbortStatus.User);
+                                    OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, (uint)AbortStatus.User);
                                     //清空没有完成的步骤
                                     ClearAllSteps();
                                     return;
                                 }
+                                //如果失败退出
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCorrect] != StepResultOk)
+                                {
+                                    OnCurrentEndStepEvent(sender, currentStep,
+                                                  _captureAnalyseConfig.CaptureAnalyseResult[
+                                                      StepsType.BlueCorrect]);
+                                    //清空没有完成的步骤
+                                    ClearAllSteps();
+                                    break;
+                                }
                                 if (!xFlag)
                                 {
                                     //保存蓝色色坐标
-                                    uint result = SaveXYZAndArea(LedColorType.B, FilterWheelType.X);
+                                    uint result = SaveXYZAndArea(LEDColorType.Blue, FilterWheelType.X);
                                     if (result != StepResultOk)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, result);
                                         //清空没有完成的步骤
                                         ClearAllSteps();
                                         return;
@@ -824,18 +858,28 @@ namespace Nova.Correct.ModuleCorrect
                                 if (_isCancel) //若取消
                                 {
                                     //清空未完成
-                                    OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, (uint)AbortStatus.User);
+                                    OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, (uint)AbortStatus.User);
                                     //清空没有完成的步骤
                                     ClearAllSteps();
                                     return;
                                 }
+                                //如果失败退出
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCorrect] != StepResultOk)
+                                {
+                                    OnCurrentEndStepEvent(sender, currentStep,
+                                                  _captureAnalyseConfig.CaptureAnalyseResult[
+                                                      StepsType.BlueCorrect]);
+                                    //清空没有完成的步骤
+                                    ClearAllSteps();
+                                    break;
+                                }
                                 if (!yFlag)
                                 {
                                     //保存蓝色色坐标
-                                    uint result = SaveXYZAndArea(LedColorType.B, FilterWheelType.Y);
+                                    uint result = SaveXYZAndArea(LEDColorType.Blue, FilterWheelType.Y);
                                     if (result != StepResultOk)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, result);
                                         //清空没有完成的步骤
                                         ClearAllSteps();
                                         return;
@@ -854,18 +898,17 @@ namespace Nova.Correct.ModuleCorrect
                                 if (_isCancel) //若取消
                                 {
                                     //清空未完成
-                                    OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, (uint)AbortStatus.User);
+                                    OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, (uint)AbortStatus.User);
                                     //清空没有完成的步骤
                                     ClearAllSteps();
                                     return;
                                 }
-                                // In XYZY mode the analysis result is checked only after Z, once X
-                                // and Y may already be saved.
-                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.CM_BLUEWEIGHTED] != StepResultOk)
+                                // Each filter checks the step result before its values are saved.
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCorrect] != StepResultOk)
                                 {
                                     OnCurrentEndStepEvent(sender, currentStep,
                                                   _captureAnalyseConfig.CaptureAnalyseResult[
-                                                      StepsType.CM_BLUEWEIGHTED]);
+                                                      StepsType.BlueCorrect]);
                                     //清空没有完成的步骤
                                     ClearAllSteps();
                                     break;
@@ -874,16 +917,22 @@ namespace Nova.Correct.ModuleCorrect
                                 if (!zFlag)
                                 {
                                     //保存蓝色色坐标
-                                    uint result = SaveXYZAndArea(LedColorType.B, FilterWheelType.Z);
+                                    uint result = SaveXYZAndArea(LEDColorType.Blue, FilterWheelType.Z);
                                     if (result != StepResultOk)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, result);
                                         //清空没有完成的步骤
                                         ClearAllSteps();
                                         return;
                                     }
                                     zFlag = true;
                                 }
+                            }
+                            // All three filters are saved: the blue step ends.
+                            if (xFlag && yFlag && zFlag)
+                            {
+                                OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, StepResultOk);
+                                break;
                             }
                         }
                         else
@@ -901,32 +950,32 @@ namespace Nova.Correct.ModuleCorrect
                                 if (_isCancel) //若取消
                                 {
                                     //清空未完成
-                                    OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, (uint)AbortStatus.User);
+                                    OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, (uint)AbortStatus.User);
                                     //清空没有完成的步骤
                                     ClearAllSteps();
                                     return;
                                 }
-                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.CM_BLUEWEIGHTED] != StepResultOk)
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCorrect] != StepResultOk)
                                 {
                                     OnCurrentEndStepEvent(sender, currentStep,
                                                   _captureAnalyseConfig.CaptureAnalyseResult[
-                                                      StepsType.CM_BLUEWEIGHTED]);
+                                                      StepsType.BlueCorrect]);
                                     //清空没有完成的步骤
                                     ClearAllSteps();
                                     break;
                                 }
                                 //保存蓝色色坐标
-                                uint result = SaveXYZAndArea(LedColorType.B, FilterWheelType.Y);
+                                uint result = SaveXYZAndArea(LEDColorType.Blue, FilterWheelType.Y);
                                 if (result != StepResultOk)
                                 {
-                                    OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, result);
+                                    OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, result);
                                     //清空没有完成的步骤
                                     ClearAllSteps();
                                     return;
                                 }
                                 // This is the only success report for the blue step on the
                                 // external path.
-                                OnCurrentEndStepEvent(sender, StepsType.CM_BLUEWEIGHTED, StepResultOk);
+                                OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, StepResultOk);
                                 break;
                             }
                         }

@@ -22,6 +22,8 @@ using Nova.Correct.Log;
 using Nova.Correct.Analyse;
 using Nova.Correct.CoefDataManage.Model;
 using Nova.Database.CoefsAccessor;
+using Nova.Correct.Base;
+using CorrectModeType = Nova.Correct.Application.CorrectModeType;
 
 namespace Nova.Correct.ModuleCorrect
 {
@@ -44,8 +46,8 @@ namespace Nova.Correct.ModuleCorrect
                 // before any job starts; otherwise pictures and counts from an earlier run would
                 // feed into this one.
                 SingleColorManage.CurrentNum.Clear();
-                CalibrationCapture.ReCaptureList.Clear();
-                CalibrationCapture.LastTwoPictureList.Clear();
+                QSICalibrationCapture.ReCaptureList.Clear();
+                QSICalibrationCapture.LastTwoPictureList.Clear();
                 // Set before any job is created so each job created below sees the same limit.
                 SingleColorManage.AllowedNum = 2;
                 // The sender must be a StepInfo whose StepValue maps onto StepsType; any other
@@ -67,13 +69,13 @@ namespace Nova.Correct.ModuleCorrect
                 InitCalibration();
                 // Each colour runs only when it is listed in the config; an empty list starts
                 // nothing and the wait loop then ends on its first pass.
-                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                 {
                     // The old instance is handed to the factory, so the returned job may be the
                     // same object as in an earlier run and may still hold handlers from that run.
                     _redSingleColorManage = FactorySingleColorManage(_redSingleColorManage, 
-                                                                     LedColorType.Red, 
-                                                                     FilterWheelType.NONE);
+                                                                     LEDColorType.Red, 
+                                                                     FilterWheelType.None);
                     if (_redSingleColorManage != null)
                     {
                         // Removing each handler before adding it leaves exactly one subscription
@@ -90,14 +92,14 @@ namespace Nova.Correct.ModuleCorrect
                         // taken as this run's completion; the result handler is expected to set it
                         // again.
                         _redManualResetEvent.Reset();
-                        OnCurrentStartStepEvent(sender, StepsType.RedCaptureAnalyse);
+                        OnCurrentStartStepEvent(sender, StepsType.RedCorrect);
                         // The current pause state is passed in so a job started while paused does
                         // not begin capturing at once.
                         if (!_redSingleColorManage.Start(_isPause))
                         {
                             // A failed start ends the whole run: colours already started are not
                             // waited for, and ClearAllSteps drops the steps still queued.
-                            OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                            OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                 ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
                             ClearAllSteps();
                             return;
@@ -114,11 +116,11 @@ namespace Nova.Correct.ModuleCorrect
                 }
                 // Green follows red, so once red has been started, a failure here still ends the
                 // run with red's job already running.
-                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                 {
                     _greenSingleColorManage = FactorySingleColorManage(_greenSingleColorManage,
-                                                                       LedColorType.Green,
-                                                                       FilterWheelType.NONE);
+                                                                       LEDColorType.Green,
+                                                                       FilterWheelType.None);
                     if (_greenSingleColorManage != null)
                     {
                         _greenSingleColorManage.SingleColorResultEvent -= _greenSingleColorManage_SingleColorResultEvent;
@@ -128,10 +130,10 @@ namespace Nova.Correct.ModuleCorrect
                         _greenSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
                         _greenSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
                         _greenManualResetEvent.Reset();
-                        OnCurrentStartStepEvent(sender, StepsType.GreenCaptureAnalyse);
+                        OnCurrentStartStepEvent(sender, StepsType.GreenCorrect);
                         if (!_greenSingleColorManage.Start(_isPause))
                         {
-                            OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                            OnCurrentEndStepEvent(sender, StepsType.GreenCorrect,
                                 ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
                             ClearAllSteps();
                             return;
@@ -139,16 +141,16 @@ namespace Nova.Correct.ModuleCorrect
                     }
                     else
                     {
-                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
                         ClearAllSteps();
                         return;
                     }
                 }
-                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                 {
                     _blueSingleColorManage = FactorySingleColorManage(_blueSingleColorManage,
-                                                                      LedColorType.Blue,
-                                                                      FilterWheelType.NONE);
+                                                                      LEDColorType.Blue,
+                                                                      FilterWheelType.None);
                     if (_blueSingleColorManage != null)
                     {
                         _blueSingleColorManage.SingleColorResultEvent -= _blueSingleColorManage_SingleColorResultEvent;
@@ -158,10 +160,10 @@ namespace Nova.Correct.ModuleCorrect
                         _blueSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
                         _blueSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
                         _blueManualResetEvent.Reset();
-                        OnCurrentStartStepEvent(sender, StepsType.BlueCaptureAnalyse);
+                        OnCurrentStartStepEvent(sender, StepsType.BlueCorrect);
                         if (!_blueSingleColorManage.Start(_isPause))
                         {
-                            OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                            OnCurrentEndStepEvent(sender, StepsType.BlueCorrect,
                                 ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
                             ClearAllSteps();
                             return;
@@ -169,7 +171,7 @@ namespace Nova.Correct.ModuleCorrect
                     }
                     else
                     {
-                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
                         ClearAllSteps();
                         return;
                     }
@@ -196,7 +198,7 @@ namespace Nova.Correct.ModuleCorrect
                         continue;
                     }
 
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                     {
                         // A ManualResetEvent stays signalled until reset, so after a colour
                         // finishes this wait returns at once on every later pass. Each wait that
@@ -207,10 +209,10 @@ namespace Nova.Correct.ModuleCorrect
                         {
                             // The first signal reports success for the colour; on later passes the
                             // same signal, still set, is used to release the finished job.
-                            if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                            if (!tempResult.ContainsKey(StepsType.RedCorrect))
                             {
-                                tempResult.Add(StepsType.RedCaptureAnalyse, true);
-                                OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, ErrorCode.SUCCESS);
+                                tempResult.Add(StepsType.RedCorrect, true);
+                                OnCurrentEndStepEvent(sender, StepsType.RedCorrect, ErrorCode.SUCCESS);
                             }
                             else
                             {
@@ -228,9 +230,9 @@ namespace Nova.Correct.ModuleCorrect
                             // a cancel end event only if its success was not yet reported.
                             if (_isCancel)
                             {
-                                if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                if (!tempResult.ContainsKey(StepsType.RedCorrect))
                                 {
-                                    OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                         ErrorCode.CURRENT_CANCEL_MANUAL);
                                 }
                                 ClearAllSteps();
@@ -239,12 +241,12 @@ namespace Nova.Correct.ModuleCorrect
                             // The signal only means the job stopped; the job's real outcome is
                             // read from the config's result table, which must hold an entry for
                             // this step, or the lookup throws.
-                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCaptureAnalyse] !=
+                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] !=
                                 ErrorCode.SUCCESS)
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                                       _captureAnalyseConfig.CaptureAnalyseResult[
-                                                          StepsType.RedCaptureAnalyse]);
+                                                          StepsType.RedCorrect]);
                                 ClearAllSteps();
                                 // Unlike the cancel and save paths, this leaves the loop instead
                                 // of returning, so DisposeSingleManage below still runs when no
@@ -257,10 +259,10 @@ namespace Nova.Correct.ModuleCorrect
                             {
                                 // A failed save ends the run at once with the save's own error
                                 // code against the colour step.
-                                uint result = SaveRgbAndArea(LedColorType.Red);
+                                uint result = SaveRgbAndArea(LEDColorType.Red);
                                 if (result != ErrorCode.SUCCESS)
                                 {
-                                    OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, result);
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCorrect, result);
                                     ClearAllSteps();
                                     return;
                                 }
@@ -268,14 +270,14 @@ namespace Nova.Correct.ModuleCorrect
                             }
                         }
                     }
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                     {
                         if (_greenManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                         {
-                            if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                            if (!tempResult.ContainsKey(StepsType.GreenCorrect))
                             {
-                                tempResult.Add(StepsType.GreenCaptureAnalyse, true);
-                                OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, ErrorCode.SUCCESS);
+                                tempResult.Add(StepsType.GreenCorrect, true);
+                                OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, ErrorCode.SUCCESS);
                             }
                             else
                             {
@@ -288,31 +290,31 @@ namespace Nova.Correct.ModuleCorrect
                             }
                             if (_isCancel)
                             {
-                                if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                if (!tempResult.ContainsKey(StepsType.GreenCorrect))
                                 {
-                                    OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                    OnCurrentEndStepEvent(sender, StepsType.GreenCorrect,
                                         ErrorCode.CURRENT_CANCEL_MANUAL);
                                 }
                                 ClearAllSteps();
                                 return;
                             }
-                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCaptureAnalyse] !=
+                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCorrect] !=
                                 ErrorCode.SUCCESS)
                             {
                                 // This failure is reported against the overall step, with green's
                                 // result code.
                                 OnCurrentEndStepEvent(sender, stepsType,
                                                       _captureAnalyseConfig.CaptureAnalyseResult[
-                                                          StepsType.GreenCaptureAnalyse]);
+                                                          StepsType.GreenCorrect]);
                                 ClearAllSteps();
                                 break;
                             }
                             if (!isSaveRgbAndAreaGreen)
                             {
-                                uint result = SaveRgbAndArea(LedColorType.Green);
+                                uint result = SaveRgbAndArea(LEDColorType.Green);
                                 if (result != ErrorCode.SUCCESS)
                                 {
-                                    OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, result);
+                                    OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, result);
                                     ClearAllSteps();
                                     return;
                                 }
@@ -321,14 +323,14 @@ namespace Nova.Correct.ModuleCorrect
                         }
                     }
 
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                     {
                         if (_blueManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                         {
-                            if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                            if (!tempResult.ContainsKey(StepsType.BlueCorrect))
                             {
-                                tempResult.Add(StepsType.BlueCaptureAnalyse, true);
-                                OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, ErrorCode.SUCCESS);
+                                tempResult.Add(StepsType.BlueCorrect, true);
+                                OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, ErrorCode.SUCCESS);
                             }
                             else
                             {
@@ -341,29 +343,29 @@ namespace Nova.Correct.ModuleCorrect
                             }
                             if (_isCancel)
                             {
-                                if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                if (!tempResult.ContainsKey(StepsType.BlueCorrect))
                                 {
-                                    OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                    OnCurrentEndStepEvent(sender, StepsType.BlueCorrect,
                                         ErrorCode.CURRENT_CANCEL_MANUAL);
                                 }
                                 ClearAllSteps();
                                 return;
                             }
-                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCaptureAnalyse] !=
+                            if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCorrect] !=
                                 ErrorCode.SUCCESS)
                             {
                                 OnCurrentEndStepEvent(sender, stepsType,
                                                       _captureAnalyseConfig.CaptureAnalyseResult[
-                                                          StepsType.BlueCaptureAnalyse]);
+                                                          StepsType.BlueCorrect]);
                                 ClearAllSteps();
                                 break;
                             }
                             if (!isSaveRgbAndAreaBlue)
                             {
-                                uint result = SaveRgbAndArea(LedColorType.Blue);
+                                uint result = SaveRgbAndArea(LEDColorType.Blue);
                                 if (result != ErrorCode.SUCCESS)
                                 {
-                                    OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, result);
+                                    OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, result);
                                     ClearAllSteps();
                                     return;
                                 }
@@ -375,23 +377,23 @@ namespace Nova.Correct.ModuleCorrect
                     // Recomputed from scratch on every pass; a colour that is not configured never
                     // blocks completion.
                     bool isSingleColorAnalyseComplete = true;
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                     {
-                        if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                        if (!tempResult.ContainsKey(StepsType.RedCorrect))
                         {
                             isSingleColorAnalyseComplete = false;
                         }
                     }
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                     {
-                        if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                        if (!tempResult.ContainsKey(StepsType.GreenCorrect))
                         {
                             isSingleColorAnalyseComplete = false;
                         }
                     }
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                     {
-                        if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                        if (!tempResult.ContainsKey(StepsType.BlueCorrect))
                         {
                             isSingleColorAnalyseComplete = false;
                         }
@@ -430,10 +432,10 @@ namespace Nova.Correct.ModuleCorrect
                 InitCalibration();
                 // In this path the first job of each colour uses the Y filter position; its data
                 // is saved as XYZ data for that filter.
-                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                 {
                     _redSingleColorManage = FactorySingleColorManage(_redSingleColorManage, 
-                                                                     LedColorType.Red, 
+                                                                     LEDColorType.Red, 
                                                                      FilterWheelType.Y);
                     if (_redSingleColorManage != null)
                     {
@@ -444,10 +446,10 @@ namespace Nova.Correct.ModuleCorrect
                         _redSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
                         _redSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
                         _redManualResetEvent.Reset();
-                        OnCurrentStartStepEvent(sender, StepsType.RedCaptureAnalyse);
+                        OnCurrentStartStepEvent(sender, StepsType.RedCorrect);
                         if (!_redSingleColorManage.Start(_isPause))
                         {
-                            OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                            OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                 ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
                             ClearAllSteps();
                             return;
@@ -460,10 +462,10 @@ namespace Nova.Correct.ModuleCorrect
                         return;
                     }
                 }
-                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                 {
                     _greenSingleColorManage = FactorySingleColorManage(_greenSingleColorManage,
-                                                                       LedColorType.Green,
+                                                                       LEDColorType.Green,
                                                                        FilterWheelType.Y);
                     if (_greenSingleColorManage != null)
                     {
@@ -474,10 +476,10 @@ namespace Nova.Correct.ModuleCorrect
                         _greenSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
                         _greenSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
                         _greenManualResetEvent.Reset();
-                        OnCurrentStartStepEvent(sender, StepsType.GreenCaptureAnalyse);
+                        OnCurrentStartStepEvent(sender, StepsType.GreenCorrect);
                         if (!_greenSingleColorManage.Start(_isPause))
                         {
-                            OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                            OnCurrentEndStepEvent(sender, StepsType.GreenCorrect,
                                 ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
                             ClearAllSteps();
                             return;
@@ -485,15 +487,15 @@ namespace Nova.Correct.ModuleCorrect
                     }
                     else
                     {
-                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
                         ClearAllSteps();
                         return;
                     }
                 }
-                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                 {
                     _blueSingleColorManage = FactorySingleColorManage(_blueSingleColorManage,
-                                                                      LedColorType.Blue,
+                                                                      LEDColorType.Blue,
                                                                       FilterWheelType.Y);
                     if (_blueSingleColorManage != null)
                     {
@@ -504,10 +506,10 @@ namespace Nova.Correct.ModuleCorrect
                         _blueSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
                         _blueSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
                         _blueManualResetEvent.Reset();
-                        OnCurrentStartStepEvent(sender, StepsType.BlueCaptureAnalyse);
+                        OnCurrentStartStepEvent(sender, StepsType.BlueCorrect);
                         if (!_blueSingleColorManage.Start(_isPause))
                         {
-                            OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                            OnCurrentEndStepEvent(sender, StepsType.BlueCorrect,
                                 ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
                             ClearAllSteps();
                             return;
@@ -515,21 +517,21 @@ namespace Nova.Correct.ModuleCorrect
                     }
                     else
                     {
-                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
                         ClearAllSteps();
                         return;
                     }
                 }
                 // Spectrophotometer mode adds an X and a Z job for each configured colour, all
                 // started before any waiting, so up to nine jobs can be running at once.
-                if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.SPECTROPHOTOMETER)
+                if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.Xyz)
                 {
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                     {
                         // The X and Z jobs are kept in their own fields and have their own events,
                         // so each filter position is awaited and released on its own.
                         _redXSingleColorManage = FactorySingleColorManage(_redXSingleColorManage, 
-                                                                          LedColorType.Red, 
+                                                                          LEDColorType.Red, 
                                                                           FilterWheelType.X);
                         if (_redXSingleColorManage != null)
                         {
@@ -544,10 +546,10 @@ namespace Nova.Correct.ModuleCorrect
                             _redXManualResetEvent.Reset();
                             // The colour's start event is raised once for each filter job, so a
                             // configured colour gets up to three start events in this mode.
-                            OnCurrentStartStepEvent(sender, StepsType.RedCaptureAnalyse);
+                            OnCurrentStartStepEvent(sender, StepsType.RedCorrect);
                             if (!_redXSingleColorManage.Start(_isPause))
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                     ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
                                 ClearAllSteps();
                                 return;
@@ -562,10 +564,10 @@ namespace Nova.Correct.ModuleCorrect
                             return;
                         }
                     }
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                     {
                         _greenXSingleColorManage = FactorySingleColorManage(_greenXSingleColorManage,
-                                                                            LedColorType.Green,
+                                                                            LEDColorType.Green,
                                                                             FilterWheelType.X);
                         if (_greenXSingleColorManage != null)
                         {
@@ -576,10 +578,10 @@ namespace Nova.Correct.ModuleCorrect
                             _greenXSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
                             _greenXSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
                             _greenXManualResetEvent.Reset();
-                            OnCurrentStartStepEvent(sender, StepsType.GreenCaptureAnalyse);
+                            OnCurrentStartStepEvent(sender, StepsType.GreenCorrect);
                             if (!_greenXSingleColorManage.Start(_isPause))
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                OnCurrentEndStepEvent(sender, StepsType.GreenCorrect,
                                     ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
                                 ClearAllSteps();
                                 return;
@@ -587,15 +589,15 @@ namespace Nova.Correct.ModuleCorrect
                         }
                         else
                         {
-                            OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                            OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
                             ClearAllSteps();
                             return;
                         }
                     }
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                     {
                         _blueXSingleColorManage = FactorySingleColorManage(_blueXSingleColorManage,
-                                                                           LedColorType.Blue,
+                                                                           LEDColorType.Blue,
                                                                            FilterWheelType.X);
                         if (_blueXSingleColorManage != null)
                         {
@@ -606,10 +608,10 @@ namespace Nova.Correct.ModuleCorrect
                             _blueXSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
                             _blueXSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
                             _blueXManualResetEvent.Reset();
-                            OnCurrentStartStepEvent(sender, StepsType.BlueCaptureAnalyse);
+                            OnCurrentStartStepEvent(sender, StepsType.BlueCorrect);
                             if (!_blueXSingleColorManage.Start(_isPause))
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                OnCurrentEndStepEvent(sender, StepsType.BlueCorrect,
                                     ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
                                 ClearAllSteps();
                                 return;
@@ -617,7 +619,7 @@ namespace Nova.Correct.ModuleCorrect
                         }
                         else
                         {
-                            OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                            OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
                             ClearAllSteps();
                             return;
                         }
@@ -625,10 +627,10 @@ namespace Nova.Correct.ModuleCorrect
                     // Z jobs are started last; in this mode only a Z signal records a colour as
                     // finished, so the loop cannot end until every configured colour's Z job has
                     // signalled.
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                     {
                         _redZSingleColorManage = FactorySingleColorManage(_redZSingleColorManage,
-                                                                          LedColorType.Red,
+                                                                          LEDColorType.Red,
                                                                           FilterWheelType.Z);
                         if (_redZSingleColorManage != null)
                         {
@@ -639,10 +641,10 @@ namespace Nova.Correct.ModuleCorrect
                             _redZSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
                             _redZSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
                             _redZManualResetEvent.Reset();
-                            OnCurrentStartStepEvent(sender, StepsType.RedCaptureAnalyse);
+                            OnCurrentStartStepEvent(sender, StepsType.RedCorrect);
                             if (!_redZSingleColorManage.Start(_isPause))
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                     ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
                                 ClearAllSteps();
                                 return;
@@ -656,10 +658,10 @@ namespace Nova.Correct.ModuleCorrect
                             return;
                         }
                     }
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                     {
                         _greenZSingleColorManage = FactorySingleColorManage(_greenZSingleColorManage,
-                                                                            LedColorType.Green,
+                                                                            LEDColorType.Green,
                                                                             FilterWheelType.Z);
                         if (_greenZSingleColorManage != null)
                         {
@@ -670,10 +672,10 @@ namespace Nova.Correct.ModuleCorrect
                             _greenZSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
                             _greenZSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
                             _greenZManualResetEvent.Reset();
-                            OnCurrentStartStepEvent(sender, StepsType.GreenCaptureAnalyse);
+                            OnCurrentStartStepEvent(sender, StepsType.GreenCorrect);
                             if (!_greenZSingleColorManage.Start(_isPause))
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                OnCurrentEndStepEvent(sender, StepsType.GreenCorrect,
                                     ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
                                 ClearAllSteps();
                                 return;
@@ -681,15 +683,15 @@ namespace Nova.Correct.ModuleCorrect
                         }
                         else
                         {
-                            OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                            OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
                             ClearAllSteps();
                             return;
                         }
                     }
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                     {
                         _blueZSingleColorManage = FactorySingleColorManage(_blueZSingleColorManage,
-                                                                           LedColorType.Blue,
+                                                                           LEDColorType.Blue,
                                                                            FilterWheelType.Z);
                         if (_blueZSingleColorManage != null)
                         {
@@ -700,10 +702,10 @@ namespace Nova.Correct.ModuleCorrect
                             _blueZSingleColorManage.LocationPointRectEvent += singleColorManage_LocationPointRectEvent;
                             _blueZSingleColorManage.ProcessStepInfoEvent += SingleColorManage_ProcessStepInfoEvent;
                             _blueZManualResetEvent.Reset();
-                            OnCurrentStartStepEvent(sender, StepsType.BlueCaptureAnalyse);
+                            OnCurrentStartStepEvent(sender, StepsType.BlueCorrect);
                             if (!_blueZSingleColorManage.Start(_isPause))
                             {
-                                OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                OnCurrentEndStepEvent(sender, StepsType.BlueCorrect,
                                     ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR);//创建采集分析失败
                                 ClearAllSteps();
                                 return;
@@ -711,7 +713,7 @@ namespace Nova.Correct.ModuleCorrect
                         }
                         else
                         {
-                            OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
+                            OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR);
                             ClearAllSteps();
                             return;
                         }
@@ -737,9 +739,9 @@ namespace Nova.Correct.ModuleCorrect
 
                     // Checked on each pass against the current mode, not the mode at start time;
                     // the jobs above were created for the mode seen at start.
-                    if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.SPECTROPHOTOMETER)
+                    if (_zoneCorrectInfo.CorrectModeType == CorrectModeType.Xyz)
                     {
-                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                         {
                             // Y and X signals add nothing to tempResult in this mode and report no
                             // success, so they never count toward completion.
@@ -748,7 +750,7 @@ namespace Nova.Correct.ModuleCorrect
                                 // The Y job is released only once the same colour's Z job has
                                 // finished and recorded the colour, since until then tempResult
                                 // has no entry for it.
-                                if (tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                if (tempResult.ContainsKey(StepsType.RedCorrect))
                                 {
                                     if (_redSingleColorManage != null)
                                     {
@@ -761,9 +763,9 @@ namespace Nova.Correct.ModuleCorrect
                                 // colour only when Z has not yet recorded it.
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                    if (!tempResult.ContainsKey(StepsType.RedCorrect))
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
                                     }
                                     ClearAllSteps();
@@ -775,10 +777,10 @@ namespace Nova.Correct.ModuleCorrect
                                 {
                                     // A failed Y save ends the whole run, even if X and Z are
                                     // still running.
-                                    uint result = SaveXYZAndArea(LedColorType.Red, FilterWheelType.Y);
+                                    uint result = SaveXYZAndArea(LEDColorType.Red, FilterWheelType.Y);
                                     if (result != ErrorCode.SUCCESS)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCorrect, result);
                                         ClearAllSteps();
                                         return;
                                     }
@@ -786,11 +788,11 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                             }
                         }
-                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                         {
                             if (_greenManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                if (tempResult.ContainsKey(StepsType.GreenCorrect))
                                 {
                                     if (_greenSingleColorManage != null)
                                     {
@@ -801,9 +803,9 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                    if (!tempResult.ContainsKey(StepsType.GreenCorrect))
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
                                     }
                                     ClearAllSteps();
@@ -811,10 +813,10 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (!isSaveRgbAndAreaGreen)
                                 {
-                                    uint result = SaveXYZAndArea(LedColorType.Green, FilterWheelType.Y);
+                                    uint result = SaveXYZAndArea(LEDColorType.Green, FilterWheelType.Y);
                                     if (result != ErrorCode.SUCCESS)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, result);
                                         ClearAllSteps();
                                         return;
                                     }
@@ -822,11 +824,11 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                             }
                         }
-                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                         {
                             if (_blueManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                if (tempResult.ContainsKey(StepsType.BlueCorrect))
                                 {
                                     if (_blueSingleColorManage != null)
                                     {
@@ -837,9 +839,9 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                    if (!tempResult.ContainsKey(StepsType.BlueCorrect))
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
                                     }
                                     ClearAllSteps();
@@ -847,10 +849,10 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (!isSaveRgbAndAreaBlue)
                                 {
-                                    uint result = SaveXYZAndArea(LedColorType.Blue, FilterWheelType.Y);
+                                    uint result = SaveXYZAndArea(LEDColorType.Blue, FilterWheelType.Y);
                                     if (result != ErrorCode.SUCCESS)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, result);
                                         ClearAllSteps();
                                         return;
                                     }
@@ -861,13 +863,13 @@ namespace Nova.Correct.ModuleCorrect
                         // The X waits come after all Y waits in each pass, so a pass in this mode
                         // can block for up to nine timeouts: three colours times three filter
                         // positions.
-                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                         {
                             if (_redXManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
                                 // As with Y, the X job is kept until the Z job of the same colour
                                 // has recorded the colour.
-                                if (tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                if (tempResult.ContainsKey(StepsType.RedCorrect))
                                 {
                                     if (_redXSingleColorManage != null)
                                     {
@@ -878,9 +880,9 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                    if (!tempResult.ContainsKey(StepsType.RedCorrect))
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
                                     }
                                     ClearAllSteps();
@@ -890,10 +892,10 @@ namespace Nova.Correct.ModuleCorrect
                                 // Y and Z data of the same colour.
                                 if (!isSaveXyzAndAreaRedX)
                                 {
-                                    uint result = SaveXYZAndArea(LedColorType.Red, FilterWheelType.X);
+                                    uint result = SaveXYZAndArea(LEDColorType.Red, FilterWheelType.X);
                                     if (result != ErrorCode.SUCCESS)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCorrect, result);
                                         ClearAllSteps();
                                         return;
                                     }
@@ -901,11 +903,11 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                             }
                         }
-                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                         {
                             if (_greenXManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                if (tempResult.ContainsKey(StepsType.GreenCorrect))
                                 {
                                     if (_greenXSingleColorManage != null)
                                     {
@@ -916,9 +918,9 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                    if (!tempResult.ContainsKey(StepsType.GreenCorrect))
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
                                     }
                                     ClearAllSteps();
@@ -926,10 +928,10 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (!isSaveXyzAndAreaGreenX)
                                 {
-                                    uint result = SaveXYZAndArea(LedColorType.Green, FilterWheelType.X);
+                                    uint result = SaveXYZAndArea(LEDColorType.Green, FilterWheelType.X);
                                     if (result != ErrorCode.SUCCESS)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, result);
                                         ClearAllSteps();
                                         return;
                                     }
@@ -937,11 +939,11 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                             }
                         }
-                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                         {
                             if (_blueXManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                if (tempResult.ContainsKey(StepsType.BlueCorrect))
                                 {
                                     if (_blueXSingleColorManage != null)
                                     {
@@ -952,9 +954,9 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                    if (!tempResult.ContainsKey(StepsType.BlueCorrect))
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
                                     }
                                     ClearAllSteps();
@@ -962,10 +964,10 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (!isSaveXyzAndAreaBlueX)
                                 {
-                                    uint result = SaveXYZAndArea(LedColorType.Blue, FilterWheelType.X);
+                                    uint result = SaveXYZAndArea(LEDColorType.Blue, FilterWheelType.X);
                                     if (result != ErrorCode.SUCCESS)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, result);
                                         ClearAllSteps();
                                         return;
                                     }
@@ -975,17 +977,17 @@ namespace Nova.Correct.ModuleCorrect
                         }
                         // Only the Z signal adds the colour to tempResult and reports its success,
                         // so a colour whose Y or X job never signals can still be marked done.
-                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                         {
                             if (_redZManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
                                 // Because Z runs last in a pass, the Y and X jobs of this colour
                                 // are released on a later pass, when their still-set events find
                                 // the colour already recorded.
-                                if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                if (!tempResult.ContainsKey(StepsType.RedCorrect))
                                 {
-                                    tempResult.Add(StepsType.RedCaptureAnalyse, true);
-                                    OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, ErrorCode.SUCCESS);
+                                    tempResult.Add(StepsType.RedCorrect, true);
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCorrect, ErrorCode.SUCCESS);
                                 }
                                 else
                                 {
@@ -998,9 +1000,9 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                    if (!tempResult.ContainsKey(StepsType.RedCorrect))
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
                                     }
                                     ClearAllSteps();
@@ -1008,12 +1010,12 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 // The result table has one entry per colour step, shared by the Y,
                                 // X and Z jobs of that colour; it is read only after the Z signal.
-                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCaptureAnalyse] !=
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] !=
                                     ErrorCode.SUCCESS)
                                 {
-                                    OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                                           _captureAnalyseConfig.CaptureAnalyseResult[
-                                                              StepsType.RedCaptureAnalyse]);
+                                                              StepsType.RedCorrect]);
                                     ClearAllSteps();
                                     // Leaves the loop so DisposeSingleManage can still run for all
                                     // filter jobs when no cancel is pending.
@@ -1023,10 +1025,10 @@ namespace Nova.Correct.ModuleCorrect
                                 // colour's step carrying the save error.
                                 if (!isSaveXyzAndAreaRedZ)
                                 {
-                                    uint result = SaveXYZAndArea(LedColorType.Red, FilterWheelType.Z);
+                                    uint result = SaveXYZAndArea(LEDColorType.Red, FilterWheelType.Z);
                                     if (result != ErrorCode.SUCCESS)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCorrect, result);
                                         ClearAllSteps();
                                         return;
                                     }
@@ -1034,14 +1036,14 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                             }
                         }
-                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                         {
                             if (_greenZManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                if (!tempResult.ContainsKey(StepsType.GreenCorrect))
                                 {
-                                    tempResult.Add(StepsType.GreenCaptureAnalyse, true);
-                                    OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, ErrorCode.SUCCESS);
+                                    tempResult.Add(StepsType.GreenCorrect, true);
+                                    OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, ErrorCode.SUCCESS);
                                 }
                                 else
                                 {
@@ -1054,31 +1056,31 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                    if (!tempResult.ContainsKey(StepsType.GreenCorrect))
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
                                     }
                                     ClearAllSteps();
                                     return;
                                 }
-                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCaptureAnalyse] !=
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCorrect] !=
                                     ErrorCode.SUCCESS)
                                 {
                                     // This failure is reported against the overall step, with
                                     // green's result code.
                                     OnCurrentEndStepEvent(sender, stepsType,
                                                           _captureAnalyseConfig.CaptureAnalyseResult[
-                                                              StepsType.GreenCaptureAnalyse]);
+                                                              StepsType.GreenCorrect]);
                                     ClearAllSteps();
                                     break;
                                 }
                                 if (!isSaveXyzAndAreaGreenZ)
                                 {
-                                    uint result = SaveXYZAndArea(LedColorType.Green, FilterWheelType.Z);
+                                    uint result = SaveXYZAndArea(LEDColorType.Green, FilterWheelType.Z);
                                     if (result != ErrorCode.SUCCESS)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, result);
                                         ClearAllSteps();
                                         return;
                                     }
@@ -1086,14 +1088,14 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                             }
                         }
-                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                         {
                             if (_blueZManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                if (!tempResult.ContainsKey(StepsType.BlueCorrect))
                                 {
-                                    tempResult.Add(StepsType.BlueCaptureAnalyse, true);
-                                    OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, ErrorCode.SUCCESS);
+                                    tempResult.Add(StepsType.BlueCorrect, true);
+                                    OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, ErrorCode.SUCCESS);
                                 }
                                 else
                                 {
@@ -1106,29 +1108,29 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                    if (!tempResult.ContainsKey(StepsType.BlueCorrect))
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
                                     }
                                     ClearAllSteps();
                                     return;
                                 }
-                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCaptureAnalyse] !=
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCorrect] !=
                                     ErrorCode.SUCCESS)
                                 {
                                     OnCurrentEndStepEvent(sender, stepsType,
                                                           _captureAnalyseConfig.CaptureAnalyseResult[
-                                                              StepsType.BlueCaptureAnalyse]);
+                                                              StepsType.BlueCorrect]);
                                     ClearAllSteps();
                                     break;
                                 }
                                 if (!isSaveXyzAndAreaBlueZ)
                                 {
-                                    uint result = SaveXYZAndArea(LedColorType.Blue, FilterWheelType.Z);
+                                    uint result = SaveXYZAndArea(LEDColorType.Blue, FilterWheelType.Z);
                                     if (result != ErrorCode.SUCCESS)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, result);
                                         ClearAllSteps();
                                         return;
                                     }
@@ -1142,16 +1144,16 @@ namespace Nova.Correct.ModuleCorrect
                         // Outside spectrophotometer mode only the Y jobs exist, and each colour
                         // follows the same report, result check and save order as the digital
                         // camera path, but saves XYZ data for the Y filter.
-                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                         {
                             if (_redManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
                                 // Here the Y signal records the colour and reports its success,
                                 // because no Z job was started.
-                                if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                if (!tempResult.ContainsKey(StepsType.RedCorrect))
                                 {
-                                    tempResult.Add(StepsType.RedCaptureAnalyse, true);
-                                    OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, ErrorCode.SUCCESS);
+                                    tempResult.Add(StepsType.RedCorrect, true);
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCorrect, ErrorCode.SUCCESS);
                                 }
                                 else
                                 {
@@ -1164,30 +1166,30 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                                    if (!tempResult.ContainsKey(StepsType.RedCorrect))
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
                                     }
                                     ClearAllSteps();
                                     return;
                                 }
-                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCaptureAnalyse] !=
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] !=
                                     ErrorCode.SUCCESS)
                                 {
-                                    OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse,
+                                    OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                                           _captureAnalyseConfig.CaptureAnalyseResult[
-                                                              StepsType.RedCaptureAnalyse]);
+                                                              StepsType.RedCorrect]);
                                     ClearAllSteps();
                                     break;
                                 }
                                 // The flag named for RGB guards the Y-filter XYZ save here.
                                 if (!isSaveRgbAndAreaRed)
                                 {
-                                    uint result = SaveXYZAndArea(LedColorType.Red, FilterWheelType.Y);
+                                    uint result = SaveXYZAndArea(LEDColorType.Red, FilterWheelType.Y);
                                     if (result != ErrorCode.SUCCESS)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.RedCaptureAnalyse, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.RedCorrect, result);
                                         ClearAllSteps();
                                         return;
                                     }
@@ -1195,14 +1197,14 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                             }
                         }
-                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                         {
                             if (_greenManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                if (!tempResult.ContainsKey(StepsType.GreenCorrect))
                                 {
-                                    tempResult.Add(StepsType.GreenCaptureAnalyse, true);
-                                    OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, ErrorCode.SUCCESS);
+                                    tempResult.Add(StepsType.GreenCorrect, true);
+                                    OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, ErrorCode.SUCCESS);
                                 }
                                 else
                                 {
@@ -1215,29 +1217,29 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                                    if (!tempResult.ContainsKey(StepsType.GreenCorrect))
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse,
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
                                     }
                                     ClearAllSteps();
                                     return;
                                 }
-                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCaptureAnalyse] !=
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCorrect] !=
                                     ErrorCode.SUCCESS)
                                 {
                                     OnCurrentEndStepEvent(sender, stepsType,
                                                           _captureAnalyseConfig.CaptureAnalyseResult[
-                                                              StepsType.GreenCaptureAnalyse]);
+                                                              StepsType.GreenCorrect]);
                                     ClearAllSteps();
                                     break;
                                 }
                                 if (!isSaveRgbAndAreaGreen)
                                 {
-                                    uint result = SaveXYZAndArea(LedColorType.Green, FilterWheelType.Y);
+                                    uint result = SaveXYZAndArea(LEDColorType.Green, FilterWheelType.Y);
                                     if (result != ErrorCode.SUCCESS)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.GreenCaptureAnalyse, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, result);
                                         ClearAllSteps();
                                         return;
                                     }
@@ -1245,14 +1247,14 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                             }
                         }
-                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                        if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                         {
                             if (_blueManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                if (!tempResult.ContainsKey(StepsType.BlueCorrect))
                                 {
-                                    tempResult.Add(StepsType.BlueCaptureAnalyse, true);
-                                    OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, ErrorCode.SUCCESS);
+                                    tempResult.Add(StepsType.BlueCorrect, true);
+                                    OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, ErrorCode.SUCCESS);
                                 }
                                 else
                                 {
@@ -1265,29 +1267,29 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                                    if (!tempResult.ContainsKey(StepsType.BlueCorrect))
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse,
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
                                     }
                                     ClearAllSteps();
                                     return;
                                 }
-                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCaptureAnalyse] !=
+                                if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCorrect] !=
                                     ErrorCode.SUCCESS)
                                 {
                                     OnCurrentEndStepEvent(sender, stepsType,
                                                           _captureAnalyseConfig.CaptureAnalyseResult[
-                                                              StepsType.BlueCaptureAnalyse]);
+                                                              StepsType.BlueCorrect]);
                                     ClearAllSteps();
                                     break;
                                 }
                                 if (!isSaveRgbAndAreaBlue)
                                 {
-                                    uint result = SaveXYZAndArea(LedColorType.Blue, FilterWheelType.Y);
+                                    uint result = SaveXYZAndArea(LEDColorType.Blue, FilterWheelType.Y);
                                     if (result != ErrorCode.SUCCESS)
                                     {
-                                        OnCurrentEndStepEvent(sender, StepsType.BlueCaptureAnalyse, result);
+                                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, result);
                                         ClearAllSteps();
                                         return;
                                     }
@@ -1299,23 +1301,23 @@ namespace Nova.Correct.ModuleCorrect
                     // The same completion test serves both modes, since only tempResult is read:
                     // in spectrophotometer mode it follows the Z jobs, and otherwise the Y jobs.
                     bool isSingleColorAnalyseComplete = true;
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                     {
-                        if (!tempResult.ContainsKey(StepsType.RedCaptureAnalyse))
+                        if (!tempResult.ContainsKey(StepsType.RedCorrect))
                         {
                             isSingleColorAnalyseComplete = false;
                         }
                     }
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                     {
-                        if (!tempResult.ContainsKey(StepsType.GreenCaptureAnalyse))
+                        if (!tempResult.ContainsKey(StepsType.GreenCorrect))
                         {
                             isSingleColorAnalyseComplete = false;
                         }
                     }
-                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCaptureAnalyse))
+                    if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                     {
-                        if (!tempResult.ContainsKey(StepsType.BlueCaptureAnalyse))
+                        if (!tempResult.ContainsKey(StepsType.BlueCorrect))
                         {
                             isSingleColorAnalyseComplete = false;
                         }

@@ -372,7 +372,7 @@ namespace Nova.Correct.ModuleCorrect
             {
                 ErrMessageWrite.OutputTraceString("灯板校正生成校正系数失败，异常信息：" + ex.Message);
 
-                OnCurrentEndStepEvent(sender, StepsType.CoefCreate, (uint)CorrectErrType.EnumCorrectCreatCoefFail);
+                OnCurrentEndStepEvent(sender, StepsType.CreateCoef, (uint)CorrectErrType.EnumCorrectCreatCoefFail);
                 return;
             }
             OnCurrentEndStepEvent(sender, steps, (uint)CorrectErrType.EnumCorrectSuccess);
@@ -525,7 +525,7 @@ namespace Nova.Correct.ModuleCorrect
             }
 
             {
-                DBOperationType ft2 = DBOperationType.AccessSuccess;
+                DBOperationType ft2 = DBOperationType.CabinetDB_Operate_Success;
                 // The database must already be loaded. Otherwise the step fails before any start
                 // event is raised.
                 if (!_fullScreenAccessor.IsLoadDataBase)
@@ -546,7 +546,7 @@ namespace Nova.Correct.ModuleCorrect
                     for (int m = 0; m < _zoneCorrectInfo.RdeadLedList.Count; m++)
                     {
                         deadList.Add(new DeadPixPos(_zoneCorrectInfo.RdeadLedList[m].X,
-                            _zoneCorrectInfo.RdeadLedList[m].Y, LedColorType.Red));
+                            _zoneCorrectInfo.RdeadLedList[m].Y, LEDColorType.Red));
                     }
                 }
                 if (_zoneCorrectInfo.GdeadLedList != null && _zoneCorrectInfo.GdeadLedList.Count != 0)
@@ -554,7 +554,7 @@ namespace Nova.Correct.ModuleCorrect
                     for (int m = 0; m < _zoneCorrectInfo.GdeadLedList.Count; m++)
                     {
                         deadList.Add(new DeadPixPos(_zoneCorrectInfo.GdeadLedList[m].X,
-                            _zoneCorrectInfo.GdeadLedList[m].Y, LedColorType.Green));
+                            _zoneCorrectInfo.GdeadLedList[m].Y, LEDColorType.Green));
                     }
                 }
                 if (_zoneCorrectInfo.BdeadLedList != null && _zoneCorrectInfo.BdeadLedList.Count != 0)
@@ -562,7 +562,7 @@ namespace Nova.Correct.ModuleCorrect
                     for (int m = 0; m < _zoneCorrectInfo.BdeadLedList.Count; m++)
                     {
                         deadList.Add(new DeadPixPos(_zoneCorrectInfo.BdeadLedList[m].X,
-                            _zoneCorrectInfo.BdeadLedList[m].Y, LedColorType.Blue));
+                            _zoneCorrectInfo.BdeadLedList[m].Y, LEDColorType.Blue));
                     }
                 }
 
@@ -572,7 +572,7 @@ namespace Nova.Correct.ModuleCorrect
                 {
                     ft2 = _fullScreenAccessor.AddDeadLed(deadList);
                     deadList = null;
-                    if (ft2 != DBOperationType.AccessSuccess)
+                    if (ft2 != DBOperationType.CabinetDB_Operate_Success)
                     {
                         OnCurrentEndStepEvent(sender, steps, (uint)DBErr.ConvertToErrType(ft2));
                         ClearAllSteps();
@@ -595,7 +595,7 @@ namespace Nova.Correct.ModuleCorrect
                     _ledZoneCoefficient.Coefficient);
                 // No success end event is raised here. Completion is left to
                 // WriteCoefsCompletedEvent.
-                if (ft2 != DBOperationType.AccessSuccess)
+                if (ft2 != DBOperationType.CabinetDB_Operate_Success)
                 {
                     OnCurrentEndStepEvent(sender, steps, (uint)DBErr.ConvertToErrType(ft2));
                     ClearAllSteps();
@@ -661,7 +661,7 @@ namespace Nova.Correct.ModuleCorrect
         /// </summary>
         /// <param name="ledColorType">LED颜色类型</param>
         /// <returns>单色管理类</returns>
-        private ISingleColorManage FactorySingleColorManage(ISingleColorManage singleColorManage, LedColorType ledColorType,
+        private ISingleColorManage FactorySingleColorManage(ISingleColorManage singleColorManage, LEDColorType ledColorType,
             FilterWheelType filterWheelType)
         {
             int iNum;
@@ -721,15 +721,15 @@ namespace Nova.Correct.ModuleCorrect
             // Any other colour value leaves LedColorType and Bright unchanged.
             switch (ledColorType)
             {
-                case LedColorType.Blue:
-                    singleColorManage.LedColorType = LEDColorType.BLue;
+                case LEDColorType.Blue:
+                    singleColorManage.LedColorType = LEDColorType.Blue;
                     singleColorManage.Bright = (int)_cameraProperys.BLed.lum;
                     break;
-                case LedColorType.Green:
+                case LEDColorType.Green:
                     singleColorManage.LedColorType = LEDColorType.Green;
                     singleColorManage.Bright = (int)_cameraProperys.GLed.lum;
                     break;
-                case LedColorType.Red:
+                case LEDColorType.Red:
                     singleColorManage.LedColorType = LEDColorType.Red;
                     singleColorManage.Bright = (int)_cameraProperys.RLed.lum;
                     break;
@@ -740,9 +740,32 @@ namespace Nova.Correct.ModuleCorrect
         /// <summary>
         /// 将亮度采集的结果和数据库的初始次数组联系更新
         /// </summary>
-        private uint SaveRgbAndArea(LedColorType ledColorType)
+        private uint SaveRgbAndArea(LEDColorType ledColorType)
         {
-            return (uint)CorrectErrType.EnumCorrectSuccess;
+            // 项目目录下 Lum、Area 中以区域编号命名的文件；测量数据缺失时不写
+            FileDbOperation fileDbOperation = new FileDbOperation(_projectPath);
+            switch (ledColorType)
+            {
+                case LEDColorType.Red:
+                    return SaveRgbAndArea(fileDbOperation, ledColorType, _zoneCorrectInfo.RLum, _zoneCorrectInfo.RgLum,
+                        _zoneCorrectInfo.RbLum, _zoneCorrectInfo.AreaRedInfo);
+                case LEDColorType.Green:
+                    return SaveRgbAndArea(fileDbOperation, ledColorType, _zoneCorrectInfo.GrLum, _zoneCorrectInfo.GLum,
+                        _zoneCorrectInfo.GbLum, _zoneCorrectInfo.AreaGreenInfo);
+                default:
+                    return SaveRgbAndArea(fileDbOperation, ledColorType, _zoneCorrectInfo.BrLum, _zoneCorrectInfo.BgLum,
+                        _zoneCorrectInfo.BLum, _zoneCorrectInfo.AreaBlueInfo);
+            }
+        }
+
+        private uint SaveRgbAndArea(FileDbOperation fileDbOperation, LEDColorType ledColorType, double[] rData,
+            double[] gData, double[] bData, float[] areaData)
+        {
+            if (rData == null || gData == null || bData == null || areaData == null)
+            {
+                return (uint)CorrectErrType.EnumCorrectCaptureImageFail;
+            }
+            return fileDbOperation.SaveRgbAndArea(ledColorType, _currentLedZoneInfo.AreaID, rData, gData, bData, areaData);
         }
 
         /// <summary>
@@ -767,11 +790,33 @@ namespace Nova.Correct.ModuleCorrect
         }
 
         /// <summary>
-        /// Always returns success without doing any work.
+        /// Saves one colour's measurement under one filter through FileDbOperation: X goes to the
+        /// R* files, Y to the G* files with the area, Z to the B* files (see ZoneCorrectInfo).
         /// </summary>
-        private uint SaveXYZAndArea(LedColorType ledColorType, FilterWheelType filterWheelType)
+        private uint SaveXYZAndArea(LEDColorType ledColorType, FilterWheelType filterWheelType)
         {
-            return (uint)CorrectErrType.EnumCorrectSuccess;
+            double[][] lum;
+            switch (filterWheelType)
+            {
+                case FilterWheelType.X:
+                    lum = new double[][] { _zoneCorrectInfo.RLum, _zoneCorrectInfo.RgLum, _zoneCorrectInfo.RbLum };
+                    break;
+                case FilterWheelType.Z:
+                    lum = new double[][] { _zoneCorrectInfo.BrLum, _zoneCorrectInfo.BgLum, _zoneCorrectInfo.BLum };
+                    break;
+                default:
+                    lum = new double[][] { _zoneCorrectInfo.GrLum, _zoneCorrectInfo.GLum, _zoneCorrectInfo.GbLum };
+                    break;
+            }
+            int color = ledColorType == LEDColorType.Green ? 1 : (ledColorType == LEDColorType.Blue ? 2 : 0);
+            float[] area = color == 0 ? _zoneCorrectInfo.AreaRedInfo : (color == 1 ? _zoneCorrectInfo.AreaGreenInfo : _zoneCorrectInfo.AreaBlueInfo);
+            if (lum[color] == null || (filterWheelType == FilterWheelType.Y && area == null))
+            {
+                return (uint)CorrectErrType.EnumCorrectCaptureImageFail;
+            }
+            FileDbOperation fileDbOperation = new FileDbOperation(_projectPath);
+            return fileDbOperation.SaveXYZAndArea(ledColorType, filterWheelType, _currentLedZoneInfo.AreaID,
+                color == 0 ? lum[0] : null, color == 1 ? lum[1] : null, color == 2 ? lum[2] : null, area);
         }
 
         #endregion //透明传输相关操作函数的实现

@@ -86,10 +86,6 @@ namespace Nova.Correct.ModuleCorrect
 
     public partial class ModuleCorrectManager : StepDispatcher, IDisposable
     {
-        public delegate void AreaLocateDEL(object sender, RectPointEventArgs rectPoint);
-        public delegate void GetAreaAvgCoefDel(object sender, GetAreaAvgCoefEventArgs e);
-        public delegate void SetTargetEventHandler();
-
         #region 变量及属性
 
         /// <summary>

@@ -60,9 +60,9 @@ namespace Nova.Correct.ModuleCorrect
         protected ICreatCoefManager _coefManage;
 
         /// <summary>
-        /// Standard and target luminance/chroma per primary. They start null until set.
+        /// Standard and target luminance/chroma per primary, filled by CreateCoef.
         /// </summary>
-        private LumChomInfo redStan = null, redTarget = null, greenStan = null, greenTarget = null, blueStan = null, blueTarget = null;
+        private LumChomInfo redStan = new LumChomInfo(), redTarget = new LumChomInfo(), greenStan = new LumChomInfo(), greenTarget = new LumChomInfo(), blueStan = new LumChomInfo(), blueTarget = new LumChomInfo();
 
         protected ICorrection _lctCorrection;
         protected ICameraInfo _cameraInfo;
@@ -383,7 +383,7 @@ namespace Nova.Correct.ModuleCorrect
                 GetAreaAvgCoefEvent(sender, e);
             }
         }
-        public event WriteCoefsCompletedHandler WriteCoefsCompletedEvent;
+        public event WriteCompletedEventHandler WriteCoefsCompletedEvent;
         protected virtual void OnWriteCoefsCompleted(object sender, WriteCompletedEventArgs e)
         {
             if (_isCancel)
@@ -483,7 +483,6 @@ namespace Nova.Correct.ModuleCorrect
             }
         }
 
-        public delegate void SetTargetEventHandler(object sender, SetTargetEventArgs e);
         public event SetTargetEventHandler SetTargetEvent;
 
         #endregion

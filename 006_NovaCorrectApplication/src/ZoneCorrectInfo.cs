@@ -1,9 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+
 namespace Nova.Correct.Application
 {
     /// <summary>
-    /// 一个校正区域的测量数据：每种灯点颜色在三个通道上的亮度，以及每种颜色的灯点面积
+    /// 一个校正区域的测量数据：每种灯点颜色在三个通道上的亮度，以及每种颜色的灯点面积。
+    /// 数码相机时 RLum/RgLum/RbLum 为红灯在相机红、绿、蓝通道的亮度（绿、蓝灯同理）；
+    /// 滤光轮相机时 R*、G*、B* 依次为 X、Y、Z 滤片，后一个字母为灯点颜色（RLum 红灯 X，RgLum 绿灯 X，GrLum 红灯 Y …），
+    /// 与 FileDbOperation 的文件一一对应。数组按区域内先行后列排列。
+    /// 另有校正模式、各基色的标准值与目标值和死灯位置。
     /// </summary>
-    public class ZoneCorrectInfo
+    public class ZoneCorrectInfo : IDisposable
     {
         public double[] RLum { get; set; }
         public double[] RgLum { get; set; }
@@ -18,5 +26,41 @@ namespace Nova.Correct.Application
         public float[] AreaRedInfo { get; set; }
         public float[] AreaGreenInfo { get; set; }
         public float[] AreaBlueInfo { get; set; }
+
+        /// <summary>
+        /// 校正模式（滤光轮相机是否分 X、Y、Z 三个滤片测量）
+        /// </summary>
+        public CorrectModeType CorrectModeType { get; set; }
+
+        /// <summary>
+        /// 红、绿、蓝灯的标准值（灯点的标称亮度与色坐标）
+        /// </summary>
+        public LedCIEInfo RLedCIEStan { get; set; }
+        public LedCIEInfo GLedCIEStan { get; set; }
+        public LedCIEInfo BLedCIEStan { get; set; }
+
+        /// <summary>
+        /// 红、绿、蓝的校正目标
+        /// </summary>
+        public LedCIEInfo RLedCIEAim { get; set; }
+        public LedCIEInfo GLedCIEAim { get; set; }
+        public LedCIEInfo BLedCIEAim { get; set; }
+
+        /// <summary>
+        /// 红、绿、蓝死灯在屏上的像素位置（列、行）
+        /// </summary>
+        public List<Point> RdeadLedList { get; set; }
+        public List<Point> GdeadLedList { get; set; }
+        public List<Point> BdeadLedList { get; set; }
+
+        /// <summary>
+        /// 释放测量数据与死灯位置，校正模式、标准值与目标值保留
+        /// </summary>
+        public void Dispose()
+        {
+            RLum = RgLum = RbLum = GrLum = GLum = GbLum = BrLum = BgLum = BLum = null;
+            AreaRedInfo = AreaGreenInfo = AreaBlueInfo = null;
+            RdeadLedList = GdeadLedList = BdeadLedList = null;
+        }
     }
 }
