@@ -43,6 +43,10 @@ namespace Nova.Correct
             /// capture（CaptureAndAnalyse）、single（RedCorrect、GreenCorrect、BlueCorrect）或 cancel（CancelCoef）
             /// </summary>
             public string Steps = "capture";
+            /// <summary>
+            /// 相机替身取图的文件夹（空：CameraFramesFolder 设置）
+            /// </summary>
+            public string Frames = "";
 
             public bool IsDigitalCamera
             {
@@ -63,6 +67,7 @@ namespace Nova.Correct
                 values["standard"] = Setting("CalibrateStandard", "100,0.69,0.30/300,0.17,0.71/50,0.14,0.05");
                 values["target"] = Setting("CalibrateTarget", "");
                 values["steps"] = "capture";
+                values["frames"] = "";
                 foreach (string argument in arguments)
                 {
                     int at = argument.IndexOf('=');
@@ -81,6 +86,7 @@ namespace Nova.Correct
                 CalibrationSettings settings = new CalibrationSettings();
                 settings.Camera = values["camera"].ToLowerInvariant();
                 settings.Steps = values["steps"].ToLowerInvariant();
+                settings.Frames = values["frames"];
                 int[] zone = Numbers(values["zone"], 4), module = Numbers(values["module"], 4), dots = Numbers(values["dots"], 2);
                 settings.Standard = Colors(values["standard"]);
                 settings.Target = Colors(values["target"]);
@@ -345,7 +351,7 @@ namespace Nova.Correct
             {
                 Console.WriteLine(message ?? "a project file is needed");
                 Console.WriteLine("Usage: Program.exe calibrate PROJECT.Nspro [camera=digital|qsi|qsi-xyz] [steps=capture|single|cancel]"
-                    + " [zone=C,R,W,H] [module=C,R,W,H] [dots=C,R] [standard=L,x,y/L,x,y/L,x,y] [target=L,x,y/L,x,y/L,x,y]");
+                    + " [zone=C,R,W,H] [module=C,R,W,H] [dots=C,R] [standard=L,x,y/L,x,y/L,x,y] [target=L,x,y/L,x,y/L,x,y] [frames=DIR]");
                 return 1;
             }
             ProjectInfo project;
@@ -378,7 +384,8 @@ namespace Nova.Correct
             }
 
             InMemoryCorrection lctCorrection = new InMemoryCorrection();
-            FolderCamera camera = new FolderCamera(settings.IsDigitalCamera);
+            FolderCamera camera = settings.Frames == "" ? new FolderCamera(settings.IsDigitalCamera)
+                : new FolderCamera(settings.Frames, settings.IsDigitalCamera);
             QSICalibrationCapture capture = new QSICalibrationCapture(lctCorrection, camera, new RGBCameraPro());
             // 项目路径以 \ 分隔（ProjectInfo），交给外部程序（dcraw）的图像路径须是本机的分隔符
             string projectDirectory = project.ProjectDirectory.Replace('\\', Path.DirectorySeparatorChar);
@@ -392,12 +399,23 @@ namespace Nova.Correct
             manager.Dispose();
 
             PrintModuleCoefficients(lctCorrection, settings.Module);
+            ZoneCorrectInfo zoneCorrectInfo = manager.ZoneCorrectInfo;
+            string[] colors = { "red", "green", "blue" };
+            List<Point>[] deadLists = { zoneCorrectInfo.RdeadLedList, zoneCorrectInfo.GdeadLedList, zoneCorrectInfo.BdeadLedList };
+            for (int i = 0; i < 3; i++)
+            {
+                if (deadLists[i] != null && deadLists[i].Count != 0)
+                {
+                    Console.WriteLine("dead " + colors[i] + ": " + string.Join(" ", deadLists[i].ConvertAll(p => p.X + "," + p.Y)));
+                }
+            }
             Console.WriteLine(result == 0 ? "done" : "failed, code " + result);
             return result == 0 ? 0 : 2;
         }
 
         /// <summary>
-        /// 控制器中灯板的系数：9 个系数各自的范围，前三个灯点，以及红、绿、蓝增益（0、4、8）最小与最大的灯点
+        /// 控制器中灯板的系数：9 个系数各自的范围，红、绿、蓝增益（0、4、8）各一张表（每行一行灯点），
+        /// 以及前三个灯点的全部系数
         /// </summary>
         private static void PrintModuleCoefficients(InMemoryCorrection lctCorrection, LedZoneInfo module)
         {
@@ -425,30 +443,21 @@ namespace Nova.Correct
             {
                 Console.WriteLine(string.Format("  c{0}: {1}..{2}", k, min[k], max[k]));
             }
-            List<int[]> shown = new List<int[]>(leds.GetRange(0, Math.Min(3, leds.Count)));
-            foreach (int k in new int[] { 0, 4, 8 })
+            string[] gains = { "red gain c0", "green gain c4", "blue gain c8" };
+            for (int g = 0; g < 3; g++)
             {
-                int[] lowest = leds[0], highest = leds[0];
-                foreach (int[] led in leds)
+                Console.WriteLine("  " + gains[g] + ", row by row from " + module.PixelBegCol + "," + module.PixelBegRow + ":");
+                for (int row = module.PixelBegRow; row < module.PixelBegRow + module.PixelRowCount; row++)
                 {
-                    ushort value = lctCorrection.GetCoefficients(led[0], led[1])[k];
-                    if (value < lctCorrection.GetCoefficients(lowest[0], lowest[1])[k])
+                    List<string> line = new List<string>();
+                    for (int col = module.PixelBegCol; col < module.PixelBegCol + module.PixelColCount; col++)
                     {
-                        lowest = led;
+                        line.Add(lctCorrection.GetCoefficients(col, row)[g * 4].ToString());
                     }
-                    if (value > lctCorrection.GetCoefficients(highest[0], highest[1])[k])
-                    {
-                        highest = led;
-                    }
-                }
-                foreach (int[] led in new int[][] { lowest, highest })
-                {
-                    if (!shown.Exists(s => s[0] == led[0] && s[1] == led[1]))
-                    {
-                        shown.Add(led);
-                    }
+                    Console.WriteLine("    " + string.Join(" ", line));
                 }
             }
+            List<int[]> shown = leds.GetRange(0, Math.Min(3, leds.Count));
             foreach (int[] led in shown)
             {
                 Console.WriteLine(string.Format("  LED {0},{1}: {2}", led[0], led[1], string.Join(" ", lctCorrection.GetCoefficients(led[0], led[1]))));

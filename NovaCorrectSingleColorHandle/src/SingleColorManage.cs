@@ -233,6 +233,7 @@ namespace Nova.Correct.SingleColorHandle
                     _isPause = false;
                     EnterQueue();
                     _workSignal.Set();
+                    _calibrationCapture.ReStart();
                     return true;
                 }
                 if (_calibrationCapture == null || _ledZoneInfo == null || _ledZoneInfo.PixelColCount <= 0
