@@ -358,7 +358,7 @@ namespace Nova.Control.Correct.PreviewForm
                 case LEDColorType.Red://红色
                     i = 1;
                     break;
-                case LEDColorType.Composite://混合
+                case LEDColorType.White://混合
                     j = 1; k = 1; i = 1;
                     break;
             }//end
@@ -427,9 +427,8 @@ namespace Nova.Control.Correct.PreviewForm
                         else
                         {
                             strImageResult = str_AreaNormal;
-                            // Normal values keep the cell's existing fore color, so a cell that
-                            // was already red from an earlier rating stays red.
-                            style.ForeColor = this.dataGridView_saturationAnalyse["ImageAreaResult", i].Style.ForeColor;
+                            // Normal values go back to the grid's default fore color.
+                            style.ForeColor = Color.Empty;
                         }
 
                         this.dataGridView_saturationAnalyse["ImageArea", i].Value = imageArea; 
@@ -459,7 +458,7 @@ namespace Nova.Control.Correct.PreviewForm
                         if (saturation >= this._nMinSaturation && saturation <= this._nMaxSaturation)
                         {
                             strResult = this.str_Camera_NormalSat;
-                            style.ForeColor = dataGridView_saturationAnalyse["Result", i].Style.ForeColor;
+                            style.ForeColor = Color.Empty;
                         }
                         if (saturation > this._nMaxSaturation)
                         {
@@ -798,7 +797,7 @@ namespace Nova.Control.Correct.PreviewForm
                 case LEDColorType.Blue:
                     this.radioButton_BlueColor.Checked = true;
                     break;
-                case LEDColorType.Composite:
+                case LEDColorType.White:
                     break;
                 default:
                     break;
@@ -851,7 +850,7 @@ namespace Nova.Control.Correct.PreviewForm
                     case LEDColorType.Blue:
                         strPath = "Blue";
                         break;
-                    case LEDColorType.Composite:
+                    case LEDColorType.White:
                         break;
                 }
 
