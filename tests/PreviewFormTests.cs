@@ -1,0 +1,47 @@
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using LCT3Lib;
+using Nova.CameraCtrl;
+using PreviewSession = Nova.Correct.Program.PreviewSession;
+using Nova.Correct.Base;
+using Xunit;
+
+public class PreviewFormTests
+{
+    private const int W = 64, H = 48;
+
+    /// <summary>A camera frame: LED dots every 4 pixels over the middle of the picture, peaking at peak.</summary>
+    private static ushort[] Dots(ushort peak)
+    {
+        ushort[] frame = new ushort[W * H];
+        for (int y = 8; y < 40; y += 4)
+            for (int x = 8; x < 56; x += 4)
+                frame[y * W + x] = peak;
+        return frame;
+    }
+
+    /// <summary>
+    /// The preview host analyses a frame with clipped dots and one without; InitColorView rates them
+    /// high (in red) and normal (no longer red after the N/A it started with).
+    /// </summary>
+    [Fact]
+    public void SaturatedFrameRatesHighAndUnsaturatedFrameNormal()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "preview-test");
+        Directory.CreateDirectory(folder);
+        FolderCamera camera = new FolderCamera(folder, false);
+        PreviewSession session = new PreviewSession(new InMemoryCorrection(W, H), camera, camera,
+            new[] { "300" }, null, folder, folder, 2, 1);
+        DataGridView grid = (DataGridView)session.Form.Controls.Find("dataGridView_saturationAnalyse", true)[0];
+
+        session.Analyse(LEDColorType.Red, Dots(65535), W, H);
+        session.Analyse(LEDColorType.Green, Dots(40000), W, H);
+
+        Assert.Equal("偏高(125)", grid["Result", 0].Value);
+        Assert.Equal(Color.Red, grid["Result", 0].Style.ForeColor);
+        Assert.Equal("正常(76)", grid["Result", 1].Value);
+        Assert.NotEqual(Color.Red, grid["Result", 1].Style.ForeColor);
+        session.Form.Dispose();
+    }
+}
