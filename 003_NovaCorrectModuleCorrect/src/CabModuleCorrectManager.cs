@@ -171,7 +171,7 @@ namespace Nova.Correct.ModuleCorrect
                 }
                 if (_zoneCorrectInfo.DicCabinetMesasureRatio.Count == 3)
                 {
-                    writeResult = _cabinetScreenAccessor.WriteCabinetMeasureRatio(_currentLedZoneInfo.AreaID, _zoneCorrectInfo.DicCabinetMesasureRatio[LEDColorType.R], _zoneCorrectInfo.DicCabinetMesasureRatio[LEDColorType.G], _zoneCorrectInfo.DicCabinetMesasureRatio[LEDColorType.B]);
+                    writeResult = _cabinetScreenAccessor.WriteCabinetMeasureRatio(_currentLedZoneInfo.AreaID, _zoneCorrectInfo.DicCabinetMesasureRatio[LEDColorType.Red], _zoneCorrectInfo.DicCabinetMesasureRatio[LEDColorType.Green], _zoneCorrectInfo.DicCabinetMesasureRatio[LEDColorType.Blue]);
                     if (writeResult != CabinetDBOperateResType.Success)
                     {
                         OnCurrentEndStepEvent(sender, type, Nova.Correct.Application.DBErr.ConvertToErrType(writeResult));
@@ -213,36 +213,36 @@ namespace Nova.Correct.ModuleCorrect
                 if (_zoneCorrectInfo.DicAreaInfo.Count > 0)
                 {
 
-                    if (!_zoneCorrectInfo.DicAreaInfo.ContainsKey(LEDColorType.R))
+                    if (!_zoneCorrectInfo.DicAreaInfo.ContainsKey(LEDColorType.Red))
                     {
                         ErrMessageWrite.OutputTraceString("不存在红色面积信息");
-                        _zoneCorrectInfo.DicAreaInfo.Add(LEDColorType.R, new float[areaLen]);
+                        _zoneCorrectInfo.DicAreaInfo.Add(LEDColorType.Red, new float[areaLen]);
                     }
                     else
                     {
                         // An existing entry is replaced with the matching per-colour area array,
                         // not kept as it is.
-                        _zoneCorrectInfo.DicAreaInfo[LEDColorType.R] = _zoneCorrectInfo.AreaRedInfo;
+                        _zoneCorrectInfo.DicAreaInfo[LEDColorType.Red] = _zoneCorrectInfo.AreaRedInfo;
                     }
 
-                    if (!_zoneCorrectInfo.DicAreaInfo.ContainsKey(LEDColorType.G))
+                    if (!_zoneCorrectInfo.DicAreaInfo.ContainsKey(LEDColorType.Green))
                     {
                         ErrMessageWrite.OutputTraceString("不存在绿色面积信息");
-                        _zoneCorrectInfo.DicAreaInfo.Add(LEDColorType.G, new float[areaLen]);
+                        _zoneCorrectInfo.DicAreaInfo.Add(LEDColorType.Green, new float[areaLen]);
                     }
                     else
                     {
-                        _zoneCorrectInfo.DicAreaInfo[LEDColorType.G] = _zoneCorrectInfo.AreaGreenInfo;
+                        _zoneCorrectInfo.DicAreaInfo[LEDColorType.Green] = _zoneCorrectInfo.AreaGreenInfo;
                     }
 
-                    if (!_zoneCorrectInfo.DicAreaInfo.ContainsKey(LEDColorType.B))
+                    if (!_zoneCorrectInfo.DicAreaInfo.ContainsKey(LEDColorType.Blue))
                     {
                         ErrMessageWrite.OutputTraceString("不存在蓝色面积信息");
-                        _zoneCorrectInfo.DicAreaInfo.Add(LEDColorType.B, new float[areaLen]);
+                        _zoneCorrectInfo.DicAreaInfo.Add(LEDColorType.Blue, new float[areaLen]);
                     }
                     else
                     {
-                        _zoneCorrectInfo.DicAreaInfo[LEDColorType.B] = _zoneCorrectInfo.AreaBlueInfo;
+                        _zoneCorrectInfo.DicAreaInfo[LEDColorType.Blue] = _zoneCorrectInfo.AreaBlueInfo;
                     }
                     writeResult = WriteCabinetAreaInfo(_currentLedZoneInfo.AreaID, _zoneCorrectInfo.DicAreaInfo);
                     if (writeResult != CabinetDBOperateResType.Success)
@@ -375,14 +375,14 @@ namespace Nova.Correct.ModuleCorrect
 
             int curPos = 0;
             int writePos = 0;
-            // The loops use the coefficient zone's offset inside the current zone, but the index
-            // uses the coefficient zone's width as the row stride, so both zones are expected to
-            // share one width.
+            // The loops use the coefficient zone's offset inside the current zone, and the index
+            // uses the current zone's width as the row stride (the luminance arrays cover the
+            // current zone).
             for (int i = (_ledZoneCoefficient.LedZone.PixelBegRow - _currentLedZoneInfo.PixelBegRow); i < (_ledZoneCoefficient.LedZone.PixelBegRow + _ledZoneCoefficient.LedZone.PixelRowCount - _currentLedZoneInfo.PixelBegRow); i++)
             {
                 for (int j = (_ledZoneCoefficient.LedZone.PixelBegCol - _currentLedZoneInfo.PixelBegCol); j < (_ledZoneCoefficient.LedZone.PixelBegCol + _ledZoneCoefficient.LedZone.PixelColCount - _currentLedZoneInfo.PixelBegCol); j++)
                 {
-                    curPos = (i * _ledZoneCoefficient.LedZone.PixelColCount + j);
+                    curPos = (i * _currentLedZoneInfo.PixelColCount + j);
                     pixelLums[writePos].Lum = _oldRedOrgLum[curPos];
                     writePos++;
                     pixelLums[writePos].Lum = _oldGreenOrgLum[curPos];
@@ -420,16 +420,16 @@ namespace Nova.Correct.ModuleCorrect
             CabinetAreaInfo cabinetAreaInfo = new CabinetAreaInfo();
             // All three arrays take the red length; green or blue arrays shorter than red throw in
             // the loop.
-            cabinetAreaInfo.CabinetRedArea = new double[dicAreaInfo[LEDColorType.R].Length];
-            cabinetAreaInfo.CabinetGreenArea = new double[dicAreaInfo[LEDColorType.R].Length];
-            cabinetAreaInfo.CabinetBlueArea = new double[dicAreaInfo[LEDColorType.R].Length];
+            cabinetAreaInfo.CabinetRedArea = new double[dicAreaInfo[LEDColorType.Red].Length];
+            cabinetAreaInfo.CabinetGreenArea = new double[dicAreaInfo[LEDColorType.Red].Length];
+            cabinetAreaInfo.CabinetBlueArea = new double[dicAreaInfo[LEDColorType.Red].Length];
 
-            for (int i = 0; i < dicAreaInfo[LEDColorType.R].Length; i++)//此处注意位置关系！！！！
+            for (int i = 0; i < dicAreaInfo[LEDColorType.Red].Length; i++)//此处注意位置关系！！！！
             {
                 // Values are rounded to four decimals, e.g. 0.123456 is stored as 0.1235.
-                cabinetAreaInfo.CabinetRedArea[i] = Math.Round(dicAreaInfo[LEDColorType.R][i], 4);
-                cabinetAreaInfo.CabinetGreenArea[i] = Math.Round(dicAreaInfo[LEDColorType.G][i], 4);
-                cabinetAreaInfo.CabinetBlueArea[i] = Math.Round(dicAreaInfo[LEDColorType.B][i], 4);
+                cabinetAreaInfo.CabinetRedArea[i] = Math.Round(dicAreaInfo[LEDColorType.Red][i], 4);
+                cabinetAreaInfo.CabinetGreenArea[i] = Math.Round(dicAreaInfo[LEDColorType.Green][i], 4);
+                cabinetAreaInfo.CabinetBlueArea[i] = Math.Round(dicAreaInfo[LEDColorType.Blue][i], 4);
             }
 
             cabinetAreaInfo.CabinetName = cabinetName;
@@ -469,7 +469,7 @@ namespace Nova.Correct.ModuleCorrect
             if (cabinetModAvgLum.Count > 0 && cabinetModAvgLum["red"] != null)
             {
 
-                CabinetDBOperateResType operateResult = _cabinetScreenAccessor.WriteCabModLum(cabinetName,LedColorType.R, modCols, modRows, cabinetModAvgLum["red"]);
+                CabinetDBOperateResType operateResult = _cabinetScreenAccessor.WriteCabModLum(cabinetName,LEDColorType.Red, modCols, modRows, cabinetModAvgLum["red"]);
 
                 if (operateResult != CabinetDBOperateResType.Success)
                 {
@@ -484,7 +484,7 @@ namespace Nova.Correct.ModuleCorrect
 
             if (cabinetModAvgLum.Count > 0 && cabinetModAvgLum["green"] != null)
             {
-                CabinetDBOperateResType operateResult = _cabinetScreenAccessor.WriteCabModLum(cabinetName, LedColorType.G, modCols, modRows, cabinetModAvgLum["green"]);
+                CabinetDBOperateResType operateResult = _cabinetScreenAccessor.WriteCabModLum(cabinetName, LEDColorType.Green, modCols, modRows, cabinetModAvgLum["green"]);
 
                 if (operateResult != CabinetDBOperateResType.Success)
                 {
@@ -500,7 +500,7 @@ namespace Nova.Correct.ModuleCorrect
 
             if (cabinetModAvgLum.Count > 0 && cabinetModAvgLum["blue"] != null)
             {
-                CabinetDBOperateResType operateResult = _cabinetScreenAccessor.WriteCabModLum(cabinetName, LedColorType.B, modCols, modRows, cabinetModAvgLum["blue"]);
+                CabinetDBOperateResType operateResult = _cabinetScreenAccessor.WriteCabModLum(cabinetName, LEDColorType.Blue, modCols, modRows, cabinetModAvgLum["blue"]);
 
                 if (operateResult != CabinetDBOperateResType.Success)
                 {

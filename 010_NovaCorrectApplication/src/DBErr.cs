@@ -60,10 +60,11 @@ namespace Nova.Correct.Application
 
         /// <summary>
         /// 训练室数据库操作类型CabinetDBOperateResType转化为错误类型
+        /// （与上面同一段：成功1536，执行超时1543，其它失败1542）
         /// </summary>
         public static uint ConvertToErrType(CabinetDBOperateResType dbType)
         {
-            uint cbdbOperErr = 1539u;
+            uint cbdbOperErr = dbType == CabinetDBOperateResType.Success ? 1536u : (dbType == CabinetDBOperateResType.ExecuteTimeOut ? 1543u : 1542u);
             
             return cbdbOperErr;
         }
