@@ -27,6 +27,10 @@ namespace Nova.Correct.CoefDataManage
         /// 亮度低于该颜色灯点亮度中值的这一比例即为死灯
         /// </summary>
         public const double DEADRATIO = 0.2;
+        /// <summary>
+        /// 箱体数据库中红、绿、蓝的键（DicCabinetNMSE、CabinetModAvgLum）
+        /// </summary>
+        private static readonly string[] ColorKeys = { "red", "green", "blue" };
 
         private bool _isCabinetCorrectModule;
         private LedZoneInfo _moudleLedZone;
@@ -239,9 +243,12 @@ namespace Nova.Correct.CoefDataManage
                 }
             }
 
+            StoreCabinetMeasures(measured);
             for (int color = 0; color < 3; color++)
             {
-                OnSingleNMSEResult(color, Nmse(lum[color], dead[color]));
+                double nmse = Nmse(lum[color], dead[color]);
+                _zoneCorrectInfo.DicCabinetNMSE[ColorKeys[color]] = nmse;
+                OnSingleNMSEResult(color, nmse);
             }
 
             // 处理者可在此按测得的 L、x、y 修改 ZoneCorrectInfo 中的目标值
@@ -320,6 +327,57 @@ namespace Nova.Correct.CoefDataManage
         protected virtual double[] MeasuredXYZ(int color, int index, double scale, LumChomInfo stan)
         {
             return ColorMatrix.XYZFromLxy(MeasuredLum(color)[index] * scale, stan.Cx, stan.Cy);
+        }
+
+        /// <summary>
+        /// 校正前的测量值写入 ZoneCorrectInfo（CabModuleCorrectManager 存入箱体数据库）：每个灯点各基色的亮度 Y
+        /// （OldRedOrgLum …，负值记为 0），箱体平均亮度（灯点红、绿、蓝亮度之和的平均），以及区域按 PixelColInMod×PixelRowInMod
+        /// 分成的每块模组各基色的平均亮度（CabinetModAvgLum，先行后列；模组数为整除，与写入数据库时相同）
+        /// </summary>
+        private void StoreCabinetMeasures(double[][,] measured)
+        {
+            int count = measured.Length, cols = _currentLedZoneInfo.PixelColCount, rows = _currentLedZoneInfo.PixelRowCount;
+            double[][] orgLum = { new double[count], new double[count], new double[count] };
+            double sum = 0;
+            for (int i = 0; i < count; i++)
+            {
+                for (int color = 0; color < 3; color++)
+                {
+                    orgLum[color][i] = Math.Max(0, measured[i][color, 1]);
+                    sum += orgLum[color][i];
+                }
+            }
+            _zoneCorrectInfo.OldRedOrgLum = orgLum[0];
+            _zoneCorrectInfo.OldGreenOrgLum = orgLum[1];
+            _zoneCorrectInfo.OldBlueOrgLum = orgLum[2];
+            _zoneCorrectInfo.CabinetAvgLum = sum / count;
+
+            int colInMod = _currentLedZoneInfo.PixelColInMod, rowInMod = _currentLedZoneInfo.PixelRowInMod;
+            int modCols = colInMod > 0 ? cols / colInMod : 0, modRows = rowInMod > 0 ? rows / rowInMod : 0;
+            _zoneCorrectInfo.CabinetModAvgLum = null;
+            if (modCols == 0 || modRows == 0)
+            {
+                return;
+            }
+            Dictionary<string, uint[]> modAvgLum = new Dictionary<string, uint[]>();
+            for (int color = 0; color < 3; color++)
+            {
+                uint[] values = new uint[modCols * modRows];
+                for (int m = 0; m < values.Length; m++)
+                {
+                    double total = 0;
+                    for (int r = 0; r < rowInMod; r++)
+                    {
+                        for (int c = 0; c < colInMod; c++)
+                        {
+                            total += orgLum[color][(m / modCols * rowInMod + r) * cols + m % modCols * colInMod + c];
+                        }
+                    }
+                    values[m] = (uint)Math.Round(total / (colInMod * rowInMod));
+                }
+                modAvgLum.Add(ColorKeys[color], values);
+            }
+            _zoneCorrectInfo.CabinetModAvgLum = modAvgLum;
         }
 
         private static bool IsUsable(LumChomInfo[] values)

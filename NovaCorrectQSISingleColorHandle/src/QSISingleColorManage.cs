@@ -107,14 +107,17 @@ namespace Nova.Correct.QSISingleColorHandle
                         case LEDColorType.Red:
                             zoneCorrectInfo.GrLum = lum;
                             zoneCorrectInfo.AreaRedInfo = area;
+                            zoneCorrectInfo.DicAreaInfo[LEDColorType.Red] = area;
                             break;
                         case LEDColorType.Green:
                             zoneCorrectInfo.GLum = lum;
                             zoneCorrectInfo.AreaGreenInfo = area;
+                            zoneCorrectInfo.DicAreaInfo[LEDColorType.Green] = area;
                             break;
                         case LEDColorType.Blue:
                             zoneCorrectInfo.GbLum = lum;
                             zoneCorrectInfo.AreaBlueInfo = area;
+                            zoneCorrectInfo.DicAreaInfo[LEDColorType.Blue] = area;
                             break;
                     }
                     break;

@@ -384,18 +384,21 @@ namespace Nova.Correct.SingleColorHandle
                     zoneCorrectInfo.RgLum = sums[1];
                     zoneCorrectInfo.RbLum = sums[2];
                     zoneCorrectInfo.AreaRedInfo = area;
+                    zoneCorrectInfo.DicAreaInfo[LEDColorType.Red] = area;
                     break;
                 case LEDColorType.Green:
                     zoneCorrectInfo.GrLum = sums[0];
                     zoneCorrectInfo.GLum = sums[1];
                     zoneCorrectInfo.GbLum = sums[2];
                     zoneCorrectInfo.AreaGreenInfo = area;
+                    zoneCorrectInfo.DicAreaInfo[LEDColorType.Green] = area;
                     break;
                 case LEDColorType.Blue:
                     zoneCorrectInfo.BrLum = sums[0];
                     zoneCorrectInfo.BgLum = sums[1];
                     zoneCorrectInfo.BLum = sums[2];
                     zoneCorrectInfo.AreaBlueInfo = area;
+                    zoneCorrectInfo.DicAreaInfo[LEDColorType.Blue] = area;
                     break;
             }
         }
