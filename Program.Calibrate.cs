@@ -15,6 +15,7 @@ using Nova.Correct.ModuleCorrect;
 using Nova.Correct.QSICaptureImage;
 using Nova.Correct.RegularCalibration;
 using Nova.Correct.SingleColorHandle;
+using Nova.Database.MySql;
 
 namespace Nova.Correct
 {
@@ -47,6 +48,10 @@ namespace Nova.Correct
             /// 相机替身取图的文件夹（空：CameraFramesFolder 设置）
             /// </summary>
             public string Frames = "";
+            /// <summary>
+            /// 箱体名（cabinet 或 cabinet=NAME）：以 CabModuleCorrectManager 校正并存入箱体数据库；null 为全屏数据库
+            /// </summary>
+            public string Cabinet = null;
 
             public bool IsDigitalCamera
             {
@@ -54,7 +59,7 @@ namespace Nova.Correct
             }
 
             /// <summary>
-            /// 设置文件中的值，再按 key=value 参数（camera、zone、module、dots、standard、target、steps）修改；
+            /// 设置文件中的值，再按 key=value 参数（camera、zone、module、dots、standard、target、steps、frames，以及 cabinet[=NAME]）修改；
             /// 值不对时为 null，message 说明原因
             /// </summary>
             public static CalibrationSettings Read(IEnumerable<string> arguments, out string message)
@@ -68,9 +73,15 @@ namespace Nova.Correct
                 values["target"] = Setting("CalibrateTarget", "");
                 values["steps"] = "capture";
                 values["frames"] = "";
+                string cabinet = null;
                 foreach (string argument in arguments)
                 {
                     int at = argument.IndexOf('=');
+                    if (argument.ToLowerInvariant() == "cabinet" || (at > 0 && argument.Substring(0, at).ToLowerInvariant() == "cabinet"))
+                    {
+                        cabinet = at > 0 ? argument.Substring(at + 1).Trim() : DefaultCabinetName;
+                        continue;
+                    }
                     string key = at > 0 ? argument.Substring(0, at).ToLowerInvariant() : "";
                     if (!values.ContainsKey(key))
                     {
@@ -112,12 +123,20 @@ namespace Nova.Correct
                 {
                     message = "standard and target are L,x,y/L,x,y/L,x,y (red/green/blue)";
                 }
+                else if (cabinet == "" || (cabinet != null && cabinet.Length > 64))
+                {
+                    message = "the cabinet name must have 1 to 64 characters";
+                }
                 if (message != null)
                 {
                     return null;
                 }
-                settings.Zone = NewZone("1", zone);
-                settings.Module = NewZone("1", module);
+                settings.Cabinet = cabinet;
+                settings.Zone = NewZone(cabinet ?? "1", zone);
+                settings.Module = NewZone(cabinet ?? "1", module);
+                // 区域由灯板大小的模组组成（箱体数据库的模组亮度按它分块）
+                settings.Zone.PixelColInMod = module[2];
+                settings.Zone.PixelRowInMod = module[3];
                 settings.DotCols = dots[0];
                 settings.DotRows = dots[1];
                 return settings;
@@ -188,7 +207,7 @@ namespace Nova.Correct
         {
             RGBCameraPro cameraProperys = new RGBCameraPro();
             capture.CameraProperys = cameraProperys;
-            ModuleCorrectManager manager = new ModuleCorrectManager(capture);
+            ModuleCorrectManager manager = settings.Cabinet == null ? new ModuleCorrectManager(capture) : NewCabinetManager(capture);
             manager.LctCorrection = lctCorrection;
             manager.ICameraController = camera;
             manager.CameraInfo = camera;
@@ -210,6 +229,7 @@ namespace Nova.Correct
             zoneCorrectInfo.RLedCIEAim = settings.Target[0];
             zoneCorrectInfo.GLedCIEAim = settings.Target[1];
             zoneCorrectInfo.BLedCIEAim = settings.Target[2];
+            zoneCorrectInfo.WLedCIEAim = WhiteOf(settings.Target);
             manager.ZoneCorrectInfo = zoneCorrectInfo;
             manager.LedZoneCoefficient = new LedZoneCoefficient();
             CaptureAnalyseConfig captureAnalyseConfig = new CaptureAnalyseConfig();
@@ -270,16 +290,17 @@ namespace Nova.Correct
                     return new List<StepsType> { StepsType.CancelCoef };
                 case "single":
                     return new List<StepsType> { StepsType.ReadAvgCoefValue, StepsType.LocateArea, StepsType.RedCorrect,
-                        StepsType.GreenCorrect, StepsType.BlueCorrect, StepsType.CreateCoef, StepsType.UpdateCoef, StepsType.SaveToFlash };
+                        StepsType.GreenCorrect, StepsType.BlueCorrect, StepsType.CreateCoef, StepsType.UpdateCoef, StepsType.SaveToFlash,
+                        StepsType.SaveToDataBase };
                 default:
                     return new List<StepsType> { StepsType.ReadAvgCoefValue, StepsType.LocateArea, StepsType.CaptureAndAnalyse,
-                        StepsType.CreateCoef, StepsType.UpdateCoef, StepsType.SaveToFlash };
+                        StepsType.CreateCoef, StepsType.UpdateCoef, StepsType.SaveToFlash, StepsType.SaveToDataBase };
             }
         }
 
         /// <summary>
-        /// 执行步骤表，把每个步骤的开始与结束码写到 log，直到最后一个步骤结束、某个步骤以错误码结束、
-        /// 定位被取消或超时（超时则取消校正）
+        /// 执行步骤表，把每个步骤的开始与结束码写到 log，直到最后一个步骤结束（SaveToDataBase 成功时不发结束事件，
+        /// 以 WriteCoefsCompletedEvent 为结束）、某个步骤以错误码结束、定位被取消或超时（超时则取消校正）
         /// </summary>
         /// <returns>第一个错误码，全部成功为 0，超时为 uint.MaxValue</returns>
         public static uint RunSteps(ModuleCorrectManager manager, List<StepsType> steps, TextWriter log, int timeout)
@@ -318,10 +339,19 @@ namespace Nova.Correct
                     finished.Set();
                 }
             };
+            Nova.Database.WriteCompletedEventHandler onWritten = delegate (object sender, Nova.Database.WriteCompletedEventArgs e)
+            {
+                log.WriteLine("written " + e.OperationType);
+                if (lastStep == StepsType.SaveToDataBase)
+                {
+                    finished.Set();
+                }
+            };
             manager.CurrentStartStepEvent += onStart;
             manager.CurrentEndStepEvent += onEnd;
             manager.SingleColorResultEvent += onResult;
             manager.AreaLocateEvent += onLocate;
+            manager.WriteCoefsCompletedEvent += onWritten;
             manager.AddSteps(steps);
             manager.StartProcess();
             if (!finished.WaitOne(timeout))
@@ -334,13 +364,15 @@ namespace Nova.Correct
             manager.CurrentEndStepEvent -= onEnd;
             manager.SingleColorResultEvent -= onResult;
             manager.AreaLocateEvent -= onLocate;
+            manager.WriteCoefsCompletedEvent -= onWritten;
             return result;
         }
 
         /// <summary>
         /// calibrate PROJECT.Nspro [camera=digital|qsi|qsi-xyz] [steps=capture|single|cancel] [zone=C,R,W,H]
-        /// [module=C,R,W,H] [dots=C,R] [standard=L,x,y/L,x,y/L,x,y] [target=...]：
-        /// 打开或新建项目，在控制器与相机的替身上校正一个灯板，打印每个步骤的开始与结束码和控制器中灯板的系数
+        /// [module=C,R,W,H] [dots=C,R] [standard=L,x,y/L,x,y/L,x,y] [target=...] [frames=DIR] [cabinet[=NAME]]：
+        /// 打开或新建项目，在控制器与相机的替身上校正一个灯板并存入数据库（cabinet：箱体数据库），打印每个步骤的
+        /// 开始与结束码、控制器中灯板的系数和数据库中写入的记录
         /// </summary>
         private static int Calibrate(string[] args)
         {
@@ -351,7 +383,7 @@ namespace Nova.Correct
             {
                 Console.WriteLine(message ?? "a project file is needed");
                 Console.WriteLine("Usage: Program.exe calibrate PROJECT.Nspro [camera=digital|qsi|qsi-xyz] [steps=capture|single|cancel]"
-                    + " [zone=C,R,W,H] [module=C,R,W,H] [dots=C,R] [standard=L,x,y/L,x,y/L,x,y] [target=L,x,y/L,x,y/L,x,y] [frames=DIR]");
+                    + " [zone=C,R,W,H] [module=C,R,W,H] [dots=C,R] [standard=L,x,y/L,x,y/L,x,y] [target=L,x,y/L,x,y/L,x,y] [frames=DIR] [cabinet[=NAME]]");
                 return 1;
             }
             ProjectInfo project;
@@ -390,6 +422,7 @@ namespace Nova.Correct
             // 项目路径以 \ 分隔（ProjectInfo），交给外部程序（dcraw）的图像路径须是本机的分隔符
             string projectDirectory = project.ProjectDirectory.Replace('\\', Path.DirectorySeparatorChar);
             ModuleCorrectManager manager = CreateModuleCorrectManager(settings, lctCorrection, camera, capture, projectDirectory);
+            MySqlDataBase dataBase = OpenDatabase(manager);
             Console.WriteLine(string.Format("{0} camera, frames from {1}; zone {2},{3} {4}x{5}, module {6},{7} {8}x{9}",
                 settings.Camera, camera.FramesFolder, settings.Zone.PixelBegCol, settings.Zone.PixelBegRow, settings.Zone.PixelColCount,
                 settings.Zone.PixelRowCount, settings.Module.PixelBegCol, settings.Module.PixelBegRow, settings.Module.PixelColCount,
@@ -409,6 +442,11 @@ namespace Nova.Correct
                     Console.WriteLine("dead " + colors[i] + ": " + string.Join(" ", deadLists[i].ConvertAll(p => p.X + "," + p.Y)));
                 }
             }
+            if (settings.Steps != "cancel")
+            {
+                PrintDatabaseRows(dataBase, settings);
+            }
+            dataBase.Close();
             Console.WriteLine(result == 0 ? "done" : "failed, code " + result);
             return result == 0 ? 0 : 2;
         }

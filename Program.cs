@@ -18,7 +18,7 @@ namespace Nova.Correct
                 Tuple.Create<string, string, Func<string[], int>>("locate", "[--digital] [COL ROW COLS ROWS] [red|green|blue]  locate the lit zone in a photo: four corners", Locate),
                 Tuple.Create<string, string, Func<string[], int>>("preview", "[COLS ROWS]  camera preview: live picture, brightness and exposure per colour, saturation analysis", Preview),
                 Tuple.Create<string, string, Func<string[], int>>("target", "[RL Rx Ry GL Gx Gy BL Bx By]  set the calibration target; prints it when the window closes", Target),
-                Tuple.Create<string, string, Func<string[], int>>("calibrate", "PROJECT.Nspro [camera=digital|qsi|qsi-xyz] [steps=capture|single|cancel] [zone=..] [module=..] [dots=..] [standard=..] [target=..] [frames=DIR]  calibrate one module", Calibrate),
+                Tuple.Create<string, string, Func<string[], int>>("calibrate", "PROJECT.Nspro [camera=digital|qsi|qsi-xyz] [steps=capture|single|cancel] [zone=..] [module=..] [dots=..] [standard=..] [target=..] [frames=DIR] [cabinet[=NAME]]  calibrate one module, save it to the database", Calibrate),
             };
 
         [STAThread]
