@@ -81,7 +81,7 @@ public class ModuleCorrectTests
     /// Frames of the 8×6 zone: red-area and, per colour (and filter), phase 0-0; digital camera channel levels,
     /// filter-wheel X/Y/Z levels of the standard (red 0.69,0.30, green 0.17,0.71, blue 0.14,0.05).
     /// </summary>
-    private static void WriteFrames(string folder, bool digital, Func<int, int, double> bright, string skip)
+    internal static void WriteFrames(string folder, bool digital, Func<int, int, double> bright, string skip)
     {
         Directory.CreateDirectory(folder);
         int[][] camera = { new[] { 20000, 2000, 200 }, new[] { 1500, 20000, 2500 }, new[] { 300, 3000, 20000 } };
@@ -101,7 +101,7 @@ public class ModuleCorrectTests
         }
     }
 
-    private static string TempFolder()
+    internal static string TempFolder()
     {
         return Path.Combine(Path.GetTempPath(), "module-" + Guid.NewGuid().ToString("N"));
     }
