@@ -93,6 +93,7 @@ namespace Nova.Correct
             private readonly object _lock = new object();
             private volatile bool _stopped = false;
             private LEDColorType? _switchTo = null;
+            private LEDColorType? _rtColor = null;
 
             public PreviewSession(ICorrection correction, ICameraController camera, ICameraInfo cameraInfo, string[] tvMode,
                 string languageFile, string captureFolder, string imageFolder, int cabinetCols, int cabinetRows)
@@ -221,7 +222,7 @@ namespace Nova.Correct
 
             /// <summary>
             /// 窗体请求下一帧（在线程池上）：屏上显示该颜色（刚改过亮度时为改亮度的颜色），设该颜色的曝光，
-            /// 曝光时间过后拍照
+            /// 曝光时间过后拍照；实时分析时记下该颜色，它的帧到时分析
             /// </summary>
             private void RequestPreviewImage(LEDColorType color, bool isRtAnalysis)
             {
@@ -236,6 +237,7 @@ namespace Nova.Correct
                         color = _switchTo.Value;
                         _switchTo = null;
                     }
+                    _rtColor = isRtAnalysis ? color : (LEDColorType?)null;
                 }
                 ShowColor(color);
                 string tv = _exposure[color];
@@ -327,6 +329,16 @@ namespace Nova.Correct
                         if (!_stopped)
                         {
                             _form.SendCaptureDataEvent(frame, path);
+                            LEDColorType? rtColor;
+                            lock (_lock)
+                            {
+                                rtColor = _rtColor;
+                            }
+                            // 实时分析：所请求颜色的每一帧一到就分析
+                            if (frame != null && rtColor.HasValue && path == ShotPath(rtColor.Value))
+                            {
+                                Analyse(rtColor.Value);
+                            }
                         }
                     });
                 }

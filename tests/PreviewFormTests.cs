@@ -44,4 +44,42 @@ public class PreviewFormTests
         Assert.NotEqual(Color.Red, grid["Result", 1].Style.ForeColor);
         session.Form.Dispose();
     }
+
+    /// <summary>
+    /// With real-time analysis ticked, each frame taken for the previewed colour (green) rates its
+    /// row without an Analyse click.
+    /// </summary>
+    [Fact]
+    public void RealTimeAnalysisRatesEachFrameOfThePreviewedColour()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "preview-rt-test");
+        Directory.CreateDirectory(folder);
+        ushort[] dots = Dots(40000);
+        byte[] header = System.Text.Encoding.ASCII.GetBytes("P5\n" + W + " " + H + "\n65535\n");
+        byte[] pgm = new byte[header.Length + 2 * dots.Length];
+        header.CopyTo(pgm, 0);
+        for (int i = 0; i < dots.Length; i++)
+        {
+            pgm[header.Length + 2 * i] = (byte)(dots[i] >> 8);
+            pgm[header.Length + 2 * i + 1] = (byte)dots[i];
+        }
+        File.WriteAllBytes(Path.Combine(folder, "green-preview"), pgm);
+        FolderCamera camera = new FolderCamera(folder, false);
+        PreviewSession session = new PreviewSession(new InMemoryCorrection(W, H), camera, camera,
+            new[] { "300" }, null, folder, folder, 2, 1);
+        DataGridView grid = (DataGridView)session.Form.Controls.Find("dataGridView_saturationAnalyse", true)[0];
+        session.Form.Show();
+        ((CheckBox)session.Form.Controls.Find("checkBox_RtAnalysis", true)[0]).Checked = true;
+
+        System.DateTime end = System.DateTime.Now.AddSeconds(15);
+        while (!"正常(76)".Equals(grid["Result", 1].Value) && System.DateTime.Now < end)
+        {
+            Application.DoEvents();
+            System.Threading.Thread.Sleep(20);
+        }
+
+        Assert.Equal("正常(76)", grid["Result", 1].Value);
+        session.Form.Close();
+        session.Form.Dispose();
+    }
 }
