@@ -70,6 +70,18 @@ namespace Nova.Correct.Tests
         }
 
         [Fact]
+        public void BlankChromaBox_CancelsValidationAndKeepsTheTarget()
+        {
+            TextBox box = Box("textBox_rCx");
+            box.Text = "";
+            CancelEventArgs e = new CancelEventArgs();
+            typeof(System.Windows.Forms.Control).GetMethod("OnValidating", Any).Invoke(box, new object[] { e });
+
+            Assert.True(e.Cancel);
+            Assert.Equal(0.64f, Field<TargetGamutInfo>(_uc, "_targetGamutInfo").RCx);
+        }
+
+        [Fact]
         public void RgbFirst_ChangedPrimaryRecomputesWhiteAndTemperature()
         {
             _uc.TargetGamutInfo = Srgb(42.52f);

@@ -129,7 +129,7 @@ namespace Nova.Correct.ModuleCorrect
                 else
                 {
                     // In NumericalRange mode with a filter wheel, only the Z-filter capture
-                    // records the step's result. The None and Y captures still release their wait
+                    // records the step's result. The X and Y captures still release their wait
                     // handles below but leave the recorded result untouched.
                     if (ZoneCorrectInfo.CorrectModeType == CorrectModeType.NumericalRange)
                     {

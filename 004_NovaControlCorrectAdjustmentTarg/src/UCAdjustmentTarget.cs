@@ -293,12 +293,17 @@ namespace Nova.Control.Correct.AdjustmentTarget
 
         /// <summary>
         /// Clamps the parsed value into [min, max] and rewrites it to four decimals. For example,
-        /// 0.8 in a red x box (max 0.74) becomes "0.7400". The cancel argument is never set and the
-        /// result is always true. Empty or non-numeric text throws from double.Parse.
+        /// 0.8 in a red x box (max 0.74) becomes "0.7400" and the result is true. Empty or
+        /// non-numeric text cancels validation, so focus stays in the box, and the result is false.
         /// </summary>
         private bool textBoxValidating(TextBox textBox, CancelEventArgs e, double max, double min)
         {
-            double dvalue = double.Parse(textBox.Text);
+            double dvalue;
+            if (!double.TryParse(textBox.Text, out dvalue))
+            {
+                e.Cancel = true;
+                return false;
+            }
             if (dvalue < min)
             {
                 dvalue = min;
@@ -335,56 +340,80 @@ namespace Nova.Control.Correct.AdjustmentTarget
         private void textBox_rCx_Validating(object sender, CancelEventArgs e)
         {
 
-            textBoxValidating((TextBox)sender, e, 0.74, 0.38);
+            if (!textBoxValidating((TextBox)sender, e, 0.74, 0.38))
+            {
+                return;
+            }
             UpdateTargets();
             Check_targetLum();
         }
 
         private void textBox_rCy_Validating(object sender, CancelEventArgs e)
         {
-            textBoxValidating((TextBox)sender, e, 0.51, 0.12);
+            if (!textBoxValidating((TextBox)sender, e, 0.51, 0.12))
+            {
+                return;
+            }
             UpdateTargets();
             Check_targetLum();
         }
 
         private void textBox_gCx_Validating(object sender, CancelEventArgs e)
         {
-            textBoxValidating((TextBox)sender, e, 0.48, 0.001);
+            if (!textBoxValidating((TextBox)sender, e, 0.48, 0.001))
+            {
+                return;
+            }
             UpdateTargets();
             Check_targetLum();
         }
 
         private void textBox_gCy_Validating(object sender, CancelEventArgs e)
         {
-            textBoxValidating((TextBox)sender, e, 1, 0.33);
+            if (!textBoxValidating((TextBox)sender, e, 1, 0.33))
+            {
+                return;
+            }
             UpdateTargets();
             Check_targetLum();
         }
 
         private void textBox_bCx_Validating(object sender, CancelEventArgs e)
         {
-            textBoxValidating((TextBox)sender, e, 0.42, 0.03);
+            if (!textBoxValidating((TextBox)sender, e, 0.42, 0.03))
+            {
+                return;
+            }
             UpdateTargets();
             Check_targetLum();
         }
 
         private void textBox_bCy_Validating(object sender, CancelEventArgs e)
         {
-            textBoxValidating((TextBox)sender, e, 0.33, 0.001);
+            if (!textBoxValidating((TextBox)sender, e, 0.33, 0.001))
+            {
+                return;
+            }
             UpdateTargets();
             Check_targetLum();
         }
 
         private void textBox_wCx_Validating(object sender, CancelEventArgs e)
         {
-            textBoxValidating((TextBox)sender, e, 0.8, 0.001);
+            if (!textBoxValidating((TextBox)sender, e, 0.8, 0.001))
+            {
+                return;
+            }
             UpdateTargets();
             Check_targetLum();
         }
 
         private void textBox_wCy_Validating(object sender, CancelEventArgs e)
         {
-            textBoxValidating((TextBox)sender, e, 0.9, 0.001);
+            if (!textBoxValidating((TextBox)sender, e, 0.9, 0.001))
+            {
+                return;
+            }
             UpdateTargets();
             Check_targetLum();
         }
