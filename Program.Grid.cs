@@ -17,7 +17,8 @@ namespace Nova.Correct
             int cabWidth = 128, cabHeight = 128;
             if (args.Length < 2 || !int.TryParse(args[0], out cols) || !int.TryParse(args[1], out rows)
                 || cols <= 0 || rows <= 0
-                || (args.Length >= 4 && (!int.TryParse(args[2], out cabWidth) || !int.TryParse(args[3], out cabHeight))))
+                || (args.Length != 2 && (args.Length != 4 || !int.TryParse(args[2], out cabWidth) || !int.TryParse(args[3], out cabHeight)
+                    || cabWidth <= 0 || cabHeight <= 0)))
             {
                 Console.WriteLine("Usage: Program.exe grid COLS ROWS [CABW CABH]");
                 return 1;
