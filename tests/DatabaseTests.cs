@@ -26,8 +26,9 @@ namespace Program.Tests
         [Fact]
         public void ValueOutsideItsColumnIsRefusedAsOverRange()
         {
-            CabinetScreenAccessor cabinet = new CabinetScreenAccessor();
-            Assert.True(cabinet.Open(), cabinet.DataBase.LastError);
+            MySqlDataBase dataBase = new MySqlDataBase();
+            CabinetScreenAccessor cabinet = new CabinetScreenAccessor(dataBase);
+            Assert.True(cabinet.Open(), dataBase.LastError);
             CIE_XYZ green = new CIE_XYZ(400, 0.17, 0.7);
             CIE_XYZ blue = new CIE_XYZ(40, 0.14, 0.05);
             Assert.Equal(CabinetDBOperateResType.Success,

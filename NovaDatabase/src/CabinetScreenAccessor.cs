@@ -45,11 +45,6 @@ namespace Nova.Database
             _dataBase = dataBase;
         }
 
-        public MySqlDataBase DataBase
-        {
-            get { return _dataBase; }
-        }
-
         public ConnectionState DBConnectionState
         {
             get { return _dataBase.State; }

@@ -33,11 +33,6 @@ namespace Nova.Database.CoefsAccessor
 
         public event WriteCompletedEventHandler WriteCoefsCompletedEvent;
 
-        public MySqlDataBase DataBase
-        {
-            get { return _dataBase; }
-        }
-
         public bool IsLoadDataBase
         {
             get { return _dataBase.State == System.Data.ConnectionState.Open; }
@@ -101,13 +96,7 @@ namespace Nova.Database.CoefsAccessor
             });
             if (result == DBOperationType.CabinetDB_Operate_Success && WriteCoefsCompletedEvent != null)
             {
-                ZoneBaseInfo zone = new ZoneBaseInfo();
-                zone.AreaID = areaId;
-                zone.BegCol = begCol;
-                zone.BegRow = begRow;
-                zone.EndCol = endCol;
-                zone.EndRow = endRow;
-                WriteCoefsCompletedEvent(this, new WriteCompletedEventArgs(DBOperationType.WriteCoefs, zone));
+                WriteCoefsCompletedEvent(this, new WriteCompletedEventArgs(DBOperationType.WriteCoefs, new ZoneBaseInfo()));
             }
             return result;
         }
