@@ -75,9 +75,10 @@ namespace Nova.Correct
     
         /// <summary>
         /// Window holding the control. Asked to close, it first moves the focus off the box being
-        /// edited (so that box validates as on a Tab) and reads the target, before Mono's Form
-        /// validates every child control on close (which would also run the colour temperature
-        /// box's handler in RGB-first mode and overwrite the target).
+        /// edited (so that box validates as on a Tab). When that box keeps the focus (its validation
+        /// was cancelled), the close is dropped and the window stays open. Else it reads the target,
+        /// before Mono's Form validates every child control on close (which would also run the
+        /// colour temperature box's handler in RGB-first mode and overwrite the target).
         /// </summary>
         private class TargetForm : Form
         {
@@ -105,7 +106,10 @@ namespace Nova.Correct
             {
                 if (m.Msg == WM_CLOSE && Target == null)
                 {
-                    _focusSink.Focus();
+                    if (!_focusSink.Focus())
+                    {
+                        return;
+                    }
                     Target = _control.GetTargetGamutInfo();
                 }
                 base.WndProc(ref m);
