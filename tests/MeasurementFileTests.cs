@@ -24,6 +24,9 @@ public class MeasurementFileTests
         Assert.Equal(b, zone.GbLum);
         Assert.Equal(area, zone.AreaGreenInfo);
         Assert.Null(zone.RLum);
+        double[] areaAsDouble;
+        Assert.Equal(0u, db.ReadArea(LEDColorType.Green, "C1", out areaAsDouble));
+        Assert.Equal(new double[] { 7, 8 }, areaAsDouble);
         Directory.Delete(dir, true);
     }
 

@@ -10,6 +10,8 @@ using Nova.CameraCtrl;
 using Nova.Correct;
 using Nova.Correct.Application;
 using Nova.Correct.Base;
+using Nova.Correct.CommonEnum;
+using Nova.Correct.DataConvert;
 using Nova.Correct.ModuleCorrect;
 using Nova.Correct.QSICaptureImage;
 using Xunit;
@@ -160,13 +162,21 @@ public class ModuleCorrectTests
 
         int exitCode;
         string output = Calibrate(folder, "steps=single", out exitCode);
-        Directory.Delete(folder, true);
 
         uint code = (uint)CalibrationCaptureErrorCode.CalibrationCaptureErrorCode_CAMERA_CAPTURE;
         Assert.Equal(2, exitCode);
         Assert.Contains("end   GreenCorrect " + code, output);
         Assert.DoesNotContain("start BlueCorrect", output);
         Assert.EndsWith("failed, code " + code, output.Trim());
+
+        // capture and analyse: the failed colour is not reported as a success first
+        WriteFrames(Path.Combine(folder, "frames"), true, (col, row) => 1, "green-0-0");
+        output = Calibrate(folder, "steps=capture", out exitCode);
+        Directory.Delete(folder, true);
+
+        Assert.Equal(2, exitCode);
+        Assert.Contains("end   CaptureAndAnalyse " + code, output);
+        Assert.DoesNotContain("end   GreenCorrect 0", output);
     }
 
     [Fact]
@@ -256,5 +266,142 @@ public class ModuleCorrectTests
 
         Assert.Equal(0u, result);
         Assert.True(greenEnded > restarted);
+    }
+
+    [Fact]
+    public void ReStartAfterPauseRetakesTheLastShotsExceptOneOfBrightnessZero()
+    {
+        InMemoryCorrection lct = new InMemoryCorrection(16, 8);
+        QSICalibrationCapture capture;
+        ModuleCorrectManager manager = Manager(lct, false, TempFolder(), out capture);
+        capture.IsTest = true;
+        capture.DelayTime = 0;
+        List<int> shots = new List<int>();
+        ManualResetEvent lit = new ManualResetEvent(false);
+        capture.CaptureCompleteEvent += (sender, e) =>
+        {
+            shots.Add(e.CaptureParam.Bright);
+            if (e.CaptureParam.Bright != 0)
+            {
+                lit.Set();
+            }
+        };
+        Func<int, CaptureParam> shot = bright => new CaptureParam
+        {
+            ImageSaveFileName = Path.Combine(Path.GetTempPath(), "shot" + bright), ColorType = DisplayColorType.Red, Bright = bright,
+            GetImageLedZoonInfo = new LedZoneInfo { PixelColCount = 8, PixelRowCount = 6 }, ScreenViewInfo = new ScreenViewInfo(),
+            FilterWheelType = FilterWheelType.Y,
+        };
+
+        manager.Pause();
+        QSICalibrationCapture.LastTwoPictureList = new List<CaptureParam> { shot(100), shot(0) };
+        manager.ReStartProcess(true, false);
+        bool taken = lit.WaitOne(30000);
+        capture.StopCapture();
+
+        Assert.True(taken);
+        Assert.Equal(new[] { 100 }, shots);
+    }
+
+    [Fact]
+    public void SecondReadAvgCoefValueBlendsTheZoneAndModuleAveragesAgain()
+    {
+        InMemoryCorrection lct = new InMemoryCorrection(16, 8);
+        ManualResetEvent uploaded = new ManualResetEvent(false);
+        lct.LCTUploadCoefficientsResult += (sender, e) => uploaded.Set();
+        ushort[] coefs = new ushort[4 * 4 * 9];
+        for (int i = 0; i < coefs.Length; i++)
+        {
+            coefs[i] = 5000;
+        }
+        lct.LCT3_WriteCoefficients(2, 1, 5, 4, coefs);
+        Assert.True(uploaded.WaitOne(5000));
+        QSICalibrationCapture capture;
+        ModuleCorrectManager manager = Manager(lct, false, TempFolder(), out capture);
+        List<StepsType> read = new List<StepsType> { StepsType.ReadAvgCoefValue };
+
+        Assert.Equal(0u, Calibration.RunSteps(manager, read, TextWriter.Null, 30000));
+        float first = manager.AvgBaseCoef[0];
+        Assert.Equal(0u, Calibration.RunSteps(manager, read, TextWriter.Null, 30000));
+        capture.StopCapture();
+
+        // the 32 LEDs around the module have 4096: (4096 * 32) / 32.1
+        Assert.InRange(first, 4080, 4086);
+        Assert.Equal(first, manager.AvgBaseCoef[0]);
+    }
+
+    /// <summary>
+    /// Paused once the last colour has started, so no colour job signals; then cancelled.
+    /// </summary>
+    [Theory]
+    [InlineData(StepsType.CaptureAndAnalyse, "RedCorrect GreenCorrect BlueCorrect")]
+    [InlineData(StepsType.RedCorrect, "RedCorrect")]
+    public void CancelBeforeAnyColourSignalsEndsEachStartedColourStep(StepsType step, string colourSteps)
+    {
+        string folder = TempFolder();
+        InMemoryCorrection lct = new InMemoryCorrection(16, 8);
+        QSICalibrationCapture capture;
+        ModuleCorrectManager manager = Manager(lct, false, folder, out capture);
+        WriteFrames(manager.FileDirectory, false, (col, row) => 1, null);
+        manager.IsTest = true;
+        manager.RectPoint = new[] { new Point(14, 14), new Point(75, 14), new Point(75, 59), new Point(14, 59) };
+        manager.IsHasRectPoint = true;
+        List<string> ends = new List<string>();
+        ManualResetEvent cancelled = new ManualResetEvent(false);
+        StepsType lastColour = step == StepsType.RedCorrect ? StepsType.RedCorrect : StepsType.BlueCorrect;
+        manager.CurrentStartStepEvent += (sender, e) =>
+        {
+            if (e.StepType == lastColour)
+            {
+                new Thread(() =>
+                {
+                    manager.Pause();
+                    Thread.Sleep(300);
+                    manager.Cancel();
+                    cancelled.Set();
+                }).Start();
+            }
+        };
+        manager.CurrentEndStepEvent += (sender, e) => ends.Add(e.StepType + " " + e.ErrType);
+
+        manager.AddSteps(new List<StepsType> { step });
+        manager.StartProcess();
+        bool ended = cancelled.WaitOne(30000);
+        capture.StopCapture();
+        Directory.Delete(folder, true);
+
+        Assert.True(ended, string.Join(", ", ends));
+        Assert.Equal(Array.ConvertAll(colourSteps.Split(' '), colour => colour + " " + Errors.ErrCancel), ends.ToArray());
+    }
+
+    [Fact]
+    public void FailedCreateCoefClearsTheStepsAfterIt()
+    {
+        string folder = TempFolder();
+        InMemoryCorrection lct = new InMemoryCorrection(16, 8);
+        QSICalibrationCapture capture;
+        ModuleCorrectManager manager = Manager(lct, false, folder, out capture);
+        WriteFrames(manager.FileDirectory, false, (col, row) => 1, null);
+        manager.IsTest = true;
+        manager.RectPoint = new[] { new Point(14, 14), new Point(75, 14), new Point(75, 59), new Point(14, 59) };
+        manager.IsHasRectPoint = true;
+        ManualResetEvent updateEnded = new ManualResetEvent(false);
+        manager.CurrentEndStepEvent += (sender, e) =>
+        {
+            if (e.StepType == StepsType.UpdateCoef)
+            {
+                updateEnded.Set();
+            }
+        };
+
+        // without ReadAvgCoefValue there is no module average to rescale the coefficients with
+        uint result = Calibration.RunSteps(manager, new List<StepsType> { StepsType.RedCorrect, StepsType.GreenCorrect,
+            StepsType.BlueCorrect, StepsType.CreateCoef, StepsType.UpdateCoef }, TextWriter.Null, 60000);
+        bool updated = updateEnded.WaitOne(3000);
+        capture.StopCapture();
+        Directory.Delete(folder, true);
+
+        Assert.Equal((uint)CorrectErrType.EnumCorrectCreatCoefFail, result);
+        Assert.False(updated);
     }
 }

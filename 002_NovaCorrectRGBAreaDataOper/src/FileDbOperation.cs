@@ -589,9 +589,9 @@ namespace Nova.Correct.RGBAreaDataOper
 
 						if (File.Exists(rFileName))
 						{
-							// Area files written by the save methods contain float[], so this
-							// double[] cast only succeeds for files that hold double[].
-							data = (double[])DeSerializeObject(rFileName);
+							// Area files written by the save methods contain float[], widened here
+							// to double[].
+							data = Array.ConvertAll((float[])DeSerializeObject(rFileName), v => (double)v);
 						}
 						else
 						{
@@ -606,7 +606,7 @@ namespace Nova.Correct.RGBAreaDataOper
 
 						if (File.Exists(rFileName))
 						{
-							data = (double[])DeSerializeObject(rFileName);
+							data = Array.ConvertAll((float[])DeSerializeObject(rFileName), v => (double)v);
 						}
 						else
 						{
@@ -622,7 +622,7 @@ namespace Nova.Correct.RGBAreaDataOper
 
 						if (File.Exists(rFileName))
 						{
-							data = (double[])DeSerializeObject(rFileName);
+							data = Array.ConvertAll((float[])DeSerializeObject(rFileName), v => (double)v);
 						}
 						else
 						{
@@ -734,9 +734,15 @@ namespace Nova.Correct.RGBAreaDataOper
 			// writers out until Close.
 			Stream stream = new FileStream(
 				fileName, FileMode.Create, FileAccess.Write, FileShare.None);
-			formatter.Serialize(stream, obj);
-			// The stream is closed only when Serialize returns normally.
-			stream.Close();
+			try
+			{
+				formatter.Serialize(stream, obj);
+			}
+			finally
+			{
+				// The stream is closed whether or not Serialize returns normally.
+				stream.Close();
+			}
 		}
 
 		/// <summary>
@@ -753,8 +759,15 @@ namespace Nova.Correct.RGBAreaDataOper
 			// FileShare.Read lets other readers open the same file concurrently but blocks a
 			// writer.
 			Stream stream = new FileStream(fielName, FileMode.Open, FileAccess.Read, FileShare.Read);
-			object obj = formatter.Deserialize(stream);
-			stream.Close();
+			object obj;
+			try
+			{
+				obj = formatter.Deserialize(stream);
+			}
+			finally
+			{
+				stream.Close();
+			}
 
 			return obj;
 		}

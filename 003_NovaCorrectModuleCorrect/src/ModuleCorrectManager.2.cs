@@ -388,9 +388,9 @@ namespace Nova.Correct.ModuleCorrect
 
             // Steps are queued in the order of stepTypes. Types that have no procedure here add
             // nothing to the queue.
-            StepInfo s = new StepInfo();
             for (int i = 0; i < stepTypes.Count; i++)
             {
+                StepInfo s = new StepInfo();
                 switch (stepTypes[i])
                 {
                     case StepsType.ReadAvgCoefValue:
@@ -477,9 +477,9 @@ namespace Nova.Correct.ModuleCorrect
                         break;
                 }
 
-                // Parameters are matched to stepTypes by position. When a type adds no step, s
-                // still refers to the previously created StepInfo, so that position's parameter is
-                // assigned to it. Extra parameters beyond stepTypes.Count are ignored.
+                // Parameters are matched to stepTypes by position. When a type adds no step, s is
+                // a StepInfo that is not queued, so that position's parameter is dropped. Extra
+                // parameters beyond stepTypes.Count are ignored.
                 if (i < stepParamValues.Length)
                 {
                     s.StepParamValue = stepParamValues[i];
@@ -491,9 +491,9 @@ namespace Nova.Correct.ModuleCorrect
         {
             for (int count = 0; count < stepTypes.Count; count++)
             {
-                // Each type is inserted at index 0, so the inserted types end up in reverse order.
-                // For example, inserting [A, B] into [C] gives [B, A, C].
-                _moduleCorrectStepTypes.Insert(0, stepTypes[count]);
+                // Each type is inserted at its own index, so the inserted types keep their order.
+                // For example, inserting [A, B] into [C] gives [A, B, C].
+                _moduleCorrectStepTypes.Insert(count, stepTypes[count]);
             }
         }
 

@@ -321,10 +321,8 @@ namespace Nova.Correct.ModuleCorrect
                                     }
                                     break;
                             }
+                            _calibrationCapture.InsertIndexCapture(0, QSICalibrationCapture.LastTwoPictureList[_iSave], true);
                         }
-                        // This runs for every picture, including those with Bright 0. Those
-                        // pictures are re-queued without any count being lowered.
-                        _calibrationCapture.InsertIndexCapture(0, QSICalibrationCapture.LastTwoPictureList[_iSave], true);
                     }
                 }
             }

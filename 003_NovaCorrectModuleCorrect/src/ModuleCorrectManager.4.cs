@@ -215,9 +215,9 @@ namespace Nova.Correct.ModuleCorrect
                 _avgBaseCoef[5] = ComputeOutAvg(_avgBaseCoef[5], _avgModuleBaseCoef[5]);
                 _avgBaseCoef[6] = ComputeOutAvg(_avgBaseCoef[6], _avgModuleBaseCoef[6]);
                 _avgBaseCoef[7] = ComputeOutAvg(_avgBaseCoef[7], _avgModuleBaseCoef[7]);
-                // After blending, both fields refer to one array, so a later write through either
-                // name changes both.
-                _avgModuleBaseCoef = _avgBaseCoef;
+                // After blending, the module average takes a copy of the blended values; the two
+                // fields stay separate arrays, so a later read into one leaves the other alone.
+                _avgBaseCoef.CopyTo(_avgModuleBaseCoef, 0);
             }
             // The handler is detached on the success path as well, matching every early return
             // above.
@@ -490,10 +490,12 @@ namespace Nova.Correct.ModuleCorrect
             //开始
             while (true)
             {
-                // Cancellation is checked at the top of every pass, so a cancel ends the loop even
-                // when no wait is signalled.
+                // Cancellation is checked at the top of every pass, so a cancel ends the loop and
+                // the step even when no wait is signalled.
                 if (_isCancel)
                 {
+                    OnCurrentEndStepEvent(sender, StepsType.RedCorrect, Errors.ErrCancel);
+                    ClearAllSteps();
                     break;
                 }
                 // A paused run sleeps and skips the waits until it resumes.

@@ -309,12 +309,14 @@ namespace Nova.Correct.ModuleCorrect
                 // on every later pass. The flags stop the same filter being saved twice.
                 bool xFlag = false, yFlag = false, zFlag = false;
                 #region 等待处理结果
-                // Cancel is checked at the top of each pass. This break skips the end-of-step
-                // event and, because of the check below, also skips disposal.
+                // Cancel is checked at the top of each pass. It ends the step as cancelled and,
+                // because of the check below, skips disposal.
                 while (true)
                 {
                     if (_isCancel)
                     {
+                        OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, (uint)AbortStatus.User);
+                        ClearAllSteps();
                         break;
                     }
                     // This sleeps only once per pass. While paused, the waits below still run.
@@ -785,10 +787,12 @@ namespace Nova.Correct.ModuleCorrect
                 #region 等待处理结果
                 while (true)
                 {
-                    // A cancel seen here leaves the loop without an end event and without
+                    // A cancel seen here ends the step as cancelled and leaves the loop without
                     // disposal.
                     if (_isCancel)
                     {
+                        OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, (uint)AbortStatus.User);
+                        ClearAllSteps();
                         break;
                     }
                     // This pauses for one 100 ms sleep per pass only.

@@ -185,9 +185,17 @@ namespace Nova.Correct.ModuleCorrect
                 while (true)
                 {
                     // Cancel is checked first, so a cancel request during a pause also ends the
-                    // loop at once.
+                    // loop at once; each started colour not yet reported gets a cancel end event.
                     if (_isCancel)
                     {
+                        foreach (StepsType colorStep in new StepsType[] { StepsType.RedCorrect, StepsType.GreenCorrect, StepsType.BlueCorrect })
+                        {
+                            if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(colorStep) && !tempResult.ContainsKey(colorStep))
+                            {
+                                OnCurrentEndStepEvent(sender, colorStep, ErrorCode.CURRENT_CANCEL_MANUAL);
+                            }
+                        }
+                        ClearAllSteps();
                         break;
                     }
                     // While paused, nothing is awaited and nothing is saved; the flag is polled
@@ -207,9 +215,11 @@ namespace Nova.Correct.ModuleCorrect
                         // pause and cancel flags are checked again.
                         if (_redManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                         {
-                            // The first signal reports success for the colour; on later passes the
-                            // same signal, still set, is used to release the finished job.
-                            if (!tempResult.ContainsKey(StepsType.RedCorrect))
+                            // The first signal reports success for a colour whose result is a
+                            // success; a failed colour, and on later passes the same signal, still
+                            // set, release the finished job.
+                            if (!tempResult.ContainsKey(StepsType.RedCorrect) &&
+                                _captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] == ErrorCode.SUCCESS)
                             {
                                 tempResult.Add(StepsType.RedCorrect, true);
                                 OnCurrentEndStepEvent(sender, StepsType.RedCorrect, ErrorCode.SUCCESS);
@@ -218,9 +228,9 @@ namespace Nova.Correct.ModuleCorrect
                             {
                                 if (_redSingleColorManage != null)
                                 {
-                                    // The job is released only on a later pass, after the success
-                                    // report and save have run on the first one; the field is set
-                                    // to null so the null check stops a second Dispose.
+                                    // A successful job is released only on a later pass, after the
+                                    // success report and save have run on the first one; the field
+                                    // is set to null so the null check stops a second Dispose.
                                     _redSingleColorManage.Dispose(true);
                                     _redSingleColorManage = null;
                                     GC.Collect();
@@ -274,7 +284,8 @@ namespace Nova.Correct.ModuleCorrect
                     {
                         if (_greenManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                         {
-                            if (!tempResult.ContainsKey(StepsType.GreenCorrect))
+                            if (!tempResult.ContainsKey(StepsType.GreenCorrect) &&
+                                _captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCorrect] == ErrorCode.SUCCESS)
                             {
                                 tempResult.Add(StepsType.GreenCorrect, true);
                                 OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, ErrorCode.SUCCESS);
@@ -327,7 +338,8 @@ namespace Nova.Correct.ModuleCorrect
                     {
                         if (_blueManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                         {
-                            if (!tempResult.ContainsKey(StepsType.BlueCorrect))
+                            if (!tempResult.ContainsKey(StepsType.BlueCorrect) &&
+                                _captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCorrect] == ErrorCode.SUCCESS)
                             {
                                 tempResult.Add(StepsType.BlueCorrect, true);
                                 OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, ErrorCode.SUCCESS);
@@ -729,6 +741,14 @@ namespace Nova.Correct.ModuleCorrect
                 {
                     if (_isCancel)
                     {
+                        foreach (StepsType colorStep in new StepsType[] { StepsType.RedCorrect, StepsType.GreenCorrect, StepsType.BlueCorrect })
+                        {
+                            if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(colorStep) && !tempResult.ContainsKey(colorStep))
+                            {
+                                OnCurrentEndStepEvent(sender, colorStep, ErrorCode.CURRENT_CANCEL_MANUAL);
+                            }
+                        }
+                        ClearAllSteps();
                         break;
                     }
                     if (_isPause)
@@ -984,7 +1004,8 @@ namespace Nova.Correct.ModuleCorrect
                                 // Because Z runs last in a pass, the Y and X jobs of this colour
                                 // are released on a later pass, when their still-set events find
                                 // the colour already recorded.
-                                if (!tempResult.ContainsKey(StepsType.RedCorrect))
+                                if (!tempResult.ContainsKey(StepsType.RedCorrect) &&
+                                    _captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] == ErrorCode.SUCCESS)
                                 {
                                     tempResult.Add(StepsType.RedCorrect, true);
                                     OnCurrentEndStepEvent(sender, StepsType.RedCorrect, ErrorCode.SUCCESS);
@@ -1040,7 +1061,8 @@ namespace Nova.Correct.ModuleCorrect
                         {
                             if (_greenZManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (!tempResult.ContainsKey(StepsType.GreenCorrect))
+                                if (!tempResult.ContainsKey(StepsType.GreenCorrect) &&
+                                    _captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCorrect] == ErrorCode.SUCCESS)
                                 {
                                     tempResult.Add(StepsType.GreenCorrect, true);
                                     OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, ErrorCode.SUCCESS);
@@ -1092,7 +1114,8 @@ namespace Nova.Correct.ModuleCorrect
                         {
                             if (_blueZManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (!tempResult.ContainsKey(StepsType.BlueCorrect))
+                                if (!tempResult.ContainsKey(StepsType.BlueCorrect) &&
+                                    _captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCorrect] == ErrorCode.SUCCESS)
                                 {
                                     tempResult.Add(StepsType.BlueCorrect, true);
                                     OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, ErrorCode.SUCCESS);
@@ -1150,7 +1173,8 @@ namespace Nova.Correct.ModuleCorrect
                             {
                                 // Here the Y signal records the colour and reports its success,
                                 // because no Z job was started.
-                                if (!tempResult.ContainsKey(StepsType.RedCorrect))
+                                if (!tempResult.ContainsKey(StepsType.RedCorrect) &&
+                                    _captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] == ErrorCode.SUCCESS)
                                 {
                                     tempResult.Add(StepsType.RedCorrect, true);
                                     OnCurrentEndStepEvent(sender, StepsType.RedCorrect, ErrorCode.SUCCESS);
@@ -1201,7 +1225,8 @@ namespace Nova.Correct.ModuleCorrect
                         {
                             if (_greenManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (!tempResult.ContainsKey(StepsType.GreenCorrect))
+                                if (!tempResult.ContainsKey(StepsType.GreenCorrect) &&
+                                    _captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCorrect] == ErrorCode.SUCCESS)
                                 {
                                     tempResult.Add(StepsType.GreenCorrect, true);
                                     OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, ErrorCode.SUCCESS);
@@ -1251,7 +1276,8 @@ namespace Nova.Correct.ModuleCorrect
                         {
                             if (_blueManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (!tempResult.ContainsKey(StepsType.BlueCorrect))
+                                if (!tempResult.ContainsKey(StepsType.BlueCorrect) &&
+                                    _captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCorrect] == ErrorCode.SUCCESS)
                                 {
                                     tempResult.Add(StepsType.BlueCorrect, true);
                                     OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, ErrorCode.SUCCESS);

@@ -371,8 +371,11 @@ namespace Nova.Correct.ModuleCorrect
             catch (Exception ex)
             {
                 ErrMessageWrite.OutputTraceString("灯板校正生成校正系数失败，异常信息：" + ex.Message);
-
+                // As on the failure path above, the coefficients are cleared so later steps fail
+                // their null check.
+                _ledZoneCoefficient.Coefficient = null;
                 OnCurrentEndStepEvent(sender, StepsType.CreateCoef, (uint)CorrectErrType.EnumCorrectCreatCoefFail);
+                ClearAllSteps();
                 return;
             }
             OnCurrentEndStepEvent(sender, steps, (uint)CorrectErrType.EnumCorrectSuccess);

@@ -150,20 +150,23 @@ namespace Nova.Correct.ModuleCorrect
         public virtual ICorrection LctCorrection
         {
             get { return _lctCorrection; }
-            // The new value is stored before the handlers are wired. _calibrationCapture is set by
-            // the constructor and is used here without a check. Assigning null stores it and
-            // passes it on, then throws at the first -=.
+            // The handlers are removed from the old value before the new value is stored and
+            // wired. _calibrationCapture is set by the constructor and is used here without a
+            // check. Assigning null stores it and passes it on, then throws at the first +=.
             set
             {
+                // Each handler is removed before it is added, so setting the same ICorrection
+                // again leaves exactly one subscription, and a replaced one keeps none.
+                if (this._lctCorrection != null)
+                {
+                    this._lctCorrection.NotifySpeModuleFlshResExEvent -= new NotifySpecifyModuleFlashResExEventHandler(_lctCorrection_NotifySpeModuleFlshResExEvent);
+                    this._lctCorrection.NotifySpeModuleFlshResEvent -= new NotifySpecifyModuleFlashResEventHandler(_lctCorrection_NotifySpeModuleFlshResEvent);
+                    this._lctCorrection.SendFileEvent -= new OperationFileEventHandler(_lctCorrection_SendFileEvent);
+                }
                 _lctCorrection = value;
                 _calibrationCapture.LctCorrection = _lctCorrection;
-                // Each flash-result handler is removed before it is added, so setting the same
-                // ICorrection again leaves exactly one subscription for these two handlers.
-                this._lctCorrection.NotifySpeModuleFlshResExEvent -= new NotifySpecifyModuleFlashResExEventHandler(_lctCorrection_NotifySpeModuleFlshResExEvent);
-                this._lctCorrection.NotifySpeModuleFlshResEvent -= new NotifySpecifyModuleFlashResEventHandler(_lctCorrection_NotifySpeModuleFlshResEvent);
                 this._lctCorrection.NotifySpeModuleFlshResExEvent += new NotifySpecifyModuleFlashResExEventHandler(_lctCorrection_NotifySpeModuleFlshResExEvent);
                 this._lctCorrection.NotifySpeModuleFlshResEvent += new NotifySpecifyModuleFlashResEventHandler(_lctCorrection_NotifySpeModuleFlshResEvent);
-                // SendFileEvent is only added, never removed first, unlike the two handlers above.
                 this._lctCorrection.SendFileEvent += new OperationFileEventHandler(_lctCorrection_SendFileEvent);
             }
         }
@@ -367,17 +370,17 @@ namespace Nova.Correct.ModuleCorrect
         public event GetAreaAvgCoefDel GetAreaAvgCoefEvent;
         /// <summary>
         /// Raises GetAreaAvgCoefEvent unless the run is cancelled. While paused, the calling thread
-        /// blocks and polls every 100 ms. The loop checks only _isPause, so a cancel issued during
-        /// a pause does not end the wait. The event still fires once the pause clears.
+        /// blocks and polls every 100 ms. A cancel issued during a pause ends the wait, and the
+        /// event is then not raised.
         /// </summary>
         private void OnGetAreaAvgCoef(object sender, GetAreaAvgCoefEventArgs e)
         {
-            if (_isCancel)
-                return;
-            while (_isPause)
+            while (_isPause && !_isCancel)
             {
                 System.Threading.Thread.Sleep(100);
             }
+            if (_isCancel)
+                return;
             if (null != GetAreaAvgCoefEvent)
             {
                 GetAreaAvgCoefEvent(sender, e);
@@ -386,12 +389,12 @@ namespace Nova.Correct.ModuleCorrect
         public event WriteCompletedEventHandler WriteCoefsCompletedEvent;
         protected virtual void OnWriteCoefsCompleted(object sender, WriteCompletedEventArgs e)
         {
-            if (_isCancel)
-                return;
-            while (_isPause)
+            while (_isPause && !_isCancel)
             {
                 System.Threading.Thread.Sleep(100);
             }
+            if (_isCancel)
+                return;
             if (null != WriteCoefsCompletedEvent)
             {
                 WriteCoefsCompletedEvent(sender, e);
@@ -417,12 +420,12 @@ namespace Nova.Correct.ModuleCorrect
         /// </summary>
         protected virtual void OnSetDisplayNotOnLine(object sender, SetDisplayNotOnLineEventArgs e)
         {
-            if (_isCancel)
-                return;
-            while (_isPause)
+            while (_isPause && !_isCancel)
             {
                 System.Threading.Thread.Sleep(100);
             }
+            if (_isCancel)
+                return;
             if (null != SetDisplayNotOnLineEvent)
             {
                 SetDisplayNotOnLineEvent(sender, e);
@@ -432,12 +435,12 @@ namespace Nova.Correct.ModuleCorrect
         public event AreaLocateDEL AreaLocateEvent;
         private void OnAreaLocate(object sender, RectPointEventArgs rectPoint)
         {
-            if (_isCancel)
-                return;
-            while (_isPause)
+            while (_isPause && !_isCancel)
             {
                 System.Threading.Thread.Sleep(100);
             }
+            if (_isCancel)
+                return;
             if (null != AreaLocateEvent)
             {
                 AreaLocateEvent(sender, rectPoint);
