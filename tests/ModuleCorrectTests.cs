@@ -204,8 +204,10 @@ public class ModuleCorrectTests
         return Calibration.CreateModuleCorrectManager(settings, lct, camera, capture, folder);
     }
 
-    [Fact]
-    public void CancelCoefRestoresTheFlashCopy()
+    /// <summary>
+    /// A controller whose module 2,1 4×4 has all its coefficients at 5000 (flash: no correction).
+    /// </summary>
+    private static InMemoryCorrection ModuleAt5000()
     {
         InMemoryCorrection lct = new InMemoryCorrection(16, 8);
         ManualResetEvent uploaded = new ManualResetEvent(false);
@@ -217,6 +219,27 @@ public class ModuleCorrectTests
         }
         lct.LCT3_WriteCoefficients(2, 1, 5, 4, coefs);
         Assert.True(uploaded.WaitOne(5000));
+        return lct;
+    }
+
+    /// <summary>
+    /// In the capture's test mode (no camera: waitTime.txt is beside the test host, not here): the
+    /// frames lie where the camera would have put them, the zone's corners are given.
+    /// </summary>
+    private static ModuleCorrectManager TestModeManager(string folder, out QSICalibrationCapture capture)
+    {
+        ModuleCorrectManager manager = Manager(new InMemoryCorrection(16, 8), false, folder, out capture);
+        WriteFrames(manager.FileDirectory, false, (col, row) => 1, null);
+        manager.IsTest = true;
+        manager.RectPoint = new[] { new Point(14, 14), new Point(75, 14), new Point(75, 59), new Point(14, 59) };
+        manager.IsHasRectPoint = true;
+        return manager;
+    }
+
+    [Fact]
+    public void CancelCoefRestoresTheFlashCopy()
+    {
+        InMemoryCorrection lct = ModuleAt5000();
         Assert.Equal(5000, lct.GetCoefficients(3, 2)[1]);
         QSICalibrationCapture capture;
         ModuleCorrectManager manager = Manager(lct, false, TempFolder(), out capture);
@@ -228,21 +251,12 @@ public class ModuleCorrectTests
         Assert.Equal(new ushort[] { 4096, 0, 0, 0, 4096, 0, 0, 0, 4096 }, lct.GetCoefficients(3, 2));
     }
 
-    /// <summary>
-    /// In the capture's test mode (no camera: waitTime.txt is beside the test host, not here): the
-    /// frames lie where the camera would have put them, the zone's corners are given.
-    /// </summary>
     [Fact]
     public void PauseThenReStartProcessFinishesTheRun()
     {
         string folder = TempFolder();
-        InMemoryCorrection lct = new InMemoryCorrection(16, 8);
         QSICalibrationCapture capture;
-        ModuleCorrectManager manager = Manager(lct, false, folder, out capture);
-        WriteFrames(manager.FileDirectory, false, (col, row) => 1, null);
-        manager.IsTest = true;
-        manager.RectPoint = new[] { new Point(14, 14), new Point(75, 14), new Point(75, 59), new Point(14, 59) };
-        manager.IsHasRectPoint = true;
+        ModuleCorrectManager manager = TestModeManager(folder, out capture);
         DateTime restarted = DateTime.MaxValue, greenEnded = DateTime.MinValue;
         manager.CurrentStartStepEvent += (sender, e) =>
         {
@@ -271,9 +285,8 @@ public class ModuleCorrectTests
     [Fact]
     public void ReStartAfterPauseRetakesTheLastShotsExceptOneOfBrightnessZero()
     {
-        InMemoryCorrection lct = new InMemoryCorrection(16, 8);
         QSICalibrationCapture capture;
-        ModuleCorrectManager manager = Manager(lct, false, TempFolder(), out capture);
+        ModuleCorrectManager manager = Manager(new InMemoryCorrection(16, 8), false, TempFolder(), out capture);
         capture.IsTest = true;
         capture.DelayTime = 0;
         List<int> shots = new List<int>();
@@ -306,18 +319,8 @@ public class ModuleCorrectTests
     [Fact]
     public void SecondReadAvgCoefValueBlendsTheZoneAndModuleAveragesAgain()
     {
-        InMemoryCorrection lct = new InMemoryCorrection(16, 8);
-        ManualResetEvent uploaded = new ManualResetEvent(false);
-        lct.LCTUploadCoefficientsResult += (sender, e) => uploaded.Set();
-        ushort[] coefs = new ushort[4 * 4 * 9];
-        for (int i = 0; i < coefs.Length; i++)
-        {
-            coefs[i] = 5000;
-        }
-        lct.LCT3_WriteCoefficients(2, 1, 5, 4, coefs);
-        Assert.True(uploaded.WaitOne(5000));
         QSICalibrationCapture capture;
-        ModuleCorrectManager manager = Manager(lct, false, TempFolder(), out capture);
+        ModuleCorrectManager manager = Manager(ModuleAt5000(), false, TempFolder(), out capture);
         List<StepsType> read = new List<StepsType> { StepsType.ReadAvgCoefValue };
 
         Assert.Equal(0u, Calibration.RunSteps(manager, read, TextWriter.Null, 30000));
@@ -339,13 +342,8 @@ public class ModuleCorrectTests
     public void CancelBeforeAnyColourSignalsEndsEachStartedColourStep(StepsType step, string colourSteps)
     {
         string folder = TempFolder();
-        InMemoryCorrection lct = new InMemoryCorrection(16, 8);
         QSICalibrationCapture capture;
-        ModuleCorrectManager manager = Manager(lct, false, folder, out capture);
-        WriteFrames(manager.FileDirectory, false, (col, row) => 1, null);
-        manager.IsTest = true;
-        manager.RectPoint = new[] { new Point(14, 14), new Point(75, 14), new Point(75, 59), new Point(14, 59) };
-        manager.IsHasRectPoint = true;
+        ModuleCorrectManager manager = TestModeManager(folder, out capture);
         List<string> ends = new List<string>();
         ManualResetEvent cancelled = new ManualResetEvent(false);
         StepsType lastColour = step == StepsType.RedCorrect ? StepsType.RedCorrect : StepsType.BlueCorrect;
@@ -378,13 +376,8 @@ public class ModuleCorrectTests
     public void FailedCreateCoefClearsTheStepsAfterIt()
     {
         string folder = TempFolder();
-        InMemoryCorrection lct = new InMemoryCorrection(16, 8);
         QSICalibrationCapture capture;
-        ModuleCorrectManager manager = Manager(lct, false, folder, out capture);
-        WriteFrames(manager.FileDirectory, false, (col, row) => 1, null);
-        manager.IsTest = true;
-        manager.RectPoint = new[] { new Point(14, 14), new Point(75, 14), new Point(75, 59), new Point(14, 59) };
-        manager.IsHasRectPoint = true;
+        ModuleCorrectManager manager = TestModeManager(folder, out capture);
         ManualResetEvent updateEnded = new ManualResetEvent(false);
         manager.CurrentEndStepEvent += (sender, e) =>
         {
