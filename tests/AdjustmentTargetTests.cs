@@ -69,16 +69,25 @@ namespace Nova.Correct.Tests
             typeof(System.Windows.Forms.Control).GetMethod("OnValidated", Any).Invoke(textBox, new object[] { EventArgs.Empty });
         }
 
-        [Fact]
-        public void BlankChromaBox_CancelsValidationAndKeepsTheTarget()
+        /// <summary>
+        /// The boxes take digits, one point and a leading minus only, so a box can still be left
+        /// blank or hold a lone "-".
+        /// </summary>
+        [Theory]
+        [InlineData("textBox_rCx", "", false)]
+        [InlineData("textBox_rLum", "-", false)]
+        [InlineData("textBox_ColorTemperature", "", true)]
+        public void BlankOrNonNumericBox_CancelsValidationAndKeepsTheTarget(string name, string text, bool whiteFirst)
         {
-            TextBox box = Box("textBox_rCx");
-            box.Text = "";
+            _uc.IsEnableTemprature = whiteFirst;
+            TextBox box = Box(name);
+            box.Text = text;
             CancelEventArgs e = new CancelEventArgs();
             typeof(System.Windows.Forms.Control).GetMethod("OnValidating", Any).Invoke(box, new object[] { e });
 
             Assert.True(e.Cancel);
-            Assert.Equal(0.64f, Field<TargetGamutInfo>(_uc, "_targetGamutInfo").RCx);
+            TargetGamutInfo target = Field<TargetGamutInfo>(_uc, "_targetGamutInfo");
+            Assert.Equal(new[] { 21.26f, 0.64f }, new[] { target.RLum, target.RCx });
         }
 
         [Fact]
@@ -135,6 +144,19 @@ namespace Nova.Correct.Tests
             TargetGamutInfo target = _uc.GetTargetGamutInfo();
             Assert.Equal(53.64f, target.GLum);
             Assert.Equal(82.12f, target.WLum);
+        }
+
+        [Fact]
+        public void LuminanceDialogScroll_OneSliderMovedFromEqualOnesIsNotReportedInSync()
+        {
+            frmLuminanceAdjust dialog = Field<frmLuminanceAdjust>(_uc, "frmLuminanceAdjust");
+            List<bool> synchro = new List<bool>();
+            dialog.LumAttenuationEvent += (sender, e) => synchro.Add(e.IsSynchro);
+            // All three sliders start at 20; a click on red's arrow raises Scroll while its Value is still 20.
+            HScrollBar red = Field<HScrollBar>(dialog, "hScrollBar_redAttennuation");
+            typeof(ScrollBar).GetMethod("OnScroll", Any).Invoke(red, new object[] { new ScrollEventArgs(ScrollEventType.SmallIncrement, 21) });
+
+            Assert.Equal(new[] { false }, synchro);
         }
 
         [Fact]

@@ -518,6 +518,13 @@ namespace Nova.Control.Correct.AdjustmentTarget
         /// </summary>
         private void textBox_ColorTemperature_Validating(object sender, CancelEventArgs e)
         {
+            // Empty or non-numeric text cancels validation, so focus stays in the box.
+            double dValue;
+            if (!double.TryParse(textBox_ColorTemperature.Text, out dValue))
+            {
+                e.Cancel = true;
+                return;
+            }
             textBox_ColorTemperature_ValidateAction();
         }
 
@@ -681,7 +688,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
                     break;
             }
             // Chroma lock is applied after the mode switch so it overrides the mode's settings for
-            // the RGB x/y boxes.
+            // the RGB x/y boxes and the temperature box.
             if (!isChroma)
             {
                 textBox_rCx.ReadOnly = true;
@@ -691,7 +698,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
                 textBox_bCx.ReadOnly = true;
                 textBox_bCy.ReadOnly = true;
                 btn_chroma.Enabled = false;
-                this.textBox_ColorTemperature.Enabled = false;
+                this.textBox_ColorTemperature.ReadOnly = true;
             }
             else
             {
@@ -936,15 +943,16 @@ namespace Nova.Control.Correct.AdjustmentTarget
 
         private void textBox_rLum_Validating(object sender, CancelEventArgs e)
         {
-            // Despite its name, isEmpty is true when the box has text. Blank input cancels
-            // validation and keeps focus in the box. Values at or below 1 are raised to 1.
+            // Despite its name, isEmpty is true when the box has text. Blank or non-numeric input
+            // cancels validation and keeps focus in the box. Values at or below 1 are raised to 1.
             bool isEmpty = !string.IsNullOrEmpty((sender as TextBox).Text.Trim());
-             if (!isEmpty)
+            double dLum;
+             if (!isEmpty || !double.TryParse((sender as TextBox).Text.Trim(), out dLum))
             {
                 e.Cancel = true;
                 return;
             }
-            if ( double.Parse((sender as TextBox).Text.Trim()) <= 1)
+            if (dLum <= 1)
             {
                 (sender as TextBox).Text = "1";
             }

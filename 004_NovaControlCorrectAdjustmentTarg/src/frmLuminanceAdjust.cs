@@ -250,6 +250,9 @@ namespace Nova.Control.Correct.AdjustmentTarget
             else
             {
                 label_redAttennuation.Text = e.NewValue.ToString() + "%";
+                // The bar takes the new value only after Scroll returns, so it is set here for the
+                // equal-values check in OnLumAttenuationEvent.
+                hScrollBar_redAttennuation.Value = e.NewValue;
                 // The slider value is a percentage, sent as a fraction: 20 becomes 0.2, and the
                 // maximum of 99 becomes 0.99.
                 OnLumAttenuationEvent(LEDColorType.Red, ((double)e.NewValue) / 100);
@@ -270,6 +273,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             else
             {
                 label_greenAttennuation.Text = e.NewValue.ToString() + "%";
+                hScrollBar_greenAttennuation.Value = e.NewValue;
                 OnLumAttenuationEvent(LEDColorType.Green, ((double)e.NewValue) / 100);
             }
         }
@@ -288,6 +292,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             else
             {
               label_blueAttennuation.Text = e.NewValue.ToString() + "%";
+                hScrollBar_blueAttennuation.Value = e.NewValue;
                 OnLumAttenuationEvent(LEDColorType.Blue, ((double)e.NewValue) / 100);
             }
 
