@@ -69,30 +69,35 @@ namespace Nova.Correct.Application
 
         public void StartDispatch()
         {
-            // A thread that has finished cannot be restarted, so a new one is created in that
-            // case.
-            if (_stepThread == null || _stepThread.ThreadState == ThreadState.Stopped)
+            // Under the list lock, so the thread and its running flag are read either before the
+            // end of a run, whose thread then runs the queued steps, or after it.
+            lock (_listLockObj)
             {
-                ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "StepDispatcher-------new Thread(StepDispatch)");
-                _stepThread = new Thread(StepDispatch);
-            }
-            ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "StepDispatcher 线程启动");
-            try
-            {
-
-                // _isThreadRunning is set only once the thread body starts, so two quick calls
-                // could both reach Start on the same thread.
-                if (!_isThreadRunning)
+                // A thread that has finished cannot be restarted, so a new one is created in that
+                // case.
+                if (_stepThread == null || _stepThread.ThreadState == ThreadState.Stopped)
                 {
-                    ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "StepDispatcher-------线程即将启动");
-                    _stepThread.Start();
+                    ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "StepDispatcher-------new Thread(StepDispatch)");
+                    _stepThread = new Thread(StepDispatch);
                 }
+                ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "StepDispatcher 线程启动");
+                try
+                {
 
-                _isPause = false;
-            }
-            catch (Exception ex)
-            {
-                ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + ":StartDispatch\r\n" + ex.StackTrace);
+                    // _isThreadRunning is set only once the thread body starts, so two quick calls
+                    // could both reach Start on the same thread.
+                    if (!_isThreadRunning)
+                    {
+                        ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "StepDispatcher-------线程即将启动");
+                        _stepThread.Start();
+                    }
+
+                    _isPause = false;
+                }
+                catch (Exception ex)
+                {
+                    ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + ":StartDispatch\r\n" + ex.StackTrace);
+                }
             }
             ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "StepDispatcher 线程启动完成");
         }
@@ -101,12 +106,14 @@ namespace Nova.Correct.Application
             ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "StopDispatch 停止调度开始");
             _isThreadRunning = false;
             // Waits up to JOINTIME milliseconds for the current step to finish and aborts the
-            // thread after that. Pending steps are cleared only when a thread existed.
-            if (_stepThread != null && _stepThread.ThreadState != ThreadState.Stopped)
+            // thread after that. Pending steps are cleared only when a thread existed. The thread
+            // is read once, since the thread ending its run clears the field.
+            Thread stepThread = _stepThread;
+            if (stepThread != null && stepThread.ThreadState != ThreadState.Stopped)
             {
-                if (!_stepThread.Join(JOINTIME))
+                if (!stepThread.Join(JOINTIME))
                 {
-                    _stepThread.Abort();
+                    stepThread.Abort();
                 }
                 _stepThread = null;
                 lock (_listLockObj)
@@ -141,8 +148,8 @@ namespace Nova.Correct.Application
             while (_stepList.Count > 0)
             {
                 // While paused, the thread polls every 200 ms and never takes a step from the
-                // queue.
-                if (_isPause)
+                // queue; a stop ends the pause, and the check below ends the run.
+                if (_isPause && _isThreadRunning)
                 {
                     Thread.Sleep(200);
 
@@ -169,10 +176,20 @@ namespace Nova.Correct.Application
                 curStep.StepProcedure(curStep, EventArgs.Empty);//执行调度
                 ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "完成执行Step:" + curStep.StepValue.ToString());
             }
-            _stepList.Clear();
-            _stepThread = null;
-            ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "步骤完成。。。。");
-            _isThreadRunning = false;
+            // The queue is read again under the lock: a step added after the loop found it
+            // empty, before StartDispatch could start a thread, runs on a new thread.
+            lock (_listLockObj)
+            {
+                if (_stepList.Count > 0)
+                {
+                    _stepThread = new Thread(StepDispatch);
+                    _stepThread.Start();
+                    return;
+                }
+                _stepThread = null;
+                ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "步骤完成。。。。");
+                _isThreadRunning = false;
+            }
         }
     }
 }
