@@ -68,6 +68,17 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void An_exception_during_the_upload_gives_the_network_error()
+        {
+            InMemoryCorrection lct = new InMemoryCorrection(16, 8);
+            // The zone's coefficients are not created yet: WriteCoef throws on them.
+            LedZoneCoefficient zone = Zone(0, 0, 4, 4);
+            zone.Coefficient = null;
+
+            Assert.Equal(ErrType.ERR_NETERR, new CoefController(lct).WriteCoef(zone, 5));
+        }
+
+        [Fact]
         public void A_failed_upload_gives_LctErrs_code()
         {
             InMemoryCorrection lct = new InMemoryCorrection(16, 8);

@@ -200,9 +200,10 @@ namespace Nova.Correct.Application
             }
             catch (Exception ex)
             {
-                // An exception is only logged, and the method then returns 0, the same code as
+                // An exception is logged and ends the upload as a communication failure, not as
                 // success.
                 ErrMessageWrite.OutputTraceString("上传系数异常；" + ex.Message.ToString());
+                err = ErrType.ERR_NETERR;
             }
             ErrMessageWrite.OutputTraceString("上传系数Normal-End；");
             return err;
@@ -268,7 +269,7 @@ namespace Nova.Correct.Application
             }
             if (!_bIsUploadOver)//校正系数上传失败
             {
-                return ErrType.ERR_NETTIMEOUT;
+                return _bIsLctDisConnect ? ErrType.ERR_NETERR : ErrType.ERR_NETTIMEOUT;
             }
             ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "系数上传完成，开始打屏");
             if (_isSupportHWDisplay)//上传成功后，进行打屏
@@ -359,7 +360,7 @@ namespace Nova.Correct.Application
             }
             if (!_bIsUploadOver)//校正系数上传失败
             {
-                return ErrType.ERR_NETTIMEOUT;
+                return _bIsLctDisConnect ? ErrType.ERR_NETERR : ErrType.ERR_NETTIMEOUT;
             }
             ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "系数上传完成");
             return err;
@@ -372,11 +373,16 @@ namespace Nova.Correct.Application
 
         public void Dispose()
         {
-            // The event is only set to null, never closed. The result handler checks for null so
-            // that a late callback does not throw.
+            // The event is closed and set to null. The result handler checks for null so that a
+            // late callback does not throw.
+            if (_manualWaitEvent != null)
+            {
+                _manualWaitEvent.Close();
+            }
             _manualWaitEvent = null;
             _lctCorrection.DisconnectedLCT -= new EventHandler(_lctCorrection_DisconnectedLCT);
             _lctCorrection.LCTUploadCoefficientsResult -= new UpLoadCoefficientsEventHandler(_lctCorrection_LCTUploadCoefficientsResult);
+            _lctCorrection.WriteCoefficientsEvent -= new WriteCoefficientsEventHandler(OnlctCorrection_WriteCoefficientsEvent);
         }
 
         //写入文件
