@@ -511,7 +511,9 @@ namespace Nova.Correct.QSICaptureImage
             }
             try
             {
-                if (_threadCapture != null && _threadCapture.ThreadState != ThreadState.Stopped)
+                // Called on the capture thread itself (a temperature failure), it neither joins nor
+                // aborts it: the thread ends at its next exit check.
+                if (_threadCapture != null && _threadCapture != Thread.CurrentThread && _threadCapture.ThreadState != ThreadState.Stopped)
                 {
                     bool bb = _threadCapture.Join(1000);
                     if (!bb)
@@ -1707,23 +1709,28 @@ namespace Nova.Correct.QSICaptureImage
 
         /// <summary>
         /// Reads the delay in milliseconds from the first line of waitTime.txt next to the
-        /// executable. An unparsable line gives 0. A missing file throws out of the capture call,
-        /// and the 200 ms default applies only to an empty file.
+        /// executable. A missing or empty file, or a first line that is not a number, gives the
+        /// 200 ms default.
         /// </summary>
         private void WaitTime()
         {
             string path = Path.Combine(System.Windows.Forms.Application.StartupPath, "waitTime.txt");
             int time = 200;
-            using (StreamReader sr = new StreamReader(path, Encoding.Default))
+            if (File.Exists(path))
             {
-                String line;
-                StringBuilder sb = new StringBuilder();
-                while ((line = sr.ReadLine()) != null)
+                using (StreamReader sr = new StreamReader(path, Encoding.Default))
                 {
-                    sb.Append(line).Append("\r");
-                    // When TryParse fails, time is set to 0, so the 200 default is lost.
-                    int.TryParse(line.Trim(), out time);
-                    break;
+                    String line;
+                    StringBuilder sb = new StringBuilder();
+                    while ((line = sr.ReadLine()) != null)
+                    {
+                        sb.Append(line).Append("\r");
+                        if (!int.TryParse(line.Trim(), out time))
+                        {
+                            time = 200;
+                        }
+                        break;
+                    }
                 }
             }
             Thread.Sleep(time);
@@ -1836,14 +1843,14 @@ namespace Nova.Correct.QSICaptureImage
                 SingleColorTempratureResultHandlerArgs e = new SingleColorTempratureResultHandlerArgs(_cpTemp.ColorType);
                 OnCaptureTempratureResultEvent(this, e);
                 // A result of -1 from the temperature handler stops the run. ClearCapture is
-                // called from this thread, so its Join on _threadCapture can wait up to one second
-                // on itself, and the return then skips the failure report.
+                // called from this thread, so it does not join it; the thread then ends as after a
+                // stop, without a failure report.
                 if (e.Result == -1)
                 {
                     ErrMessageWrite.OutputTraceString("屏体升降温处理失败！");
                     OnCaptureTempratureEndEvent(this, null);
                     ClearCapture();
-                    return;
+                    break;
                 }
                 ErrMessageWrite.OutputTraceString("屏体升降温处理正常结束！");
 
@@ -1909,10 +1916,12 @@ namespace Nova.Correct.QSICaptureImage
         CaptureParam _cpTemp;
         private void CaptureFalied()
         {
-            OnCaptureComplete(this, tmp);
+            // The run is marked ended before the report, so a handler that calls Start keeps the
+            // new thread and its running flag.
             _threadCapture = null;
             ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "步骤完成。。。。");
             _isThreadRunning = false;
+            OnCaptureComplete(this, tmp);
         }
 
         #region 细化操作
