@@ -1,9 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Text;
+using System.Threading;
 using CameraCtrl;
+using LCT3Lib;
+using Nova.CameraCtrl;
+using Nova.Correct.Application;
 using Nova.Correct.Base;
+using Nova.Correct.LocationExtend;
+using Nova.Correct.QSICaptureImage;
 using Xunit;
 
 public class LocateRectTests
@@ -61,6 +68,49 @@ public class LocateRectTests
         {
             Assert.InRange(corners[i].X, quad[i].X - 1, quad[i].X + 1);
             Assert.InRange(corners[i].Y, quad[i].Y - 1, quad[i].Y + 1);
+        }
+    }
+
+    /// <summary>
+    /// Two runs of one AreaLocationSelf with the filter-wheel camera, the second after the first has
+    /// ended: each reports the corners and the gray image they were found in.
+    /// </summary>
+    [Fact]
+    public void TwoRunsOfOneLocationEachReportTheCornersAndTheGrayImage()
+    {
+        Point[] quad = { new Point(22, 14), new Point(101, 19), new Point(97, 76), new Point(18, 70) };
+        string folder = Path.Combine(Path.GetTempPath(), "locate-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(folder, "frames"));
+        WriteQuadPgm(Path.Combine(folder, "frames", "red-area"), 120, 90, quad);
+        FolderCamera camera = new FolderCamera(Path.Combine(folder, "frames"), false);
+        QSICalibrationCapture capture = new QSICalibrationCapture(new InMemoryCorrection(64, 48), camera, new RGBCameraPro());
+        capture.DelayTime = 0;
+        AreaLocationSelf location = new AreaLocationSelf(capture, camera, false);
+        location.LedZoneInfo = new LedZoneInfo { PixelColCount = 32, PixelRowCount = 24 };
+        location.FileDirectory = Path.Combine(folder, "shots");
+        location.FilterWheelType = FilterWheelType.Y;
+        List<AreaLocationResultArgs> results = new List<AreaLocationResultArgs>();
+        AutoResetEvent located = new AutoResetEvent(false);
+        location.AreaLocationResultEvent += (sender, e) =>
+        {
+            results.Add(e);
+            located.Set();
+        };
+
+        for (int run = 0; run < 2; run++)
+        {
+            Assert.Equal(0u, location.LocationAreaRect(LEDColorType.Red, new ScreenViewInfo()));
+            Assert.True(located.WaitOne(10000), "run " + run);
+            Thread.Sleep(500);
+        }
+        capture.StopCapture();
+        Directory.Delete(folder, true);
+
+        foreach (AreaLocationResultArgs result in results)
+        {
+            Assert.Equal(0u, result.ErrType);
+            Assert.InRange(result.RectPoint[2].X, quad[2].X - 1, quad[2].X + 1);
+            Assert.Equal(120 * 90, result.GrayDataBuffer.Length);
         }
     }
 }

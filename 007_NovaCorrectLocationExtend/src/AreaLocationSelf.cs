@@ -180,11 +180,17 @@ namespace Nova.Correct.LocationExtend
             _captureParam.ScreenViewInfo = screenViewInfo;
             _captureParam.WaitTimeCapture = _captureOverTime;
             _captureParam.FilterWheelType = _filterWheelType;
+            // The end of an earlier run detached the capture handler, so it is attached again
+            // (removed first, so it stays attached once).
+            _calibrationCapture.CaptureCompleteEvent -= new CaptureCompleteEventHandler(_calibrationCapture_CaptureCompleteEvent);
+            _calibrationCapture.CaptureCompleteEvent += new CaptureCompleteEventHandler(_calibrationCapture_CaptureCompleteEvent);
             // Inserting at index 0 puts this capture ahead of any already queued.
             _calibrationCapture.InsertIndexCapture(0, _captureParam, false);
             // Reset after queuing and before starting, so a signal left over from an earlier
             // location cannot wake the analysis thread before this capture completes.
             _manualWaitEvent.Reset();
+            // The exit flag an earlier run left set is cleared before a new thread can read it.
+            _isExitThread = false;
             // A new analysis thread is created only when none exists or the previous one has
             // stopped; a running one is reused.
             if ((null == _analyseThread) || (_analyseThread.ThreadState == ThreadState.Stopped))
@@ -193,7 +199,6 @@ namespace Nova.Correct.LocationExtend
                 _analyseThread.IsBackground = true;
                 _analyseThread.Start();
             }
-            _isExitThread = false;
             _calibrationCapture.Start();
             // Fine only means the capture was started; the actual outcome arrives later through
             // AreaLocationResultEvent.
@@ -315,7 +320,7 @@ namespace Nova.Correct.LocationExtend
                         imageBuffer = null;
                         grayDataBuffer = null;
                         // The local buffer references are dropped before collecting, but the gray
-                        // data stays reachable through the param args.
+                        // data stays reachable through the param args, which hand it to the result.
                         System.GC.Collect();
                         // The param event is raised before the result event, both on the analysis
                         // thread, not on the caller's thread.
@@ -325,7 +330,7 @@ namespace Nova.Correct.LocationExtend
                         _rectPoint = areaLocationParamArgs.RectPoint;
 
 
-                        OnAreaLocationResultEvent(this, new AreaLocationResultArgs((uint)ErrorType.Fine, _captureParam, _rectPoint, grayDataBuffer));
+                        OnAreaLocationResultEvent(this, new AreaLocationResultArgs((uint)ErrorType.Fine, _captureParam, _rectPoint, areaLocationParamArgs.GrayDataBuffer));
                         _isExitThread = true;
                     }
                     else
@@ -359,7 +364,7 @@ namespace Nova.Correct.LocationExtend
                         OnAreaLocationParamEvent(this, areaLocationParamArgs);
                         _rectPoint = areaLocationParamArgs.RectPoint;
 
-                        OnAreaLocationResultEvent(this, new AreaLocationResultArgs((uint)ErrorType.Fine, _captureParam, _rectPoint, grayDataBuffer));
+                        OnAreaLocationResultEvent(this, new AreaLocationResultArgs((uint)ErrorType.Fine, _captureParam, _rectPoint, areaLocationParamArgs.GrayDataBuffer));
                         _isExitThread = true;
                     }
 
@@ -373,7 +378,7 @@ namespace Nova.Correct.LocationExtend
                 }
             }
             // The handler is detached when the analysis ends, so later capture completions no
-            // longer reach this instance.
+            // longer reach this instance until the next LocationAreaRect attaches it again.
             if (_calibrationCapture != null)
                 _calibrationCapture.CaptureCompleteEvent -= new CaptureCompleteEventHandler(_calibrationCapture_CaptureCompleteEvent);
             // Clearing the field lets the next LocationAreaRect call start a fresh thread.
