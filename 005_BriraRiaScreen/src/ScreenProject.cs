@@ -219,12 +219,10 @@ namespace BriraRia.Screen
                 // Serialization writes to ProjectFilePath, so the target folder must already
                 // exist; any failure, including a missing folder, returns false with no log entry.
                 XmlSerializer xmlSerializer=new XmlSerializer(typeof(ProjectInfo));
-                TextWriter write=new StreamWriter(projectInfo.ProjectFilePath);
-                xmlSerializer.Serialize(write,projectInfo);
-                // An exception in Serialize skips Close, leaving the writer open until it is
-                // collected.
-                write.Close();
-                write.Dispose();
+                using (TextWriter write=new StreamWriter(projectInfo.ProjectFilePath))
+                {
+                    xmlSerializer.Serialize(write,projectInfo);
+                }
                 return true;
             }
             catch 
@@ -256,13 +254,13 @@ namespace BriraRia.Screen
             }
             try
             {
-              FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-              XmlSerializer xmlSerializer = new XmlSerializer(typeof(ProjectInfo));
-              // A root element of another type makes "as" give null, and the next line then throws
-              // into the catch below, which logs it and returns false.
-              projectInfo = xmlSerializer.Deserialize(fs) as ProjectInfo;
-              fs.Close();
-              fs.Dispose();
+              using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+              {
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(ProjectInfo));
+                // A root element of another type makes "as" give null, and its first use below then
+                // throws into the catch, which logs it and returns false.
+                projectInfo = xmlSerializer.Deserialize(fs) as ProjectInfo;
+              }
 
               // The paths read from the XML are replaced by ones built from filePath, so only file
               // names and flags carried in the file survive a move to another folder.
@@ -278,9 +276,9 @@ namespace BriraRia.Screen
                 //使存储路径和文件存储路径在同一目录下
                 projectInfo.DatabaseInfo.DatabaseInfoDirectory = fileDirectory;
                 // Only the file name of the saved path is kept and joined to the folder the
-                // project file now sits in, so a moved project still finds its db file;
-                // NoGapCoefFilePath is left as it was saved.
+                // project file now sits in, so a moved project still finds its db and ngcoef files.
                 projectInfo.DatabaseInfo.DbFilePath = Path.Combine(fileDirectory , Path.GetFileName(projectInfo.DatabaseInfo.DbFilePath));
+                projectInfo.DatabaseInfo.NoGapCoefFilePath = Path.Combine(fileDirectory , Path.GetFileName(projectInfo.DatabaseInfo.NoGapCoefFilePath));
               }
               else//新项目
               {                
