@@ -28,6 +28,7 @@ namespace Nova.Control.CorrectDataGridView
         Point _currentLeftPoint = new Point();
         //扫描卡接收卡矩阵数据
         Color _allSelectColor = Color.Red;
+        Font _cellFont = null;//按比例缩放时创建的字体
         bool _isCtrlUp= true;
         Dictionary<string, DisplayColor> _scannerClrDic = new Dictionary<string, DisplayColor>();
         Dictionary<string, Color> _paintLineColor = new Dictionary<string, Color>();
@@ -331,7 +332,7 @@ namespace Nova.Control.CorrectDataGridView
                 return;
             }
             //如果未被选中，需要做相应的选中设置，将当前元素选中
-            if (hitPoint.ColumnIndex != 0 || hitPoint.RowIndex != 0)
+            if (!this[hitPoint.ColumnIndex, hitPoint.RowIndex].Selected)
             {
                 this[hitPoint.ColumnIndex, hitPoint.RowIndex].Selected = true;
             }

@@ -28,6 +28,8 @@ namespace Nova.Control.CorrectDataGridView
         public CorrectCommonDataGridView(int scannerCols, int scannerRows)
         {
             InitSetting();
+            this.ScannerCols = scannerCols;
+            this.ScannerRows = scannerRows;
             this.ClearSelection();
         }
 
@@ -315,8 +317,11 @@ namespace Nova.Control.CorrectDataGridView
         {
             // Measures the display text with the control's current font. The +2 and +1 add a small
             // margin, so text 40.3 by 12.6 gives a size of 42 by 13.
-            SizeF sizeString = this.CreateGraphics().MeasureString(GetInfoDisplayText(key,info), this.Font);
-            return new Size((int)(sizeString.Width + 2), (int)(sizeString.Height + 1));
+            using (Graphics graphics = this.CreateGraphics())
+            {
+                SizeF sizeString = graphics.MeasureString(GetInfoDisplayText(key,info), this.Font);
+                return new Size((int)(sizeString.Width + 2), (int)(sizeString.Height + 1));
+            }
         }
 
         /// <summary>
@@ -650,8 +655,15 @@ namespace Nova.Control.CorrectDataGridView
                 {
                     this.Columns[iLoop].Width = (int)(_scannerGridWidth * ratio);
                 }
-                // The font scales with the cells: ratio 1.5 gives 13.5 pt.
-                this.Font =new Font("宋体", 9 * ratio);
+                // The font scales with the cells: ratio 1.5 gives 13.5 pt. The font of the previous
+                // call is disposed once the new one is set.
+                Font oldFont = _cellFont;
+                _cellFont = new Font("宋体", 9 * ratio);
+                this.Font = _cellFont;
+                if (null != oldFont)
+                {
+                    oldFont.Dispose();
+                }
             }
         }
 
@@ -842,7 +854,7 @@ namespace Nova.Control.CorrectDataGridView
 
             if (this.SelectedCells.Count > 0)
             {
-                this.SelectedCells[0].Selected = false;
+                this.ClearSelection();
             }
 
             return true;
