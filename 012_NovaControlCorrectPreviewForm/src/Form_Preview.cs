@@ -868,6 +868,10 @@ namespace Nova.Control.Correct.PreviewForm
                     fs.Read(images, 0, length);
                     fs.Close();
                     fs.Dispose();
+                    if (this._myImage != null)
+                    {
+                        this._myImage.Dispose();
+                    }
                     _myImage = (Bitmap)Bitmap.FromStream(new System.IO.MemoryStream(images));
                     this._viewer.Image = this._myImage;
                     this._viewer.CurZoom = 0.15f;
@@ -937,6 +941,7 @@ namespace Nova.Control.Correct.PreviewForm
             _viewerPreview.Dispose();
             if (bmp != null)
             {
+                bmp.Dispose();
                 bmp = null;
             }
             _viewer.Dispose();
@@ -1015,8 +1020,13 @@ namespace Nova.Control.Correct.PreviewForm
                             }
                         }
                     }
+                    Bitmap lastBmp = bmp; //上一帧的位图，新帧显示后释放
                     DrawImageData(ref bmp, this._currentPreviewColor);
                     ShowPIC();
+                    if (lastBmp != null)
+                    {
+                        lastBmp.Dispose();
+                    }
                     if (OnRequestPreviewImage != null && !isBlack)
                     {
                         // In real-time analysis the next request uses the color picked by the
