@@ -11,19 +11,20 @@ public class PreviewFormTests
 {
     private const int W = 64, H = 48;
 
-    /// <summary>A camera frame: LED dots every 4 pixels over the middle of the picture, peaking at peak.</summary>
-    private static ushort[] Dots(ushort peak)
+    /// <summary>A camera frame: LED dots every 4 pixels over the middle of the picture (less inset pixels each side), peaking at peak.</summary>
+    private static ushort[] Dots(ushort peak, int inset = 0)
     {
         ushort[] frame = new ushort[W * H];
-        for (int y = 8; y < 40; y += 4)
-            for (int x = 8; x < 56; x += 4)
+        for (int y = 8 + inset; y < 40 - inset; y += 4)
+            for (int x = 8 + inset; x < 56 - inset; x += 4)
                 frame[y * W + x] = peak;
         return frame;
     }
 
     /// <summary>
-    /// The preview host analyses a frame with clipped dots and one without; InitColorView rates them
-    /// high (in red) and normal (no longer red after the N/A it started with).
+    /// The preview host analyses a frame with clipped dots and one without (of a fitting imaging size);
+    /// InitColorView rates them high (in red) and normal (saturation and size no longer red after the
+    /// N/A they started with).
     /// </summary>
     [Fact]
     public void SaturatedFrameRatesHighAndUnsaturatedFrameNormal()
@@ -36,12 +37,14 @@ public class PreviewFormTests
         DataGridView grid = (DataGridView)session.Form.Controls.Find("dataGridView_saturationAnalyse", true)[0];
 
         session.Analyse(LEDColorType.Red, Dots(65535), W, H);
-        session.Analyse(LEDColorType.Green, Dots(40000), W, H);
+        session.Analyse(LEDColorType.Green, Dots(40000, 6), W, H);
 
         Assert.Equal("偏高(125)", grid["Result", 0].Value);
         Assert.Equal(Color.Red, grid["Result", 0].Style.ForeColor);
         Assert.Equal("正常(76)", grid["Result", 1].Value);
         Assert.NotEqual(Color.Red, grid["Result", 1].Style.ForeColor);
+        Assert.Equal("合适(105)", grid["ImageAreaResult", 1].Value);
+        Assert.NotEqual(Color.Red, grid["ImageAreaResult", 1].Style.ForeColor);
         session.Form.Dispose();
     }
 
