@@ -26,7 +26,7 @@ namespace Nova.Correct.Log
 
         public static void OutputTraceString(string str)
         {
-            OutputErrorString(str);
+            Trace.WriteLine(_normalTag + str);
         }
 
         /// <summary>
