@@ -17,6 +17,10 @@ using Nova.Correct.QSICaptureImage;
 using Xunit;
 using Calibration = Nova.Correct.Program;
 
+// One test at a time: QSICalibrationCapture's shot lists are static, shared by the captures of every
+// class, and forms made in parallel crash the test host under Mono (libgdiplus, Pango).
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class ModuleCorrectTests
 {
     private const int Margin = 12, Pitch = 8;
