@@ -1,5 +1,5 @@
 // Stand-in for the LED controller library's access layer (Nova.LCT.AccessDataBase): the abort
-// status that ModuleCorrectManager.5.cs reports when a run is cancelled. Not the maker's code.
+// status that ModuleCorrectManager.GreenAndBlue.cs reports when a run is cancelled. Not the maker's code.
 namespace Nova.LCT.AccessDataBase
 {
     /// <summary>
