@@ -943,11 +943,11 @@ namespace Nova.Control.Correct.AdjustmentTarget
 
         private void textBox_rLum_Validating(object sender, CancelEventArgs e)
         {
-            // Despite its name, isEmpty is true when the box has text. Blank or non-numeric input
-            // cancels validation and keeps focus in the box. Values at or below 1 are raised to 1.
-            bool isEmpty = !string.IsNullOrEmpty((sender as TextBox).Text.Trim());
+            // Blank or non-numeric input cancels validation and keeps focus in the box. Values at
+            // or below 1 are raised to 1.
+            bool hasText = !string.IsNullOrEmpty((sender as TextBox).Text.Trim());
             double dLum;
-             if (!isEmpty || !double.TryParse((sender as TextBox).Text.Trim(), out dLum))
+             if (!hasText || !double.TryParse((sender as TextBox).Text.Trim(), out dLum))
             {
                 e.Cancel = true;
                 return;
