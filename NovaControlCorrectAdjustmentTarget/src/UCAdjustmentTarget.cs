@@ -428,7 +428,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             //重算白点值
             if (sender != null)
             {
-                TextBox tempTextBox = sender as TextBox;
+                TextBox textBox = sender as TextBox;
                 if (checkBox_EnableColorTemperature.Checked == false)
                 {
                     ReComputeWhite();
@@ -438,33 +438,33 @@ namespace Nova.Control.Correct.AdjustmentTarget
                     ReComputeRGBLum();
                 }
                 ///量算色温
-                if (tempTextBox.Name == "textBox_wCx")
+                if (textBox.Name == "textBox_wCx")
                 {
                     // A stored white x of 0 means nothing has been recorded yet, so the first edit
                     // always recomputes the temperature. After that an unchanged value returns
                     // early and skips the UpdateTargets and Check_targetLum calls at the end.
                     if (_dWCx != 0)
                     {
-                        if (double.Parse(tempTextBox.Text.Trim()) == _dWCx)
+                        if (double.Parse(textBox.Text.Trim()) == _dWCx)
                         {
                             return;
                         }
                     }
                     // The cached value lets a later focus change with the same text avoid
                     // recomputing the temperature, which would reset the track bar.
-                    _dWCx = double.Parse(tempTextBox.Text.Trim());
+                    _dWCx = double.Parse(textBox.Text.Trim());
                     SetTemperature();
                 }
-                if (tempTextBox.Name == "textBox_wCy")
+                if (textBox.Name == "textBox_wCy")
                 {
                     if (_dWCy != 0)
                     {
-                        if (double.Parse(tempTextBox.Text.Trim()) == _dWCy)
+                        if (double.Parse(textBox.Text.Trim()) == _dWCy)
                         {
                             return;
                         }
                     }
-                    _dWCy = double.Parse(tempTextBox.Text.Trim());
+                    _dWCy = double.Parse(textBox.Text.Trim());
                     SetTemperature();
                 }
                 //重算亮度值
@@ -591,22 +591,22 @@ namespace Nova.Control.Correct.AdjustmentTarget
 
         private TargetGamutInfo GetTargetValue()
         {
-            TargetGamutInfo measureGamutInfo = new TargetGamutInfo();
+            TargetGamutInfo targetGamutInfo = new TargetGamutInfo();
 
-            measureGamutInfo.RLum = float.Parse(textBox_rLum.Text.Trim());
-            measureGamutInfo.RCx = float.Parse(textBox_rCx.Text.Trim());
-            measureGamutInfo.RCy = float.Parse(textBox_rCy.Text.Trim());
-            measureGamutInfo.GLum = float.Parse(textBox_gLum.Text.Trim());
-            measureGamutInfo.GCx = float.Parse(textBox_gCx.Text.Trim());
-            measureGamutInfo.GCy = float.Parse(textBox_gCy.Text.Trim());
-            measureGamutInfo.BLum = float.Parse(textBox_bLum.Text.Trim());
-            measureGamutInfo.BCx = float.Parse(textBox_bCx.Text.Trim());
-            measureGamutInfo.BCy = float.Parse(textBox_bCy.Text.Trim());                                                               
-            measureGamutInfo.WLum = float.Parse(textBox_wLum.Text.Trim());
-            measureGamutInfo.WCx = float.Parse(textBox_wCx.Text.Trim());
-            measureGamutInfo.WCy = float.Parse(textBox_wCy.Text.Trim());
+            targetGamutInfo.RLum = float.Parse(textBox_rLum.Text.Trim());
+            targetGamutInfo.RCx = float.Parse(textBox_rCx.Text.Trim());
+            targetGamutInfo.RCy = float.Parse(textBox_rCy.Text.Trim());
+            targetGamutInfo.GLum = float.Parse(textBox_gLum.Text.Trim());
+            targetGamutInfo.GCx = float.Parse(textBox_gCx.Text.Trim());
+            targetGamutInfo.GCy = float.Parse(textBox_gCy.Text.Trim());
+            targetGamutInfo.BLum = float.Parse(textBox_bLum.Text.Trim());
+            targetGamutInfo.BCx = float.Parse(textBox_bCx.Text.Trim());
+            targetGamutInfo.BCy = float.Parse(textBox_bCy.Text.Trim());                                                               
+            targetGamutInfo.WLum = float.Parse(textBox_wLum.Text.Trim());
+            targetGamutInfo.WCx = float.Parse(textBox_wCx.Text.Trim());
+            targetGamutInfo.WCy = float.Parse(textBox_wCy.Text.Trim());
 
-            return measureGamutInfo;
+            return targetGamutInfo;
         }
 
         //设置界面属性启用
@@ -1027,25 +1027,25 @@ namespace Nova.Control.Correct.AdjustmentTarget
         /// </summary>
         private void linkLabel_5000_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            int index = 5000;
-            trackBar1.Value = index;
-            this.textBox_ColorTemperature.Text = index.ToString();
+            int temperature = 5000;
+            trackBar1.Value = temperature;
+            this.textBox_ColorTemperature.Text = temperature.ToString();
             textBox_ColorTemperature_ValidateAction();
         }
 
         private void linkLabel_6500_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            int index = 6500;
-            trackBar1.Value = index;
-            this.textBox_ColorTemperature.Text = index.ToString();
+            int temperature = 6500;
+            trackBar1.Value = temperature;
+            this.textBox_ColorTemperature.Text = temperature.ToString();
             textBox_ColorTemperature_ValidateAction();
         }
 
         private void linkLabel_9300_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            int index = 9300;
-            trackBar1.Value = index;
-            this.textBox_ColorTemperature.Text = index.ToString();
+            int temperature = 9300;
+            trackBar1.Value = temperature;
+            this.textBox_ColorTemperature.Text = temperature.ToString();
             textBox_ColorTemperature_ValidateAction();
         }
 
