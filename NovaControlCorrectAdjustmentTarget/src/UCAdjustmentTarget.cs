@@ -272,8 +272,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
         /// </summary>
         void frmAdvancedChromaImg_AddCxCyPointEvent(object sender, AddCxCyPointEventArgs Args)
         {
-            LEDColorType ledClor = Args.LedColor;
-            switch (ledClor)
+            switch (Args.LedColor)
             {
                 case LEDColorType.Blue:
                     _targetGamutInfo.BCx = float.Parse(Args.LedCx.ToString());
@@ -328,8 +327,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
         {
             if (TargetColorGamutEvent != null)
             {
-                TargetGamutInfo targetGamutInfo = GetTargetValue();
-                TargetColorGamutEventArgs arg = new TargetColorGamutEventArgs(targetGamutInfo);
+                TargetColorGamutEventArgs arg = new TargetColorGamutEventArgs(GetTargetValue());
                 TargetColorGamutEvent(sender, arg);
             }
         }
@@ -481,8 +479,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
         /// </summary>
         private void textBox_ColorTemperature_ValidateAction()
         {
-            double iValue = double.Parse(textBox_ColorTemperature.Text);
-            int kv = (int)iValue;
+            int kv = (int)double.Parse(textBox_ColorTemperature.Text);
             double wCx, wCy;
             if (kv > 25000)
             {
@@ -634,8 +631,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             //整数比较->强转double
 
             _ReCompute = true;
-            double iValue = double.Parse(textBox_ColorTemperature.Text);
-            int kv = (int)iValue;
+            int kv = (int)double.Parse(textBox_ColorTemperature.Text);
             if (kv > 25000)
             {
                 kv = 25000;
@@ -1135,8 +1131,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
         /// <returns></returns>
         public TargetGamutInfo GetTargetGamutInfo()
         {
-            TargetGamutInfo resultGamutInfo = GetTargetValue();
-            return resultGamutInfo;
+            return GetTargetValue();
         }
 
         /// <summary>
