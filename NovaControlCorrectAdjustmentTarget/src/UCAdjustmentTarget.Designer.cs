@@ -51,14 +51,14 @@ namespace Nova.Control.Correct.AdjustmentTarget
             this.label_ColorTemperature = new System.Windows.Forms.Label();
             this.textBox_ColorTemperature = new FloatNumberTextbox();
             this.checkBox_EnableColorTemperature = new System.Windows.Forms.CheckBox();
-            this.trackBar1 = new System.Windows.Forms.TrackBar();
+            this.trackBar_ColorTemperature = new System.Windows.Forms.TrackBar();
             this.linkLabel_5000 = new System.Windows.Forms.LinkLabel();
             this.linkLabel_9300 = new System.Windows.Forms.LinkLabel();
             this.linkLabel_6500 = new System.Windows.Forms.LinkLabel();
             this.label_lumRecommendation = new System.Windows.Forms.Label();
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
-            ((System.ComponentModel.ISupportInitialize)(this.trackBar1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.trackBar_ColorTemperature)).BeginInit();
             this.SuspendLayout();
             // 
             // label_standardRed
@@ -331,18 +331,18 @@ namespace Nova.Control.Correct.AdjustmentTarget
             this.checkBox_EnableColorTemperature.CheckedChanged += new System.EventHandler(this.checkBox_EnableColorTemperature_CheckedChanged);
             this.checkBox_EnableColorTemperature.Click += new System.EventHandler(this.checkBox_EnableColorTemperature_Click);
             // 
-            // trackBar1
+            // trackBar_ColorTemperature
             // 
-            this.trackBar1.LargeChange = 1;
-            this.trackBar1.Location = new System.Drawing.Point(3, 187);
-            this.trackBar1.Maximum = 25000;
-            this.trackBar1.Minimum = 1700;
-            this.trackBar1.Name = "trackBar1";
-            this.trackBar1.Size = new System.Drawing.Size(260, 45);
-            this.trackBar1.TabIndex = 240;
-            this.trackBar1.TickStyle = System.Windows.Forms.TickStyle.None;
-            this.trackBar1.Value = 5000;
-            this.trackBar1.Scroll += new System.EventHandler(this.trackBar1_Scroll);
+            this.trackBar_ColorTemperature.LargeChange = 1;
+            this.trackBar_ColorTemperature.Location = new System.Drawing.Point(3, 187);
+            this.trackBar_ColorTemperature.Maximum = 25000;
+            this.trackBar_ColorTemperature.Minimum = 1700;
+            this.trackBar_ColorTemperature.Name = "trackBar_ColorTemperature";
+            this.trackBar_ColorTemperature.Size = new System.Drawing.Size(260, 45);
+            this.trackBar_ColorTemperature.TabIndex = 240;
+            this.trackBar_ColorTemperature.TickStyle = System.Windows.Forms.TickStyle.None;
+            this.trackBar_ColorTemperature.Value = 5000;
+            this.trackBar_ColorTemperature.Scroll += new System.EventHandler(this.trackBar_ColorTemperature_Scroll);
             // 
             // linkLabel_5000
             // 
@@ -423,7 +423,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             this.Controls.Add(this.linkLabel_6500);
             this.Controls.Add(this.linkLabel_9300);
             this.Controls.Add(this.linkLabel_5000);
-            this.Controls.Add(this.trackBar1);
+            this.Controls.Add(this.trackBar_ColorTemperature);
             this.Controls.Add(this.label_ColorTemperature);
             this.Controls.Add(this.textBox_ColorTemperature);
             this.Controls.Add(this.checkBox_EnableColorTemperature);
@@ -452,7 +452,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             this.Size = new System.Drawing.Size(353, 241);
             this.Load += new System.EventHandler(this.AdjustmentTarget_Load);
             this.Click += new System.EventHandler(this.AdjustmentTarget_Click);
-            ((System.ComponentModel.ISupportInitialize)(this.trackBar1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.trackBar_ColorTemperature)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -484,7 +484,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
         private System.Windows.Forms.Label label_ColorTemperature;
         private FloatNumberTextbox textBox_ColorTemperature;
         private System.Windows.Forms.CheckBox checkBox_EnableColorTemperature;
-        private System.Windows.Forms.TrackBar trackBar1;
+        private System.Windows.Forms.TrackBar trackBar_ColorTemperature;
         private System.Windows.Forms.LinkLabel linkLabel_5000;
         private System.Windows.Forms.LinkLabel linkLabel_9300;
         private System.Windows.Forms.LinkLabel linkLabel_6500;

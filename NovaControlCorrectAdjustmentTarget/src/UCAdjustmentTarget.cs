@@ -156,8 +156,8 @@ namespace Nova.Control.Correct.AdjustmentTarget
                 }
                 return rValue;
             }
-            // Clamped to the track bar range 1700..25000 before assigning trackBar1.Value, which
-            // throws outside that range.
+            // Clamped to the track bar range 1700..25000 before assigning
+            // trackBar_ColorTemperature.Value, which throws outside that range.
             set
             {
                 _temperatureValue = value;
@@ -170,7 +170,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
                     _temperatureValue = 1700;
                 }
                 textBox_ColorTemperature.Text = _temperatureValue.ToString();
-                trackBar1.Value = _temperatureValue;
+                trackBar_ColorTemperature.Value = _temperatureValue;
             }
         }
         /// <summary>
@@ -474,8 +474,8 @@ namespace Nova.Control.Correct.AdjustmentTarget
 
         /// <summary>
         /// Shared by typed input, the track bar and the preset links. The temperature is clamped to
-        /// 1700..25000, the bounds of trackBar1, before assigning Value, because an out-of-range
-        /// Value throws. For example, 30000 becomes 25000.
+        /// 1700..25000, the bounds of trackBar_ColorTemperature, before assigning Value, because an
+        /// out-of-range Value throws. For example, 30000 becomes 25000.
         /// </summary>
         private void textBox_ColorTemperature_ValidateAction()
         {
@@ -490,7 +490,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
                 kv = 1700;
             }
             textBox_ColorTemperature.Text = kv.ToString();
-            trackBar1.Value = kv;
+            trackBar_ColorTemperature.Value = kv;
             // The white boxes are written only when the conversion succeeds. The cached white x/y
             // are set from the rounded text, not from the raw doubles, so a later Validated on an
             // untouched box matches and returns early.
@@ -567,14 +567,14 @@ namespace Nova.Control.Correct.AdjustmentTarget
             ///色温滚动条
             if (_isEnableTemprature)
             {
-                trackBar1.Enabled = true;
+                trackBar_ColorTemperature.Enabled = true;
                 this.linkLabel_5000.Enabled = true;
                 this.linkLabel_6500.Enabled = true;
                 this.linkLabel_9300.Enabled = true;
             }
             else
             {
-                trackBar1.Enabled = false;
+                trackBar_ColorTemperature.Enabled = false;
                 this.linkLabel_5000.Enabled = false;
                 this.linkLabel_6500.Enabled = false;
                 this.linkLabel_9300.Enabled = false;
@@ -640,7 +640,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             {
                 kv = 1700;
             }
-            trackBar1.Value = kv;
+            trackBar_ColorTemperature.Value = kv;
         }
 
         //设置界面属性是否可编辑
@@ -701,7 +701,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
                 btn_chroma.Enabled = true;
                 this.textBox_ColorTemperature.Enabled = true;
             }
-            trackBar1.Enabled = _isEnableTemprature;
+            trackBar_ColorTemperature.Enabled = _isEnableTemprature;
             if (textBox_rLum.ReadOnly)
             {
                 textBox_rLum.BackColor = System.Drawing.SystemColors.Control;
@@ -1024,7 +1024,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
         private void linkLabel_5000_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             int temperature = 5000;
-            trackBar1.Value = temperature;
+            trackBar_ColorTemperature.Value = temperature;
             this.textBox_ColorTemperature.Text = temperature.ToString();
             textBox_ColorTemperature_ValidateAction();
         }
@@ -1032,7 +1032,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
         private void linkLabel_6500_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             int temperature = 6500;
-            trackBar1.Value = temperature;
+            trackBar_ColorTemperature.Value = temperature;
             this.textBox_ColorTemperature.Text = temperature.ToString();
             textBox_ColorTemperature_ValidateAction();
         }
@@ -1040,7 +1040,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
         private void linkLabel_9300_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             int temperature = 9300;
-            trackBar1.Value = temperature;
+            trackBar_ColorTemperature.Value = temperature;
             this.textBox_ColorTemperature.Text = temperature.ToString();
             textBox_ColorTemperature_ValidateAction();
         }
@@ -1049,9 +1049,9 @@ namespace Nova.Control.Correct.AdjustmentTarget
         /// The bar's own range already matches the 1700..25000 clamp, so its value passes through
         /// unchanged.
         /// </summary>
-        private void trackBar1_Scroll(object sender, EventArgs e)
+        private void trackBar_ColorTemperature_Scroll(object sender, EventArgs e)
         {
-            textBox_ColorTemperature.Text = trackBar1.Value.ToString();
+            textBox_ColorTemperature.Text = trackBar_ColorTemperature.Value.ToString();
             textBox_ColorTemperature_ValidateAction();
         }
 
@@ -1096,7 +1096,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
                 crystalButton_tool.Enabled = false;
                 _isEnableTemprature = true;
                 ///滚动条色温
-                trackBar1.Enabled = true;
+                trackBar_ColorTemperature.Enabled = true;
                 this.linkLabel_5000.Enabled = true;
                 this.linkLabel_6500.Enabled = true;
                 this.linkLabel_9300.Enabled = true;
@@ -1105,7 +1105,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             {
                 crystalButton_tool.Enabled = true;
                 _isEnableTemprature = false;
-                trackBar1.Enabled = false;
+                trackBar_ColorTemperature.Enabled = false;
                 this.linkLabel_5000.Enabled = false;
                 this.linkLabel_6500.Enabled = false;
                 this.linkLabel_9300.Enabled = false;

@@ -321,7 +321,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
         {
         }
 
-        private void trackBar1_Scroll(object sender, EventArgs e)
+        private void trackBar_ColorTemperature_Scroll(object sender, EventArgs e)
         {
         }
 
