@@ -95,7 +95,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             colorGamut.XIndex = xIndex;
             colorGamut.YIndex = YIndex;
             colorGamut.ListLxy = _listLxy;
-            colorGamut.ChromaList = (List<ColorTriangleObject>)_chromaList;
+            colorGamut.ChromaList = _chromaList;
             // Overrides the designer value of true, so the white point cannot be dragged in this
             // dialog.
             colorGamut.IsMoveWhite = false;
