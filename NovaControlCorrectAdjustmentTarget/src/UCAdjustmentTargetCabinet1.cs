@@ -194,9 +194,9 @@ namespace Nova.Control.Correct.AdjustmentTarget
         {
             this.strLanResFile = sLanResFile;
             Hashtable myHashtable = null;
-            // The loaded table and the error string are kept only locally, so nothing on the
-            // control is relabeled here. Only strLanResFile is stored.
-            string strErr = MultiLanguageUtils.ReadLanguageResource(sLanResFile, "UCAdjustmentTarget_String", ref myHashtable);
+            // The loaded table is kept only locally and the returned error string is dropped, so
+            // nothing on the control is relabeled here. Only strLanResFile is stored.
+            MultiLanguageUtils.ReadLanguageResource(sLanResFile, "UCAdjustmentTarget_String", ref myHashtable);
         }
 
         /// <summary>
