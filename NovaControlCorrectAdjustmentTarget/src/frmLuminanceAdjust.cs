@@ -142,13 +142,13 @@ namespace Nova.Control.Correct.AdjustmentTarget
             }
             // The current selections are kept before the data sources are cleared, because
             // unbinding drops them and the localized list is rebuilt from scratch.
-            var RedTemp = comboBox_redSacrifice.SelectedValue;
+            var redSelectedValue = comboBox_redSacrifice.SelectedValue;
             comboBox_redSacrifice.DataSource = null;
 
-            var GreenTemp = comboBox_greenSacrifice.SelectedValue;
+            var greenSelectedValue = comboBox_greenSacrifice.SelectedValue;
             comboBox_greenSacrifice.DataSource = null;
 
-            var BlueTemp = comboBox_blueSacrifice.SelectedValue;
+            var blueSelectedValue = comboBox_blueSacrifice.SelectedValue;
             comboBox_blueSacrifice.DataSource = null;
 
             //语言加载
@@ -190,9 +190,9 @@ namespace Nova.Control.Correct.AdjustmentTarget
             comboBox_blueSacrifice.DisplayMember = "Value";
             comboBox_blueSacrifice.DataSource = new System.Windows.Forms.BindingSource(_chromaSacrificeList, null);
 
-            comboBox_redSacrifice.SelectedValue = RedTemp;
-            comboBox_greenSacrifice.SelectedValue = GreenTemp;
-            comboBox_blueSacrifice.SelectedValue = BlueTemp;
+            comboBox_redSacrifice.SelectedValue = redSelectedValue;
+            comboBox_greenSacrifice.SelectedValue = greenSelectedValue;
+            comboBox_blueSacrifice.SelectedValue = blueSelectedValue;
             this.comboBox_redSacrifice.SelectedIndex = 0;
             this.comboBox_greenSacrifice.SelectedIndex = 0;
             this.comboBox_blueSacrifice.SelectedIndex = 0;
