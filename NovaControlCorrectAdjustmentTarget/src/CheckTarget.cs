@@ -20,47 +20,47 @@ namespace Nova.Control.Correct.AdjustmentTarget
             {
                 MatrixEx.Matrix result;        //RGB到XYZ合成的系数矩阵（result矩阵）:RGB基色下的色度坐标（A矩阵）和RGB辅色下的色度坐标（B矩阵）
                 MatrixEx.MatrixOperation pMatrOperate = new MatrixEx.MatrixOperation();
-                double tempvalue = 0.0;
+                double lumOverCy = 0.0;
                 #region  create target matrix
                 MatrixEx.Matrix Matr_Devicespace_target = new MatrixEx.Matrix(3, 3);//设备空间的矩阵
                 //R-XYZ
-                tempvalue = target.RLum / target.RCy;
-                Matr_Devicespace_target[0, 0] = tempvalue * target.RCx;
-                Matr_Devicespace_target[0, 1] = tempvalue * target.RCy;
-                Matr_Devicespace_target[0, 2] = tempvalue * (1 - target.RCx - target.RCy);
+                lumOverCy = target.RLum / target.RCy;
+                Matr_Devicespace_target[0, 0] = lumOverCy * target.RCx;
+                Matr_Devicespace_target[0, 1] = lumOverCy * target.RCy;
+                Matr_Devicespace_target[0, 2] = lumOverCy * (1 - target.RCx - target.RCy);
                 //G-XYZ
-                tempvalue = target.GLum / target.GCy;
-                Matr_Devicespace_target[1, 0] = tempvalue * target.GCx;
-                Matr_Devicespace_target[1, 1] = tempvalue * target.GCy;
-                Matr_Devicespace_target[1, 2] = tempvalue * (1 - target.GCx - target.GCy);
+                lumOverCy = target.GLum / target.GCy;
+                Matr_Devicespace_target[1, 0] = lumOverCy * target.GCx;
+                Matr_Devicespace_target[1, 1] = lumOverCy * target.GCy;
+                Matr_Devicespace_target[1, 2] = lumOverCy * (1 - target.GCx - target.GCy);
                 //B-XYZ
-                tempvalue = target.BLum / target.BCy;
-                Matr_Devicespace_target[2, 0] = tempvalue * target.BCx;
-                Matr_Devicespace_target[2, 1] = tempvalue * target.BCy;
-                Matr_Devicespace_target[2, 2] = tempvalue * (1 - target.BCx - target.BCy);
+                lumOverCy = target.BLum / target.BCy;
+                Matr_Devicespace_target[2, 0] = lumOverCy * target.BCx;
+                Matr_Devicespace_target[2, 1] = lumOverCy * target.BCy;
+                Matr_Devicespace_target[2, 2] = lumOverCy * (1 - target.BCx - target.BCy);
                 #endregion
 
                 #region  create mes matrix
                 MatrixEx.Matrix Matr_Devicespace_mes = new MatrixEx.Matrix(3, 3);//测量值的坐标表
 
                 //R-XYZ
-                tempvalue = mes.RLum / mes.RCy;
-                Matr_Devicespace_mes[0, 0] = tempvalue * mes.RCx;
-                Matr_Devicespace_mes[0, 1] = tempvalue * mes.RCy;
-                Matr_Devicespace_mes[0, 2] = tempvalue * (1 - mes.RCx - mes.RCy);
+                lumOverCy = mes.RLum / mes.RCy;
+                Matr_Devicespace_mes[0, 0] = lumOverCy * mes.RCx;
+                Matr_Devicespace_mes[0, 1] = lumOverCy * mes.RCy;
+                Matr_Devicespace_mes[0, 2] = lumOverCy * (1 - mes.RCx - mes.RCy);
                 //G-XYZ
-                tempvalue = mes.GLum / mes.GCy;
-                Matr_Devicespace_mes[1, 0] = tempvalue * mes.GCx;
-                Matr_Devicespace_mes[1, 1] = tempvalue * mes.GCy;
-                Matr_Devicespace_mes[1, 2] = tempvalue * (1 - mes.GCx - mes.GCy);
+                lumOverCy = mes.GLum / mes.GCy;
+                Matr_Devicespace_mes[1, 0] = lumOverCy * mes.GCx;
+                Matr_Devicespace_mes[1, 1] = lumOverCy * mes.GCy;
+                Matr_Devicespace_mes[1, 2] = lumOverCy * (1 - mes.GCx - mes.GCy);
                 //B-XYZ
-                tempvalue = mes.BLum / mes.BCy;
-                Matr_Devicespace_mes[2, 0] = tempvalue * mes.BCx;
-                Matr_Devicespace_mes[2, 1] = tempvalue * mes.BCy;
-                Matr_Devicespace_mes[2, 2] = tempvalue * (1 - mes.BCx - mes.BCy);
+                lumOverCy = mes.BLum / mes.BCy;
+                Matr_Devicespace_mes[2, 0] = lumOverCy * mes.BCx;
+                Matr_Devicespace_mes[2, 1] = lumOverCy * mes.BCy;
+                Matr_Devicespace_mes[2, 2] = lumOverCy * (1 - mes.BCx - mes.BCy);
 
                 #endregion
-               MatrixEx.Matrix Matr_Devicespace_tmp = new MatrixEx.Matrix(3, 3);
+               MatrixEx.Matrix Matr_Devicespace_targetByMesInverse = new MatrixEx.Matrix(3, 3);
                 #region    获取系数矩阵
                 MatrixEx.Matrix mesInverseMatrix = new MatrixEx.Matrix(3, 3);
                 // The rows of the measured matrix must be linearly independent, or the inverse
@@ -69,12 +69,12 @@ namespace Nova.Control.Correct.AdjustmentTarget
                 Matr_Devicespace_mes = null;
                 // The order matters: target × inverse(measured) maps target drive onto measured
                 // drive. If the target equals the measured values, this gives the identity matrix.
-                Matr_Devicespace_tmp = pMatrOperate.Multiply(Matr_Devicespace_target, mesInverseMatrix);
+                Matr_Devicespace_targetByMesInverse = pMatrOperate.Multiply(Matr_Devicespace_target, mesInverseMatrix);
                 Matr_Devicespace_target = null;
                 // After transposing, row j holds the coefficients for measured channel j, so a row
                 // sum is that channel's drive at full white.
-                result = pMatrOperate.GetTransportMartrix(Matr_Devicespace_tmp); //获得（目标矩阵*测量矩阵的逆矩阵）的转置矩阵
-                Matr_Devicespace_tmp = null;
+                result = pMatrOperate.GetTransportMartrix(Matr_Devicespace_targetByMesInverse); //获得（目标矩阵*测量矩阵的逆矩阵）的转置矩阵
+                Matr_Devicespace_targetByMesInverse = null;
                 #endregion
                 return result;
             }
