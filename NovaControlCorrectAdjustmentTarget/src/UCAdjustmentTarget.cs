@@ -156,8 +156,8 @@ namespace Nova.Control.Correct.AdjustmentTarget
                 }
                 return rValue;
             }
-            // Clamped to the track bar range 1700..25000 before assigning trackBar1.Value, which
-            // throws outside that range.
+            // Clamped to the track bar range 1700..25000 before assigning
+            // trackBar_ColorTemperature.Value, which throws outside that range.
             set
             {
                 _temperatureValue = value;
@@ -170,7 +170,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
                     _temperatureValue = 1700;
                 }
                 textBox_ColorTemperature.Text = _temperatureValue.ToString();
-                trackBar1.Value = _temperatureValue;
+                trackBar_ColorTemperature.Value = _temperatureValue;
             }
         }
         /// <summary>
@@ -272,8 +272,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
         /// </summary>
         void frmAdvancedChromaImg_AddCxCyPointEvent(object sender, AddCxCyPointEventArgs Args)
         {
-            LEDColorType ledClor = Args.LedColor;
-            switch (ledClor)
+            switch (Args.LedColor)
             {
                 case LEDColorType.Blue:
                     _targetGamutInfo.BCx = float.Parse(Args.LedCx.ToString());
@@ -328,8 +327,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
         {
             if (TargetColorGamutEvent != null)
             {
-                TargetGamutInfo targetGamutInfo = GetTargetValue();
-                TargetColorGamutEventArgs arg = new TargetColorGamutEventArgs(targetGamutInfo);
+                TargetColorGamutEventArgs arg = new TargetColorGamutEventArgs(GetTargetValue());
                 TargetColorGamutEvent(sender, arg);
             }
         }
@@ -428,7 +426,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             //重算白点值
             if (sender != null)
             {
-                TextBox tempTextBox = sender as TextBox;
+                TextBox textBox = sender as TextBox;
                 if (checkBox_EnableColorTemperature.Checked == false)
                 {
                     ReComputeWhite();
@@ -438,33 +436,33 @@ namespace Nova.Control.Correct.AdjustmentTarget
                     ReComputeRGBLum();
                 }
                 ///量算色温
-                if (tempTextBox.Name == "textBox_wCx")
+                if (textBox.Name == "textBox_wCx")
                 {
                     // A stored white x of 0 means nothing has been recorded yet, so the first edit
                     // always recomputes the temperature. After that an unchanged value returns
                     // early and skips the UpdateTargets and Check_targetLum calls at the end.
                     if (_dWCx != 0)
                     {
-                        if (double.Parse(tempTextBox.Text.Trim()) == _dWCx)
+                        if (double.Parse(textBox.Text.Trim()) == _dWCx)
                         {
                             return;
                         }
                     }
                     // The cached value lets a later focus change with the same text avoid
                     // recomputing the temperature, which would reset the track bar.
-                    _dWCx = double.Parse(tempTextBox.Text.Trim());
+                    _dWCx = double.Parse(textBox.Text.Trim());
                     SetTemperature();
                 }
-                if (tempTextBox.Name == "textBox_wCy")
+                if (textBox.Name == "textBox_wCy")
                 {
                     if (_dWCy != 0)
                     {
-                        if (double.Parse(tempTextBox.Text.Trim()) == _dWCy)
+                        if (double.Parse(textBox.Text.Trim()) == _dWCy)
                         {
                             return;
                         }
                     }
-                    _dWCy = double.Parse(tempTextBox.Text.Trim());
+                    _dWCy = double.Parse(textBox.Text.Trim());
                     SetTemperature();
                 }
                 //重算亮度值
@@ -476,13 +474,12 @@ namespace Nova.Control.Correct.AdjustmentTarget
 
         /// <summary>
         /// Shared by typed input, the track bar and the preset links. The temperature is clamped to
-        /// 1700..25000, the bounds of trackBar1, before assigning Value, because an out-of-range
-        /// Value throws. For example, 30000 becomes 25000.
+        /// 1700..25000, the bounds of trackBar_ColorTemperature, before assigning Value, because an
+        /// out-of-range Value throws. For example, 30000 becomes 25000.
         /// </summary>
         private void textBox_ColorTemperature_ValidateAction()
         {
-            double iValue = double.Parse(textBox_ColorTemperature.Text);
-            int kv = (int)iValue;
+            int kv = (int)double.Parse(textBox_ColorTemperature.Text);
             double wCx, wCy;
             if (kv > 25000)
             {
@@ -493,7 +490,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
                 kv = 1700;
             }
             textBox_ColorTemperature.Text = kv.ToString();
-            trackBar1.Value = kv;
+            trackBar_ColorTemperature.Value = kv;
             // The white boxes are written only when the conversion succeeds. The cached white x/y
             // are set from the rounded text, not from the raw doubles, so a later Validated on an
             // untouched box matches and returns early.
@@ -570,14 +567,14 @@ namespace Nova.Control.Correct.AdjustmentTarget
             ///色温滚动条
             if (_isEnableTemprature)
             {
-                trackBar1.Enabled = true;
+                trackBar_ColorTemperature.Enabled = true;
                 this.linkLabel_5000.Enabled = true;
                 this.linkLabel_6500.Enabled = true;
                 this.linkLabel_9300.Enabled = true;
             }
             else
             {
-                trackBar1.Enabled = false;
+                trackBar_ColorTemperature.Enabled = false;
                 this.linkLabel_5000.Enabled = false;
                 this.linkLabel_6500.Enabled = false;
                 this.linkLabel_9300.Enabled = false;
@@ -591,22 +588,22 @@ namespace Nova.Control.Correct.AdjustmentTarget
 
         private TargetGamutInfo GetTargetValue()
         {
-            TargetGamutInfo measureGamutInfo = new TargetGamutInfo();
+            TargetGamutInfo targetGamutInfo = new TargetGamutInfo();
 
-            measureGamutInfo.RLum = float.Parse(textBox_rLum.Text.Trim());
-            measureGamutInfo.RCx = float.Parse(textBox_rCx.Text.Trim());
-            measureGamutInfo.RCy = float.Parse(textBox_rCy.Text.Trim());
-            measureGamutInfo.GLum = float.Parse(textBox_gLum.Text.Trim());
-            measureGamutInfo.GCx = float.Parse(textBox_gCx.Text.Trim());
-            measureGamutInfo.GCy = float.Parse(textBox_gCy.Text.Trim());
-            measureGamutInfo.BLum = float.Parse(textBox_bLum.Text.Trim());
-            measureGamutInfo.BCx = float.Parse(textBox_bCx.Text.Trim());
-            measureGamutInfo.BCy = float.Parse(textBox_bCy.Text.Trim());                                                               
-            measureGamutInfo.WLum = float.Parse(textBox_wLum.Text.Trim());
-            measureGamutInfo.WCx = float.Parse(textBox_wCx.Text.Trim());
-            measureGamutInfo.WCy = float.Parse(textBox_wCy.Text.Trim());
+            targetGamutInfo.RLum = float.Parse(textBox_rLum.Text.Trim());
+            targetGamutInfo.RCx = float.Parse(textBox_rCx.Text.Trim());
+            targetGamutInfo.RCy = float.Parse(textBox_rCy.Text.Trim());
+            targetGamutInfo.GLum = float.Parse(textBox_gLum.Text.Trim());
+            targetGamutInfo.GCx = float.Parse(textBox_gCx.Text.Trim());
+            targetGamutInfo.GCy = float.Parse(textBox_gCy.Text.Trim());
+            targetGamutInfo.BLum = float.Parse(textBox_bLum.Text.Trim());
+            targetGamutInfo.BCx = float.Parse(textBox_bCx.Text.Trim());
+            targetGamutInfo.BCy = float.Parse(textBox_bCy.Text.Trim());                                                               
+            targetGamutInfo.WLum = float.Parse(textBox_wLum.Text.Trim());
+            targetGamutInfo.WCx = float.Parse(textBox_wCx.Text.Trim());
+            targetGamutInfo.WCy = float.Parse(textBox_wCy.Text.Trim());
 
-            return measureGamutInfo;
+            return targetGamutInfo;
         }
 
         //设置界面属性启用
@@ -634,8 +631,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             //整数比较->强转double
 
             _ReCompute = true;
-            double iValue = double.Parse(textBox_ColorTemperature.Text);
-            int kv = (int)iValue;
+            int kv = (int)double.Parse(textBox_ColorTemperature.Text);
             if (kv > 25000)
             {
                 kv = 25000;
@@ -644,7 +640,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             {
                 kv = 1700;
             }
-            trackBar1.Value = kv;
+            trackBar_ColorTemperature.Value = kv;
         }
 
         //设置界面属性是否可编辑
@@ -705,7 +701,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
                 btn_chroma.Enabled = true;
                 this.textBox_ColorTemperature.Enabled = true;
             }
-            trackBar1.Enabled = _isEnableTemprature;
+            trackBar_ColorTemperature.Enabled = _isEnableTemprature;
             if (textBox_rLum.ReadOnly)
             {
                 textBox_rLum.BackColor = System.Drawing.SystemColors.Control;
@@ -943,11 +939,11 @@ namespace Nova.Control.Correct.AdjustmentTarget
 
         private void textBox_rLum_Validating(object sender, CancelEventArgs e)
         {
-            // Despite its name, isEmpty is true when the box has text. Blank or non-numeric input
-            // cancels validation and keeps focus in the box. Values at or below 1 are raised to 1.
-            bool isEmpty = !string.IsNullOrEmpty((sender as TextBox).Text.Trim());
+            // Blank or non-numeric input cancels validation and keeps focus in the box. Values at
+            // or below 1 are raised to 1.
+            bool hasText = !string.IsNullOrEmpty((sender as TextBox).Text.Trim());
             double dLum;
-             if (!isEmpty || !double.TryParse((sender as TextBox).Text.Trim(), out dLum))
+             if (!hasText || !double.TryParse((sender as TextBox).Text.Trim(), out dLum))
             {
                 e.Cancel = true;
                 return;
@@ -1027,25 +1023,25 @@ namespace Nova.Control.Correct.AdjustmentTarget
         /// </summary>
         private void linkLabel_5000_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            int index = 5000;
-            trackBar1.Value = index;
-            this.textBox_ColorTemperature.Text = index.ToString();
+            int temperature = 5000;
+            trackBar_ColorTemperature.Value = temperature;
+            this.textBox_ColorTemperature.Text = temperature.ToString();
             textBox_ColorTemperature_ValidateAction();
         }
 
         private void linkLabel_6500_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            int index = 6500;
-            trackBar1.Value = index;
-            this.textBox_ColorTemperature.Text = index.ToString();
+            int temperature = 6500;
+            trackBar_ColorTemperature.Value = temperature;
+            this.textBox_ColorTemperature.Text = temperature.ToString();
             textBox_ColorTemperature_ValidateAction();
         }
 
         private void linkLabel_9300_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            int index = 9300;
-            trackBar1.Value = index;
-            this.textBox_ColorTemperature.Text = index.ToString();
+            int temperature = 9300;
+            trackBar_ColorTemperature.Value = temperature;
+            this.textBox_ColorTemperature.Text = temperature.ToString();
             textBox_ColorTemperature_ValidateAction();
         }
 
@@ -1053,9 +1049,9 @@ namespace Nova.Control.Correct.AdjustmentTarget
         /// The bar's own range already matches the 1700..25000 clamp, so its value passes through
         /// unchanged.
         /// </summary>
-        private void trackBar1_Scroll(object sender, EventArgs e)
+        private void trackBar_ColorTemperature_Scroll(object sender, EventArgs e)
         {
-            textBox_ColorTemperature.Text = trackBar1.Value.ToString();
+            textBox_ColorTemperature.Text = trackBar_ColorTemperature.Value.ToString();
             textBox_ColorTemperature_ValidateAction();
         }
 
@@ -1100,7 +1096,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
                 crystalButton_tool.Enabled = false;
                 _isEnableTemprature = true;
                 ///滚动条色温
-                trackBar1.Enabled = true;
+                trackBar_ColorTemperature.Enabled = true;
                 this.linkLabel_5000.Enabled = true;
                 this.linkLabel_6500.Enabled = true;
                 this.linkLabel_9300.Enabled = true;
@@ -1109,7 +1105,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
             {
                 crystalButton_tool.Enabled = true;
                 _isEnableTemprature = false;
-                trackBar1.Enabled = false;
+                trackBar_ColorTemperature.Enabled = false;
                 this.linkLabel_5000.Enabled = false;
                 this.linkLabel_6500.Enabled = false;
                 this.linkLabel_9300.Enabled = false;
@@ -1135,8 +1131,7 @@ namespace Nova.Control.Correct.AdjustmentTarget
         /// <returns></returns>
         public TargetGamutInfo GetTargetGamutInfo()
         {
-            TargetGamutInfo resultGamutInfo = GetTargetValue();
-            return resultGamutInfo;
+            return GetTargetValue();
         }
 
         /// <summary>
