@@ -50,17 +50,17 @@ namespace BriraRia.CombineScreen.ComputeSingle
                             // Sub-area offsets are measured from the original region, not from the
                             // current piece. Example: region starting at column 100, current piece
                             // starting at column 1920 gives SubAreaStartCol 1820.
-                            locationInfo.SubAreaStartCol = (int)(result[0].SubStartCol - subareaInfo.SubStartCol);
-                            locationInfo.SubAreaStartRow = (int)(result[0].SubStartRow - subareaInfo.SubStartRow);
-                            locationInfo.SubAreaStopCol = (int)(locationInfo.SubAreaStartCol + (result[0].SubStopCol - result[0].SubStartCol));
-                            locationInfo.SubAreaStopRow = (int)(locationInfo.SubAreaStartRow + (result[0].SubStopRow - result[0].SubStartRow));
+                            locationInfo.SubAreaStartCol = result[0].SubStartCol - subareaInfo.SubStartCol;
+                            locationInfo.SubAreaStartRow = result[0].SubStartRow - subareaInfo.SubStartRow;
+                            locationInfo.SubAreaStopCol = locationInfo.SubAreaStartCol + (result[0].SubStopCol - result[0].SubStartCol);
+                            locationInfo.SubAreaStopRow = locationInfo.SubAreaStartRow + (result[0].SubStopRow - result[0].SubStartRow);
                             #endregion
 
                             #region Screen Location
-                            locationInfo.ScreenStartCol = (int)(result[0].SubStartCol - singleScreenInfoList[i].ScreenX);
-                            locationInfo.ScreenStartRow = (int)(result[0].SubStartRow - singleScreenInfoList[i].ScreenY);
-                            locationInfo.ScreenStopCol = (int)(locationInfo.ScreenStartCol + (result[0].SubStopCol - result[0].SubStartCol));
-                            locationInfo.ScreenStopRow = (int)(locationInfo.ScreenStartRow + (result[0].SubStopRow - result[0].SubStartRow));
+                            locationInfo.ScreenStartCol = result[0].SubStartCol - singleScreenInfoList[i].ScreenX;
+                            locationInfo.ScreenStartRow = result[0].SubStartRow - singleScreenInfoList[i].ScreenY;
+                            locationInfo.ScreenStopCol = locationInfo.ScreenStartCol + (result[0].SubStopCol - result[0].SubStartCol);
+                            locationInfo.ScreenStopRow = locationInfo.ScreenStartRow + (result[0].SubStopRow - result[0].SubStartRow);
                             #endregion
 
                             locationInfoList.Add(locationInfo);
@@ -79,19 +79,19 @@ namespace BriraRia.CombineScreen.ComputeSingle
                                 #region Area Location
                                 locationInfo.Id = singleScreenInfoList[i].ID;
                                 locationInfo.Index = i;
-                                locationInfo.SubAreaStartCol = (int)(result[0].SubStartCol - subareaInfo.SubStartCol);
-                                locationInfo.SubAreaStartRow = (int)(result[0].SubStartRow - subareaInfo.SubStartRow);
+                                locationInfo.SubAreaStartCol = result[0].SubStartCol - subareaInfo.SubStartCol;
+                                locationInfo.SubAreaStartRow = result[0].SubStartRow - subareaInfo.SubStartRow;
                                 // The width on this screen is ScreenX + ScreenWidth - SubStartCol,
                                 // so the stop offset is the start plus that width minus 1.
                                 // Example: screen at X 0, width 1920, piece starting at column
                                 // 1800 gives 120 columns, SubAreaStopCol = start + 119.
-                                locationInfo.SubAreaStopCol = (int)(locationInfo.SubAreaStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - result[0].SubStartCol) - 1);
-                                locationInfo.SubAreaStopRow = (int)(locationInfo.SubAreaStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - result[0].SubStartRow) - 1);
+                                locationInfo.SubAreaStopCol = locationInfo.SubAreaStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - result[0].SubStartCol) - 1;
+                                locationInfo.SubAreaStopRow = locationInfo.SubAreaStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - result[0].SubStartRow) - 1;
 
-                                locationInfo.ScreenStartCol = (int)(result[0].SubStartCol - singleScreenInfoList[i].ScreenX);
-                                locationInfo.ScreenStartRow = (int)(result[0].SubStartRow - singleScreenInfoList[i].ScreenY);
-                                locationInfo.ScreenStopCol = (int)(locationInfo.ScreenStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - result[0].SubStartCol) - 1);
-                                locationInfo.ScreenStopRow = (int)(locationInfo.ScreenStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - result[0].SubStartRow) - 1);
+                                locationInfo.ScreenStartCol = result[0].SubStartCol - singleScreenInfoList[i].ScreenX;
+                                locationInfo.ScreenStartRow = result[0].SubStartRow - singleScreenInfoList[i].ScreenY;
+                                locationInfo.ScreenStopCol = locationInfo.ScreenStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - result[0].SubStartCol) - 1;
+                                locationInfo.ScreenStopRow = locationInfo.ScreenStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - result[0].SubStartRow) - 1;
                                 #endregion Area
 
                                 locationInfoList.Add(locationInfo);
@@ -128,17 +128,17 @@ namespace BriraRia.CombineScreen.ComputeSingle
                                     locationInfo.Index = i;
 
                                     #region  Sub Area
-                                    locationInfo.SubAreaStartCol = (int)(result[0].SubStartCol - subareaInfo.SubStartCol);
-                                    locationInfo.SubAreaStartRow = (int)(result[0].SubStartRow - subareaInfo.SubStartRow);
-                                    locationInfo.SubAreaStopCol = (int)(locationInfo.SubAreaStartCol + (result[0].SubStopCol - result[0].SubStartCol));
-                                    locationInfo.SubAreaStopRow = (int)(locationInfo.SubAreaStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - result[0].SubStartRow) - 1);
+                                    locationInfo.SubAreaStartCol = result[0].SubStartCol - subareaInfo.SubStartCol;
+                                    locationInfo.SubAreaStartRow = result[0].SubStartRow - subareaInfo.SubStartRow;
+                                    locationInfo.SubAreaStopCol = locationInfo.SubAreaStartCol + (result[0].SubStopCol - result[0].SubStartCol);
+                                    locationInfo.SubAreaStopRow = locationInfo.SubAreaStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - result[0].SubStartRow) - 1;
                                     #endregion
 
                                     #region Screen
-                                    locationInfo.ScreenStartCol = (int)(result[0].SubStartCol - singleScreenInfoList[i].ScreenX);
-                                    locationInfo.ScreenStartRow = (int)(result[0].SubStartRow - singleScreenInfoList[i].ScreenY);
-                                    locationInfo.ScreenStopCol = (int)(locationInfo.ScreenStartCol + (result[0].SubStopCol - result[0].SubStartCol));
-                                    locationInfo.ScreenStopRow = (int)(locationInfo.ScreenStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - result[0].SubStartRow) - 1);
+                                    locationInfo.ScreenStartCol = result[0].SubStartCol - singleScreenInfoList[i].ScreenX;
+                                    locationInfo.ScreenStartRow = result[0].SubStartRow - singleScreenInfoList[i].ScreenY;
+                                    locationInfo.ScreenStopCol = locationInfo.ScreenStartCol + (result[0].SubStopCol - result[0].SubStartCol);
+                                    locationInfo.ScreenStopRow = locationInfo.ScreenStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - result[0].SubStartRow) - 1;
                                     #endregion
 
                                     locationInfoList.Add(locationInfo);
@@ -156,16 +156,16 @@ namespace BriraRia.CombineScreen.ComputeSingle
                                     locationInfo.Index = i;
 
 
-                                    locationInfo.SubAreaStartCol = (int)(result[0].SubStartCol - subareaInfo.SubStartCol);
-                                    locationInfo.SubAreaStartRow = (int)(result[0].SubStartRow - subareaInfo.SubStartRow);
-                                    locationInfo.SubAreaStopCol = (int)(locationInfo.SubAreaStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - result[0].SubStartCol) - 1);
-                                    locationInfo.SubAreaStopRow = (int)(locationInfo.SubAreaStartRow + (result[0].SubStopRow - result[0].SubStartRow));
+                                    locationInfo.SubAreaStartCol = result[0].SubStartCol - subareaInfo.SubStartCol;
+                                    locationInfo.SubAreaStartRow = result[0].SubStartRow - subareaInfo.SubStartRow;
+                                    locationInfo.SubAreaStopCol = locationInfo.SubAreaStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - result[0].SubStartCol) - 1;
+                                    locationInfo.SubAreaStopRow = locationInfo.SubAreaStartRow + (result[0].SubStopRow - result[0].SubStartRow);
 
 
-                                    locationInfo.ScreenStartCol = (int)(result[0].SubStartCol - singleScreenInfoList[i].ScreenX);
-                                    locationInfo.ScreenStartRow = (int)(result[0].SubStartRow - singleScreenInfoList[i].ScreenY);
-                                    locationInfo.ScreenStopCol = (int)(locationInfo.ScreenStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - result[0].SubStartCol) - 1);
-                                    locationInfo.ScreenStopRow = (int)(locationInfo.ScreenStartRow + (result[0].SubStopRow - result[0].SubStartRow));
+                                    locationInfo.ScreenStartCol = result[0].SubStartCol - singleScreenInfoList[i].ScreenX;
+                                    locationInfo.ScreenStartRow = result[0].SubStartRow - singleScreenInfoList[i].ScreenY;
+                                    locationInfo.ScreenStopCol = locationInfo.ScreenStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - result[0].SubStartCol) - 1;
+                                    locationInfo.ScreenStopRow = locationInfo.ScreenStartRow + (result[0].SubStopRow - result[0].SubStartRow);
                                     locationInfoList.Add(locationInfo);
 
 
