@@ -24,8 +24,7 @@ namespace BriraRia.CombineScreen.ComputeSingle
             // A clone is taken because result[0] is changed as it is cut down. The caller's
             // subareaInfo keeps the original origin, which the sub-area offsets below are measured
             // from.
-            SubAreaInfo tmp = subareaInfo.Clone();
-            result.Add(tmp);
+            result.Add(subareaInfo.Clone());
             for (int i = 0; i < singleScreenInfoList.Count; i++)
             {
                 // Once every piece is placed, result is empty and the remaining screens are
@@ -213,7 +212,6 @@ namespace BriraRia.CombineScreen.ComputeSingle
             Point p4 = new Point(subareaInfo.SubStartCol, subareaInfo.SubStopRow);
             // The out list is always a new list. It stays empty when the region touches no screen,
             // or when only screens whose overlap matches none of the cases below meet it.
-            locationInfoList = null;
             locationInfoList = new List<SingleLocationInfo>();
             for (int i = 0; i < singleScreenInfoList.Count; i++)
             {
