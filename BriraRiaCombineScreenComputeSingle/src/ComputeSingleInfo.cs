@@ -19,27 +19,27 @@ namespace BriraRia.CombineScreen.ComputeSingle
         /// <param name="singleScreenInfoList">物理屏列表信息</param>
         public static void GetLocationInfo1(SubAreaInfo subareaInfo, List<SingleScreenInfo> singleScreenInfoList,out List<SingleLocationInfo> locationInfoList)
         {
-            List<SubAreaInfo> result = new List<SubAreaInfo>();
+            List<SubAreaInfo> pieces = new List<SubAreaInfo>();
             locationInfoList = new List<SingleLocationInfo>();
-            // A clone is taken because result[0] is changed as it is cut down. The caller's
+            // A clone is taken because pieces[0] is changed as it is cut down. The caller's
             // subareaInfo keeps the original origin, which the sub-area offsets below are measured
             // from.
-            result.Add(subareaInfo.Clone());
+            pieces.Add(subareaInfo.Clone());
             for (int i = 0; i < singleScreenInfoList.Count; i++)
             {
-                // Once every piece is placed, result is empty and the remaining screens are
+                // Once every piece is placed, pieces is empty and the remaining screens are
                 // skipped.
-                if (result != null && result.Count > 0)
+                if (pieces != null && pieces.Count > 0)
                 {
                     #region 如果左上角或者右下角包含在物理屏区域中
-                    if (singleScreenInfoList[i].ScreenX <= result[0].SubStartCol && singleScreenInfoList[i].ScreenY <= result[0].SubStartRow && singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - 1 >= result[0].SubStartCol
-                    && singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - 1 >= result[0].SubStartRow)////如果左上角在屏幕区域中
+                    if (singleScreenInfoList[i].ScreenX <= pieces[0].SubStartCol && singleScreenInfoList[i].ScreenY <= pieces[0].SubStartRow && singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - 1 >= pieces[0].SubStartCol
+                    && singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - 1 >= pieces[0].SubStartRow)////如果左上角在屏幕区域中
                     {
 
                         // The bottom-right corner is also on this screen, so the whole remaining
                         // piece fits here. It is recorded and removed from the queue.
-                        if (singleScreenInfoList[i].ScreenX <= result[0].SubStopCol && singleScreenInfoList[i].ScreenY <= result[0].SubStopRow && singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - 1 >= result[0].SubStopCol
-                         && singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - 1 >= result[0].SubStopRow)//如果右下角也包含在物理屏区域中
+                        if (singleScreenInfoList[i].ScreenX <= pieces[0].SubStopCol && singleScreenInfoList[i].ScreenY <= pieces[0].SubStopRow && singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - 1 >= pieces[0].SubStopCol
+                         && singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - 1 >= pieces[0].SubStopRow)//如果右下角也包含在物理屏区域中
                         {
                             SingleLocationInfo locationInfo = new SingleLocationInfo();
 
@@ -49,22 +49,22 @@ namespace BriraRia.CombineScreen.ComputeSingle
                             // Sub-area offsets are measured from the original region, not from the
                             // current piece. Example: region starting at column 100, current piece
                             // starting at column 1920 gives SubAreaStartCol 1820.
-                            locationInfo.SubAreaStartCol = result[0].SubStartCol - subareaInfo.SubStartCol;
-                            locationInfo.SubAreaStartRow = result[0].SubStartRow - subareaInfo.SubStartRow;
-                            locationInfo.SubAreaStopCol = locationInfo.SubAreaStartCol + (result[0].SubStopCol - result[0].SubStartCol);
-                            locationInfo.SubAreaStopRow = locationInfo.SubAreaStartRow + (result[0].SubStopRow - result[0].SubStartRow);
+                            locationInfo.SubAreaStartCol = pieces[0].SubStartCol - subareaInfo.SubStartCol;
+                            locationInfo.SubAreaStartRow = pieces[0].SubStartRow - subareaInfo.SubStartRow;
+                            locationInfo.SubAreaStopCol = locationInfo.SubAreaStartCol + (pieces[0].SubStopCol - pieces[0].SubStartCol);
+                            locationInfo.SubAreaStopRow = locationInfo.SubAreaStartRow + (pieces[0].SubStopRow - pieces[0].SubStartRow);
                             #endregion
 
                             #region Screen Location
-                            locationInfo.ScreenStartCol = result[0].SubStartCol - singleScreenInfoList[i].ScreenX;
-                            locationInfo.ScreenStartRow = result[0].SubStartRow - singleScreenInfoList[i].ScreenY;
-                            locationInfo.ScreenStopCol = locationInfo.ScreenStartCol + (result[0].SubStopCol - result[0].SubStartCol);
-                            locationInfo.ScreenStopRow = locationInfo.ScreenStartRow + (result[0].SubStopRow - result[0].SubStartRow);
+                            locationInfo.ScreenStartCol = pieces[0].SubStartCol - singleScreenInfoList[i].ScreenX;
+                            locationInfo.ScreenStartRow = pieces[0].SubStartRow - singleScreenInfoList[i].ScreenY;
+                            locationInfo.ScreenStopCol = locationInfo.ScreenStartCol + (pieces[0].SubStopCol - pieces[0].SubStartCol);
+                            locationInfo.ScreenStopRow = locationInfo.ScreenStartRow + (pieces[0].SubStopRow - pieces[0].SubStartRow);
                             #endregion
 
                             locationInfoList.Add(locationInfo);
 
-                            result.RemoveAt(0);
+                            pieces.RemoveAt(0);
                         }
                         else
                         {
@@ -72,25 +72,25 @@ namespace BriraRia.CombineScreen.ComputeSingle
                             // The piece crosses both the right edge and the bottom edge of the
                             // screen. The part on this screen is recorded. The rest is then split
                             // into a strip below the screen and a strip to its right.
-                            if (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - 1 < result[0].SubStopCol && singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - 1 < result[0].SubStopRow)//如果右下角不包含在物理屏区域中
+                            if (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - 1 < pieces[0].SubStopCol && singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - 1 < pieces[0].SubStopRow)//如果右下角不包含在物理屏区域中
                             {
                                 SingleLocationInfo locationInfo = new SingleLocationInfo();
                                 #region Area Location
                                 locationInfo.Id = singleScreenInfoList[i].ID;
                                 locationInfo.Index = i;
-                                locationInfo.SubAreaStartCol = result[0].SubStartCol - subareaInfo.SubStartCol;
-                                locationInfo.SubAreaStartRow = result[0].SubStartRow - subareaInfo.SubStartRow;
+                                locationInfo.SubAreaStartCol = pieces[0].SubStartCol - subareaInfo.SubStartCol;
+                                locationInfo.SubAreaStartRow = pieces[0].SubStartRow - subareaInfo.SubStartRow;
                                 // The width on this screen is ScreenX + ScreenWidth - SubStartCol,
                                 // so the stop offset is the start plus that width minus 1.
                                 // Example: screen at X 0, width 1920, piece starting at column
                                 // 1800 gives 120 columns, SubAreaStopCol = start + 119.
-                                locationInfo.SubAreaStopCol = locationInfo.SubAreaStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - result[0].SubStartCol) - 1;
-                                locationInfo.SubAreaStopRow = locationInfo.SubAreaStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - result[0].SubStartRow) - 1;
+                                locationInfo.SubAreaStopCol = locationInfo.SubAreaStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - pieces[0].SubStartCol) - 1;
+                                locationInfo.SubAreaStopRow = locationInfo.SubAreaStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - pieces[0].SubStartRow) - 1;
 
-                                locationInfo.ScreenStartCol = result[0].SubStartCol - singleScreenInfoList[i].ScreenX;
-                                locationInfo.ScreenStartRow = result[0].SubStartRow - singleScreenInfoList[i].ScreenY;
-                                locationInfo.ScreenStopCol = locationInfo.ScreenStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - result[0].SubStartCol) - 1;
-                                locationInfo.ScreenStopRow = locationInfo.ScreenStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - result[0].SubStartRow) - 1;
+                                locationInfo.ScreenStartCol = pieces[0].SubStartCol - singleScreenInfoList[i].ScreenX;
+                                locationInfo.ScreenStartRow = pieces[0].SubStartRow - singleScreenInfoList[i].ScreenY;
+                                locationInfo.ScreenStopCol = locationInfo.ScreenStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - pieces[0].SubStartCol) - 1;
+                                locationInfo.ScreenStopRow = locationInfo.ScreenStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - pieces[0].SubStartRow) - 1;
                                 #endregion Area
 
                                 locationInfoList.Add(locationInfo);
@@ -98,20 +98,20 @@ namespace BriraRia.CombineScreen.ComputeSingle
                                 #region 将右边剩余的区块添加到结果中，同时更新当前区块的起始列坐标
                                 // The strip below the screen keeps the piece's full column range
                                 // and starts on the row after the screen's last row. It is added
-                                // to the end of the queue, so it is only taken once result[0] is
+                                // to the end of the queue, so it is only taken once pieces[0] is
                                 // used up.
                                 SubAreaInfo info = new SubAreaInfo();
-                                info.SubStartCol = result[0].SubStartCol;
+                                info.SubStartCol = pieces[0].SubStartCol;
                                 info.SubStartRow = singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight;
-                                info.SubStopCol = result[0].SubStopCol;
-                                info.SubStopRow = result[0].SubStopRow;
-                                result.Add(info);
+                                info.SubStopCol = pieces[0].SubStopCol;
+                                info.SubStopRow = pieces[0].SubStopRow;
+                                pieces.Add(info);
 
-                                // result[0] becomes the strip to the right of the screen, limited
+                                // pieces[0] becomes the strip to the right of the screen, limited
                                 // to the screen's rows, so the next screen in the list can take
                                 // it.
-                                result[0].SubStartCol = singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth;
-                                result[0].SubStopRow = singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - 1;
+                                pieces[0].SubStartCol = singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth;
+                                pieces[0].SubStopRow = singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - 1;
                                 #endregion
                             }
                             else
@@ -119,7 +119,7 @@ namespace BriraRia.CombineScreen.ComputeSingle
                                 // The piece fits within the screen's columns but crosses its
                                 // bottom edge. The top part is recorded, and the piece then starts
                                 // on the row after the screen's last row.
-                                if (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - 1 < result[0].SubStopRow)
+                                if (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - 1 < pieces[0].SubStopRow)
                                 {
                                     SingleLocationInfo locationInfo = new SingleLocationInfo();
 
@@ -127,23 +127,23 @@ namespace BriraRia.CombineScreen.ComputeSingle
                                     locationInfo.Index = i;
 
                                     #region  Sub Area
-                                    locationInfo.SubAreaStartCol = result[0].SubStartCol - subareaInfo.SubStartCol;
-                                    locationInfo.SubAreaStartRow = result[0].SubStartRow - subareaInfo.SubStartRow;
-                                    locationInfo.SubAreaStopCol = locationInfo.SubAreaStartCol + (result[0].SubStopCol - result[0].SubStartCol);
-                                    locationInfo.SubAreaStopRow = locationInfo.SubAreaStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - result[0].SubStartRow) - 1;
+                                    locationInfo.SubAreaStartCol = pieces[0].SubStartCol - subareaInfo.SubStartCol;
+                                    locationInfo.SubAreaStartRow = pieces[0].SubStartRow - subareaInfo.SubStartRow;
+                                    locationInfo.SubAreaStopCol = locationInfo.SubAreaStartCol + (pieces[0].SubStopCol - pieces[0].SubStartCol);
+                                    locationInfo.SubAreaStopRow = locationInfo.SubAreaStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - pieces[0].SubStartRow) - 1;
                                     #endregion
 
                                     #region Screen
-                                    locationInfo.ScreenStartCol = result[0].SubStartCol - singleScreenInfoList[i].ScreenX;
-                                    locationInfo.ScreenStartRow = result[0].SubStartRow - singleScreenInfoList[i].ScreenY;
-                                    locationInfo.ScreenStopCol = locationInfo.ScreenStartCol + (result[0].SubStopCol - result[0].SubStartCol);
-                                    locationInfo.ScreenStopRow = locationInfo.ScreenStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - result[0].SubStartRow) - 1;
+                                    locationInfo.ScreenStartCol = pieces[0].SubStartCol - singleScreenInfoList[i].ScreenX;
+                                    locationInfo.ScreenStartRow = pieces[0].SubStartRow - singleScreenInfoList[i].ScreenY;
+                                    locationInfo.ScreenStopCol = locationInfo.ScreenStartCol + (pieces[0].SubStopCol - pieces[0].SubStartCol);
+                                    locationInfo.ScreenStopRow = locationInfo.ScreenStartRow + (singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight - pieces[0].SubStartRow) - 1;
                                     #endregion
 
                                     locationInfoList.Add(locationInfo);
                                     // Only the start row moves. The piece keeps its columns and
                                     // waits for a screen whose top-left covers the new start.
-                                    result[0].SubStartRow = singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight;
+                                    pieces[0].SubStartRow = singleScreenInfoList[i].ScreenY + singleScreenInfoList[i].ScreenHeight;
                                 }
                                 else
                                 {
@@ -155,22 +155,22 @@ namespace BriraRia.CombineScreen.ComputeSingle
                                     locationInfo.Index = i;
 
 
-                                    locationInfo.SubAreaStartCol = result[0].SubStartCol - subareaInfo.SubStartCol;
-                                    locationInfo.SubAreaStartRow = result[0].SubStartRow - subareaInfo.SubStartRow;
-                                    locationInfo.SubAreaStopCol = locationInfo.SubAreaStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - result[0].SubStartCol) - 1;
-                                    locationInfo.SubAreaStopRow = locationInfo.SubAreaStartRow + (result[0].SubStopRow - result[0].SubStartRow);
+                                    locationInfo.SubAreaStartCol = pieces[0].SubStartCol - subareaInfo.SubStartCol;
+                                    locationInfo.SubAreaStartRow = pieces[0].SubStartRow - subareaInfo.SubStartRow;
+                                    locationInfo.SubAreaStopCol = locationInfo.SubAreaStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - pieces[0].SubStartCol) - 1;
+                                    locationInfo.SubAreaStopRow = locationInfo.SubAreaStartRow + (pieces[0].SubStopRow - pieces[0].SubStartRow);
 
 
-                                    locationInfo.ScreenStartCol = result[0].SubStartCol - singleScreenInfoList[i].ScreenX;
-                                    locationInfo.ScreenStartRow = result[0].SubStartRow - singleScreenInfoList[i].ScreenY;
-                                    locationInfo.ScreenStopCol = locationInfo.ScreenStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - result[0].SubStartCol) - 1;
-                                    locationInfo.ScreenStopRow = locationInfo.ScreenStartRow + (result[0].SubStopRow - result[0].SubStartRow);
+                                    locationInfo.ScreenStartCol = pieces[0].SubStartCol - singleScreenInfoList[i].ScreenX;
+                                    locationInfo.ScreenStartRow = pieces[0].SubStartRow - singleScreenInfoList[i].ScreenY;
+                                    locationInfo.ScreenStopCol = locationInfo.ScreenStartCol + (singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth - pieces[0].SubStartCol) - 1;
+                                    locationInfo.ScreenStopRow = locationInfo.ScreenStartRow + (pieces[0].SubStopRow - pieces[0].SubStartRow);
                                     locationInfoList.Add(locationInfo);
 
 
                                     // Only the start column moves. The piece keeps its rows for
                                     // the next screen.
-                                    result[0].SubStartCol = singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth;
+                                    pieces[0].SubStartCol = singleScreenInfoList[i].ScreenX + singleScreenInfoList[i].ScreenWidth;
                                 }
                             }
 
