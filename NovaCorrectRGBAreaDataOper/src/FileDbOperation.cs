@@ -73,8 +73,6 @@ namespace Nova.Correct.RGBAreaDataOper
 			double[] bData,
 			float[] areaData)
         {
-            int time1 = Environment.TickCount;
-
             // This is checked before any directory is created, so a missing project path leaves
             // the disk untouched.
             if (string.IsNullOrEmpty(_projectPath))
@@ -189,8 +187,6 @@ namespace Nova.Correct.RGBAreaDataOper
         {
             // A save always returns 0 once the project path is set. I/O errors surface as
             // exceptions, not as a return code.
-            int time1 = Environment.TickCount;
-
             if (string.IsNullOrEmpty(_projectPath))
             {
                 return 1542u;
@@ -331,8 +327,6 @@ namespace Nova.Correct.RGBAreaDataOper
             string strCabinetName,
             ref ZoneCorrectInfo zoneCorrectInfo)
 		{
-			int time1 = Environment.TickCount;
-
 			if (string.IsNullOrEmpty(_projectPath))
 			{
 				return 1542u;
@@ -647,8 +641,6 @@ namespace Nova.Correct.RGBAreaDataOper
 			string strCabinetName,
 			ref ZoneCorrectInfo zoneCorrectInfo)
 		{
-			int time1 = Environment.TickCount;
-
 			if (string.IsNullOrEmpty(_projectPath))
 			{
 				return 1542u;
