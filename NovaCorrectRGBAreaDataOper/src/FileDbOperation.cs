@@ -578,14 +578,14 @@ namespace Nova.Correct.RGBAreaDataOper
 			{
 				case LEDColorType.Red:
 					{
-						string rFileName = Path.Combine(
+						string rAreaFileName = Path.Combine(
 							areaPath, string.Format("{0}-R-area", strCabinetName)) + ".txt";
 
-						if (File.Exists(rFileName))
+						if (File.Exists(rAreaFileName))
 						{
 							// Area files written by the save methods contain float[], widened here
 							// to double[].
-							data = Array.ConvertAll((float[])DeSerializeObject(rFileName), v => (double)v);
+							data = Array.ConvertAll((float[])DeSerializeObject(rAreaFileName), v => (double)v);
 						}
 						else
 						{
@@ -595,12 +595,12 @@ namespace Nova.Correct.RGBAreaDataOper
 					break;
 				case LEDColorType.Green:
 					{
-						string rFileName = Path.Combine(
+						string gAreaFileName = Path.Combine(
 							areaPath, string.Format("{0}-G-area", strCabinetName)) + ".txt";
 
-						if (File.Exists(rFileName))
+						if (File.Exists(gAreaFileName))
 						{
-							data = Array.ConvertAll((float[])DeSerializeObject(rFileName), v => (double)v);
+							data = Array.ConvertAll((float[])DeSerializeObject(gAreaFileName), v => (double)v);
 						}
 						else
 						{
@@ -611,12 +611,12 @@ namespace Nova.Correct.RGBAreaDataOper
 					break;
 				case LEDColorType.Blue:
 					{
-						string rFileName = Path.Combine(
+						string bAreaFileName = Path.Combine(
 							areaPath, string.Format("{0}-B-area", strCabinetName)) + ".txt";
 
-						if (File.Exists(rFileName))
+						if (File.Exists(bAreaFileName))
 						{
-							data = Array.ConvertAll((float[])DeSerializeObject(rFileName), v => (double)v);
+							data = Array.ConvertAll((float[])DeSerializeObject(bAreaFileName), v => (double)v);
 						}
 						else
 						{
@@ -656,17 +656,17 @@ namespace Nova.Correct.RGBAreaDataOper
 			{
 				case LEDColorType.Red:
 					{
-						string rFileName = Path.Combine(
+						string rAreaFileName = Path.Combine(
 							areaPath, string.Format("{0}-R-area", strCabinetName)) + ".txt";
 
 						// The field is cleared before the existence check. A failed
 						// deserialisation therefore leaves it null instead of keeping stale data.
 						zoneCorrectInfo.AreaRedInfo = null;
-						if (File.Exists(rFileName))
+						if (File.Exists(rAreaFileName))
 						{
 							// This matches the float[] written by SaveRgbAndArea and
 							// SaveXYZAndArea.
-							zoneCorrectInfo.AreaRedInfo = (float[])DeSerializeObject(rFileName);
+							zoneCorrectInfo.AreaRedInfo = (float[])DeSerializeObject(rAreaFileName);
 						}
 						else
 						{
@@ -676,13 +676,13 @@ namespace Nova.Correct.RGBAreaDataOper
 					break;
 				case LEDColorType.Green:
 					{
-						string rFileName = Path.Combine(
+						string gAreaFileName = Path.Combine(
 							areaPath, string.Format("{0}-G-area", strCabinetName)) + ".txt";
 
 						zoneCorrectInfo.AreaGreenInfo = null;
-						if (File.Exists(rFileName))
+						if (File.Exists(gAreaFileName))
 						{
-							zoneCorrectInfo.AreaGreenInfo = (float[])DeSerializeObject(rFileName);
+							zoneCorrectInfo.AreaGreenInfo = (float[])DeSerializeObject(gAreaFileName);
 						}
 						else
 						{
@@ -693,13 +693,13 @@ namespace Nova.Correct.RGBAreaDataOper
 					break;
 				case LEDColorType.Blue:
 					{
-						string rFileName = Path.Combine(
+						string bAreaFileName = Path.Combine(
 							areaPath, string.Format("{0}-B-area", strCabinetName)) + ".txt";
 
 						zoneCorrectInfo.AreaBlueInfo = null;
-						if (File.Exists(rFileName))
+						if (File.Exists(bAreaFileName))
 						{
-							zoneCorrectInfo.AreaBlueInfo = (float[])DeSerializeObject(rFileName);
+							zoneCorrectInfo.AreaBlueInfo = (float[])DeSerializeObject(bAreaFileName);
 						}
 						else
 						{
