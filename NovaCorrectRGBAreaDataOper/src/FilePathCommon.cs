@@ -46,19 +46,19 @@ namespace Nova.Correct.RGBAreaDataOper
             // The name is a plain concatenation with no separators. With colour value c, column 12
             // and row 3 give "<areaID>c123Org", and so do column 1 and row 23. Callers must keep
             // column and row ranges from colliding.
-            string rFile = Path.Combine(TempSingleRGBPath,
+            string orgFile = Path.Combine(TempSingleRGBPath,
                 string.Format("{0}{1}{2}{3}Org", areaID, (int)ledColorType, currentCol, currentRow));
 
             // A file saved without an extension is preferred. Otherwise the ".txt" name is
             // returned whether or not that file exists.
-            if (File.Exists(rFile))
+            if (File.Exists(orgFile))
             {
-                return rFile;
+                return orgFile;
             }
 
-            rFile += ".txt";
+            orgFile += ".txt";
 
-            return rFile;
+            return orgFile;
         }
 
         /// <summary>
@@ -149,17 +149,17 @@ namespace Nova.Correct.RGBAreaDataOper
             int currentRow)
         {
             // The subpixel area file is resolved under TempSingleRGBPath, like the RGB files.
-            string rFile = Path.Combine(TempSingleRGBPath,
+            string areaFile = Path.Combine(TempSingleRGBPath,
                 string.Format("{0}{1}{2}{3}Subpixel", areaID, (int)ledColorType, currentCol, currentRow));
 
-            if (File.Exists(rFile))
+            if (File.Exists(areaFile))
             {
-                return rFile;
+                return areaFile;
             }
 
-            rFile += ".txt";
+            areaFile += ".txt";
 
-            return rFile;
+            return areaFile;
         }
 
         /// <summary>
@@ -176,17 +176,17 @@ namespace Nova.Correct.RGBAreaDataOper
         {
             // This builds the same name and folder as GetTempRGBPathOrg, so both return the same
             // path for the same arguments.
-            string rFile = Path.Combine(TempSingleRGBPath,
+            string orgFile = Path.Combine(TempSingleRGBPath,
                 string.Format("{0}{1}{2}{3}Org", areaID, (int)ledColorType, currentCol, currentRow));
 
-            if (File.Exists(rFile))
+            if (File.Exists(orgFile))
             {
-                return rFile;
+                return orgFile;
             }
 
-            rFile += ".txt";
+            orgFile += ".txt";
 
-            return rFile;
+            return orgFile;
         }
 
         /// <summary>
@@ -204,17 +204,17 @@ namespace Nova.Correct.RGBAreaDataOper
             // A literal "0" goes before both column and row. Column 3 and row 4 give
             // "…0304Subpixel" where GetTempAreaPath gives "…34Subpixel". The two families never
             // name the same file for the same indices.
-            string rFile = Path.Combine(TempSingleRGBPath,
+            string areaFile = Path.Combine(TempSingleRGBPath,
                 string.Format("{0}{1}0{2}0{3}Subpixel", areaID, (int)ledColorType, currentCol, currentRow));
 
-            if (File.Exists(rFile))
+            if (File.Exists(areaFile))
             {
-                return rFile;
+                return areaFile;
             }
 
-            rFile += ".txt";
+            areaFile += ".txt";
 
-            return rFile;
+            return areaFile;
         }
 
         /// <summary>
@@ -231,17 +231,17 @@ namespace Nova.Correct.RGBAreaDataOper
         {
             // The same "0" prefix on column and row as the other GreaterThanTen methods. Column 12
             // gives "012", not a fixed width.
-            string rFile = Path.Combine(TempSingleRGBPath,
+            string orgFile = Path.Combine(TempSingleRGBPath,
                 string.Format("{0}{1}0{2}0{3}Org", areaID, (int)ledColorType, currentCol, currentRow));
 
-            if (File.Exists(rFile))
+            if (File.Exists(orgFile))
             {
-                return rFile;
+                return orgFile;
             }
 
-            rFile += ".txt";
+            orgFile += ".txt";
 
-            return rFile;
+            return orgFile;
         }
 
         /// <summary>
@@ -331,17 +331,17 @@ namespace Nova.Correct.RGBAreaDataOper
             int currentCol,
             int currentRow)
         {
-            string rFile = Path.Combine(TempSingleRGBPath,
+            string orgFile = Path.Combine(TempSingleRGBPath,
                 string.Format("{0}{1}0{2}0{3}Org", areaID, (int)ledColorType, currentCol, currentRow));
 
-            if (File.Exists(rFile))
+            if (File.Exists(orgFile))
             {
-                return rFile;
+                return orgFile;
             }
 
-            rFile += ".txt";
+            orgFile += ".txt";
 
-            return rFile;
+            return orgFile;
         }
 
         /// <summary>
@@ -495,17 +495,17 @@ namespace Nova.Correct.RGBAreaDataOper
             // This resolves under MergeAreaPath. The static paths default to empty, so an unset
             // path makes Path.Combine return the bare file name, relative to the working
             // directory.
-            string dFile = Path.Combine(MergeAreaPath,
+            string areaFile = Path.Combine(MergeAreaPath,
                 string.Format("{0}-{1}-area", areaID, diffLedColorString));
 
-            if (File.Exists(dFile))
+            if (File.Exists(areaFile))
             {
-                return dFile;
+                return areaFile;
             }
 
-            dFile += ".txt";
+            areaFile += ".txt";
 
-            return dFile;
+            return areaFile;
         }
 
         /// <summary>
@@ -540,18 +540,18 @@ namespace Nova.Correct.RGBAreaDataOper
 
             // Hyphens separate every part, so column 1 and row 23 ("A-R-1-23-Point") cannot
             // collide with column 12 and row 3 ("A-R-12-3-Point"), unlike the temp names.
-            string dFile = Path.Combine(MergeAreaPath,
+            string pointFile = Path.Combine(MergeAreaPath,
                 string.Format("{0}-{1}-{2}-{3}-Point",
                 areaID, diffLedColorString, curentCol, curentRow));
 
-            if (File.Exists(dFile))
+            if (File.Exists(pointFile))
             {
-                return dFile;
+                return pointFile;
             }
 
-            dFile += ".txt";
+            pointFile += ".txt";
 
-            return dFile;
+            return pointFile;
         }
     }
 }
