@@ -234,15 +234,15 @@ namespace Nova.Correct.Application
                 _lctCorrection.LCT3_HWDisplayScreen(disp);
             }
 
-            CoefficientsInfo _coefInfo = new CoefficientsInfo();
-            _coefInfo.begPixelCol = zoneCoefficient.LedZone.PixelBegCol;
-            _coefInfo.begPixelRow = zoneCoefficient.LedZone.PixelBegRow;
-            _coefInfo.endPixelCol = zoneCoefficient.LedZone.PixelBegCol + zoneCoefficient.LedZone.PixelColCount - 1;
-            _coefInfo.endPixelRow = zoneCoefficient.LedZone.PixelBegRow + zoneCoefficient.LedZone.PixelRowCount - 1;
-            _coefInfo.coefArray = zoneCoefficient.Coefficient;
-            _coefInfo.CurrCoefType = CoefType.RGB;
+            CoefficientsInfo coefInfo = new CoefficientsInfo();
+            coefInfo.begPixelCol = zoneCoefficient.LedZone.PixelBegCol;
+            coefInfo.begPixelRow = zoneCoefficient.LedZone.PixelBegRow;
+            coefInfo.endPixelCol = zoneCoefficient.LedZone.PixelBegCol + zoneCoefficient.LedZone.PixelColCount - 1;
+            coefInfo.endPixelRow = zoneCoefficient.LedZone.PixelBegRow + zoneCoefficient.LedZone.PixelRowCount - 1;
+            coefInfo.coefArray = zoneCoefficient.Coefficient;
+            coefInfo.CurrCoefType = CoefType.RGB;
 
-            long retVal = _lctCorrection.LCT3_CommonWriteCoefficients(_coefInfo);
+            long retVal = _lctCorrection.LCT3_CommonWriteCoefficients(coefInfo);
 
             if (retVal != (long)NetFreamResults.NoErr)
             {
@@ -386,16 +386,16 @@ namespace Nova.Correct.Application
         }
 
         //写入文件
-        public bool WriteToFile(string fileName, ushort[] _dataList)
+        public bool WriteToFile(string fileName, ushort[] dataList)
         {
-            int dataCount = _dataList.Length;
+            int dataCount = dataList.Length;
             using (FileStream fileStream = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None))
             {
                 // Create the writer for data.
                 TextWriter writer = new StreamWriter(fileStream);
                 for (int i = 0; i < dataCount; i++)
                 {
-                    double dataTemp = System.Convert.ToDouble(_dataList[i]);
+                    double dataTemp = System.Convert.ToDouble(dataList[i]);
                     StringBuilder dataStr = new StringBuilder();
                     dataStr.Append(dataTemp);
                     dataStr.Append(" ");
