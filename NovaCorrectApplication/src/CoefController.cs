@@ -129,7 +129,7 @@ namespace Nova.Correct.Application
                 if (retVal != (long)NetFreamResults.NoErr)
                 {
                     ErrMessageWrite.OutputTraceString("_lctCorrection.LCT3_WriteCoefficients上传失败");
-                    return err = LctErr.ConvertToErrType((NetFreamResults)retVal);
+                    return LctErr.ConvertToErrType((NetFreamResults)retVal);
                 }
                 // A disconnect raised while the write call was running is caught here before the
                 // wait begins.
@@ -146,7 +146,7 @@ namespace Nova.Correct.Application
                     ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "上传校正系数完成。。。。" + _netResult.ToString());
                     if (_netResult != NetFreamResults.NoErr)//校正系数上传失败
                     {
-                        return err = LctErr.ConvertToErrType(_netResult);
+                        return LctErr.ConvertToErrType(_netResult);
                     }
                 }
                 else
@@ -246,8 +246,7 @@ namespace Nova.Correct.Application
 
             if (retVal != (long)NetFreamResults.NoErr)
             {
-                err = LctErr.ConvertToErrType((NetFreamResults)retVal);
-                return err;
+                return LctErr.ConvertToErrType((NetFreamResults)retVal);
             }
             if (_bIsLctDisConnect)//上传系数过程中连接断开时直接停止整个校正过程
             {
@@ -259,7 +258,7 @@ namespace Nova.Correct.Application
                 ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "上传校正系数完成。。。。" + _netResult.ToString());
                 if (_netResult != NetFreamResults.NoErr)//校正系数上传失败
                 {
-                    return err = LctErr.ConvertToErrType(_netResult);
+                    return LctErr.ConvertToErrType(_netResult);
                 }
             }
             else
@@ -337,8 +336,7 @@ namespace Nova.Correct.Application
 
             if (retVal != (long)NetFreamResults.NoErr)
             {
-                err = LctErr.ConvertToErrType((NetFreamResults)retVal);
-                return err;
+                return LctErr.ConvertToErrType((NetFreamResults)retVal);
             }
             if (_bIsLctDisConnect)//上传系数过程中连接断开时直接停止整个校正过程
             {
@@ -350,7 +348,7 @@ namespace Nova.Correct.Application
                 ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "上传校正系数完成。。。。" + _netResult.ToString());
                 if (_netResult != NetFreamResults.NoErr)//校正系数上传失败
                 {
-                    return err = LctErr.ConvertToErrType(_netResult);
+                    return LctErr.ConvertToErrType(_netResult);
                 }
             }
             else
@@ -395,9 +393,8 @@ namespace Nova.Correct.Application
                 TextWriter writer = new StreamWriter(fileStream);
                 for (int i = 0; i < dataCount; i++)
                 {
-                    double dataTemp = System.Convert.ToDouble(dataList[i]);
                     StringBuilder dataStr = new StringBuilder();
-                    dataStr.Append(dataTemp);
+                    dataStr.Append(System.Convert.ToDouble(dataList[i]));
                     dataStr.Append(" ");
                     writer.WriteLine(dataStr.ToString());
                 }
