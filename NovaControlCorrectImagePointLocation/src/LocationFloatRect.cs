@@ -55,7 +55,7 @@ namespace Nova.Control.Correct.ImagePointLocation
             {
                 // Truncates toward zero after halving, so a cell from 10 to 15 gives a centre of
                 // 12, not 13.
-                var point = new Point((int)(Left + ((float)(Right - Left) / 2)), (int)(Top + ((float)(Bottom - Top) / 2)));
+                var point = new Point((int)(Left + ((Right - Left) / 2)), (int)(Top + ((Bottom - Top) / 2)));
                 return point;                
             }
         }
