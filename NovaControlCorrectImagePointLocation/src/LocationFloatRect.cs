@@ -55,8 +55,7 @@ namespace Nova.Control.Correct.ImagePointLocation
             {
                 // Truncates toward zero after halving, so a cell from 10 to 15 gives a centre of
                 // 12, not 13.
-                var point = new Point((int)(Left + ((Right - Left) / 2)), (int)(Top + ((Bottom - Top) / 2)));
-                return point;                
+                return new Point((int)(Left + ((Right - Left) / 2)), (int)(Top + ((Bottom - Top) / 2)));
             }
         }
 
@@ -109,8 +108,7 @@ namespace Nova.Control.Correct.ImagePointLocation
             {
                 return Rectangle.Empty;
             }
-            var rect = new Rectangle((int)Left, (int)Top, (int)(Right - Left), (int)(Bottom - Top));
-            return rect;
+            return new Rectangle((int)Left, (int)Top, (int)(Right - Left), (int)(Bottom - Top));
         }
 
         /// <summary>
@@ -130,8 +128,7 @@ namespace Nova.Control.Correct.ImagePointLocation
             var with = (int)(Right * zoomRatio - left);
             var height = (int)(Bottom * zoomRatio - top);
 
-            var rect = new Rectangle(left, top, with, height);
-            return rect;
+            return new Rectangle(left, top, with, height);
         }
     }
 }
