@@ -64,9 +64,7 @@ namespace Nova.Correct.Application
         /// </summary>
         public static uint ConvertToErrType(CabinetDBOperateResType dbType)
         {
-            uint cbdbOperErr = dbType == CabinetDBOperateResType.Success ? 1536u : (dbType == CabinetDBOperateResType.ExecuteTimeOut ? 1543u : 1542u);
-            
-            return cbdbOperErr;
+            return dbType == CabinetDBOperateResType.Success ? 1536u : (dbType == CabinetDBOperateResType.ExecuteTimeOut ? 1543u : 1542u);
         }
     }
 }
