@@ -14,7 +14,7 @@ namespace Nova.Correct.Application
         {
             // Any result not matched below, including success values, falls back to 774, the
             // generic communication-failure code.
-            uint lctErr = 774u;
+            uint lctErr = ErrType.ERR_NETERR;
             
             switch (err)
             {
@@ -25,7 +25,7 @@ namespace Nova.Correct.Application
                 case ReplyPackageResult.UartTimeout:
                 case ReplyPackageResult.PackageMissed:
                 case ReplyPackageResult.PackageLost:
-                    lctErr = 774u;
+                    lctErr = ErrType.ERR_NETERR;
                     break;
                     
                     
@@ -54,7 +54,7 @@ namespace Nova.Correct.Application
         {
             // Unlisted results yield 774, outside the 1024-based range used below, so an unknown
             // reply reads as a communication failure rather than a module status.
-            uint errType = 774u;
+            uint errType = ErrType.ERR_NETERR;
             switch (lctErr)
             {
                 case NetFreamResults.CmdError:
@@ -106,7 +106,7 @@ namespace Nova.Correct.Application
         {
             // Flash results use the 2048 range, from 2048 to 2053. An unrecognised value falls
             // back to 774 rather than to OtherErr's 2053.
-            uint moduleFlashErr = 774u;
+            uint moduleFlashErr = ErrType.ERR_NETERR;
             switch (moduleFlashOperationRes)
             {
                 case ModuleFlashOperationRes.ReadSeted:
