@@ -129,7 +129,7 @@ namespace Nova.Correct.Application
                 if (retVal != (long)NetFreamResults.NoErr)
                 {
                     ErrMessageWrite.OutputTraceString("_lctCorrection.LCT3_WriteCoefficients上传失败");
-                    return err = LctErr.ConvertToErrType((NetFreamResults)retVal);
+                    return LctErr.ConvertToErrType((NetFreamResults)retVal);
                 }
                 // A disconnect raised while the write call was running is caught here before the
                 // wait begins.
@@ -146,7 +146,7 @@ namespace Nova.Correct.Application
                     ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "上传校正系数完成。。。。" + _netResult.ToString());
                     if (_netResult != NetFreamResults.NoErr)//校正系数上传失败
                     {
-                        return err = LctErr.ConvertToErrType(_netResult);
+                        return LctErr.ConvertToErrType(_netResult);
                     }
                 }
                 else
@@ -234,20 +234,19 @@ namespace Nova.Correct.Application
                 _lctCorrection.LCT3_HWDisplayScreen(disp);
             }
 
-            CoefficientsInfo _coefInfo = new CoefficientsInfo();
-            _coefInfo.begPixelCol = zoneCoefficient.LedZone.PixelBegCol;
-            _coefInfo.begPixelRow = zoneCoefficient.LedZone.PixelBegRow;
-            _coefInfo.endPixelCol = zoneCoefficient.LedZone.PixelBegCol + zoneCoefficient.LedZone.PixelColCount - 1;
-            _coefInfo.endPixelRow = zoneCoefficient.LedZone.PixelBegRow + zoneCoefficient.LedZone.PixelRowCount - 1;
-            _coefInfo.coefArray = zoneCoefficient.Coefficient;
-            _coefInfo.CurrCoefType = CoefType.RGB;
+            CoefficientsInfo coefInfo = new CoefficientsInfo();
+            coefInfo.begPixelCol = zoneCoefficient.LedZone.PixelBegCol;
+            coefInfo.begPixelRow = zoneCoefficient.LedZone.PixelBegRow;
+            coefInfo.endPixelCol = zoneCoefficient.LedZone.PixelBegCol + zoneCoefficient.LedZone.PixelColCount - 1;
+            coefInfo.endPixelRow = zoneCoefficient.LedZone.PixelBegRow + zoneCoefficient.LedZone.PixelRowCount - 1;
+            coefInfo.coefArray = zoneCoefficient.Coefficient;
+            coefInfo.CurrCoefType = CoefType.RGB;
 
-            long retVal = _lctCorrection.LCT3_CommonWriteCoefficients(_coefInfo);
+            long retVal = _lctCorrection.LCT3_CommonWriteCoefficients(coefInfo);
 
             if (retVal != (long)NetFreamResults.NoErr)
             {
-                err = LctErr.ConvertToErrType((NetFreamResults)retVal);
-                return err;
+                return LctErr.ConvertToErrType((NetFreamResults)retVal);
             }
             if (_bIsLctDisConnect)//上传系数过程中连接断开时直接停止整个校正过程
             {
@@ -259,7 +258,7 @@ namespace Nova.Correct.Application
                 ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "上传校正系数完成。。。。" + _netResult.ToString());
                 if (_netResult != NetFreamResults.NoErr)//校正系数上传失败
                 {
-                    return err = LctErr.ConvertToErrType(_netResult);
+                    return LctErr.ConvertToErrType(_netResult);
                 }
             }
             else
@@ -337,8 +336,7 @@ namespace Nova.Correct.Application
 
             if (retVal != (long)NetFreamResults.NoErr)
             {
-                err = LctErr.ConvertToErrType((NetFreamResults)retVal);
-                return err;
+                return LctErr.ConvertToErrType((NetFreamResults)retVal);
             }
             if (_bIsLctDisConnect)//上传系数过程中连接断开时直接停止整个校正过程
             {
@@ -350,7 +348,7 @@ namespace Nova.Correct.Application
                 ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "上传校正系数完成。。。。" + _netResult.ToString());
                 if (_netResult != NetFreamResults.NoErr)//校正系数上传失败
                 {
-                    return err = LctErr.ConvertToErrType(_netResult);
+                    return LctErr.ConvertToErrType(_netResult);
                 }
             }
             else
@@ -386,18 +384,17 @@ namespace Nova.Correct.Application
         }
 
         //写入文件
-        public bool WriteToFile(string fileName, ushort[] _dataList)
+        public bool WriteToFile(string fileName, ushort[] dataList)
         {
-            int dataCount = _dataList.Length;
+            int dataCount = dataList.Length;
             using (FileStream fileStream = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None))
             {
                 // Create the writer for data.
                 TextWriter writer = new StreamWriter(fileStream);
                 for (int i = 0; i < dataCount; i++)
                 {
-                    double dataTemp = System.Convert.ToDouble(_dataList[i]);
                     StringBuilder dataStr = new StringBuilder();
-                    dataStr.Append(dataTemp);
+                    dataStr.Append(System.Convert.ToDouble(dataList[i]));
                     dataStr.Append(" ");
                     writer.WriteLine(dataStr.ToString());
                 }

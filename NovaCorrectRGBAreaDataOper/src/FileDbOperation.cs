@@ -73,8 +73,6 @@ namespace Nova.Correct.RGBAreaDataOper
 			double[] bData,
 			float[] areaData)
         {
-            int time1 = Environment.TickCount;
-
             // This is checked before any directory is created, so a missing project path leaves
             // the disk untouched.
             if (string.IsNullOrEmpty(_projectPath))
@@ -189,8 +187,6 @@ namespace Nova.Correct.RGBAreaDataOper
         {
             // A save always returns 0 once the project path is set. I/O errors surface as
             // exceptions, not as a return code.
-            int time1 = Environment.TickCount;
-
             if (string.IsNullOrEmpty(_projectPath))
             {
                 return 1542u;
@@ -331,8 +327,6 @@ namespace Nova.Correct.RGBAreaDataOper
             string strCabinetName,
             ref ZoneCorrectInfo zoneCorrectInfo)
 		{
-			int time1 = Environment.TickCount;
-
 			if (string.IsNullOrEmpty(_projectPath))
 			{
 				return 1542u;
@@ -584,14 +578,14 @@ namespace Nova.Correct.RGBAreaDataOper
 			{
 				case LEDColorType.Red:
 					{
-						string rFileName = Path.Combine(
+						string rAreaFileName = Path.Combine(
 							areaPath, string.Format("{0}-R-area", strCabinetName)) + ".txt";
 
-						if (File.Exists(rFileName))
+						if (File.Exists(rAreaFileName))
 						{
 							// Area files written by the save methods contain float[], widened here
 							// to double[].
-							data = Array.ConvertAll((float[])DeSerializeObject(rFileName), v => (double)v);
+							data = Array.ConvertAll((float[])DeSerializeObject(rAreaFileName), v => (double)v);
 						}
 						else
 						{
@@ -601,12 +595,12 @@ namespace Nova.Correct.RGBAreaDataOper
 					break;
 				case LEDColorType.Green:
 					{
-						string rFileName = Path.Combine(
+						string gAreaFileName = Path.Combine(
 							areaPath, string.Format("{0}-G-area", strCabinetName)) + ".txt";
 
-						if (File.Exists(rFileName))
+						if (File.Exists(gAreaFileName))
 						{
-							data = Array.ConvertAll((float[])DeSerializeObject(rFileName), v => (double)v);
+							data = Array.ConvertAll((float[])DeSerializeObject(gAreaFileName), v => (double)v);
 						}
 						else
 						{
@@ -617,12 +611,12 @@ namespace Nova.Correct.RGBAreaDataOper
 					break;
 				case LEDColorType.Blue:
 					{
-						string rFileName = Path.Combine(
+						string bAreaFileName = Path.Combine(
 							areaPath, string.Format("{0}-B-area", strCabinetName)) + ".txt";
 
-						if (File.Exists(rFileName))
+						if (File.Exists(bAreaFileName))
 						{
-							data = Array.ConvertAll((float[])DeSerializeObject(rFileName), v => (double)v);
+							data = Array.ConvertAll((float[])DeSerializeObject(bAreaFileName), v => (double)v);
 						}
 						else
 						{
@@ -647,8 +641,6 @@ namespace Nova.Correct.RGBAreaDataOper
 			string strCabinetName,
 			ref ZoneCorrectInfo zoneCorrectInfo)
 		{
-			int time1 = Environment.TickCount;
-
 			if (string.IsNullOrEmpty(_projectPath))
 			{
 				return 1542u;
@@ -664,17 +656,17 @@ namespace Nova.Correct.RGBAreaDataOper
 			{
 				case LEDColorType.Red:
 					{
-						string rFileName = Path.Combine(
+						string rAreaFileName = Path.Combine(
 							areaPath, string.Format("{0}-R-area", strCabinetName)) + ".txt";
 
 						// The field is cleared before the existence check. A failed
 						// deserialisation therefore leaves it null instead of keeping stale data.
 						zoneCorrectInfo.AreaRedInfo = null;
-						if (File.Exists(rFileName))
+						if (File.Exists(rAreaFileName))
 						{
 							// This matches the float[] written by SaveRgbAndArea and
 							// SaveXYZAndArea.
-							zoneCorrectInfo.AreaRedInfo = (float[])DeSerializeObject(rFileName);
+							zoneCorrectInfo.AreaRedInfo = (float[])DeSerializeObject(rAreaFileName);
 						}
 						else
 						{
@@ -684,13 +676,13 @@ namespace Nova.Correct.RGBAreaDataOper
 					break;
 				case LEDColorType.Green:
 					{
-						string rFileName = Path.Combine(
+						string gAreaFileName = Path.Combine(
 							areaPath, string.Format("{0}-G-area", strCabinetName)) + ".txt";
 
 						zoneCorrectInfo.AreaGreenInfo = null;
-						if (File.Exists(rFileName))
+						if (File.Exists(gAreaFileName))
 						{
-							zoneCorrectInfo.AreaGreenInfo = (float[])DeSerializeObject(rFileName);
+							zoneCorrectInfo.AreaGreenInfo = (float[])DeSerializeObject(gAreaFileName);
 						}
 						else
 						{
@@ -701,13 +693,13 @@ namespace Nova.Correct.RGBAreaDataOper
 					break;
 				case LEDColorType.Blue:
 					{
-						string rFileName = Path.Combine(
+						string bAreaFileName = Path.Combine(
 							areaPath, string.Format("{0}-B-area", strCabinetName)) + ".txt";
 
 						zoneCorrectInfo.AreaBlueInfo = null;
-						if (File.Exists(rFileName))
+						if (File.Exists(bAreaFileName))
 						{
-							zoneCorrectInfo.AreaBlueInfo = (float[])DeSerializeObject(rFileName);
+							zoneCorrectInfo.AreaBlueInfo = (float[])DeSerializeObject(bAreaFileName);
 						}
 						else
 						{
