@@ -296,11 +296,8 @@ namespace Nova.Control.Correct.PreviewForm
         /// <param name="color"></param>
         private void DrawImageData(ref Bitmap bmp, LEDColorType color)
         {
-            Byte[] PlayDataBuffer = Nova.Correct.Base.CameraImageProcessor.ColorToGrayByQSI(this.data
-                , _cameraInfo.NImageWidth, _cameraInfo.NImageHeight);
-
-            bmp = CreatGrayImage(_cameraInfo.NImageWidth, _cameraInfo.NImageHeight, color, PlayDataBuffer, false);
-            PlayDataBuffer = null;
+            bmp = CreatGrayImage(_cameraInfo.NImageWidth, _cameraInfo.NImageHeight, color,
+                Nova.Correct.Base.CameraImageProcessor.ColorToGrayByQSI(this.data, _cameraInfo.NImageWidth, _cameraInfo.NImageHeight), false);
         }
 
         /// <summary>
@@ -338,10 +335,8 @@ namespace Nova.Control.Correct.PreviewForm
                 TmpWidth = (TmpWidth / 4 + 1) * 4;
             }
 
-            int nHeight = nImageHeight;
-
             Bitmap TmpBmp = new Bitmap(TmpWidth, nImageHeight, PixelFormat.Format8bppIndexed);
-            Rectangle rect = new Rectangle(0, 0, TmpWidth, nHeight);
+            Rectangle rect = new Rectangle(0, 0, TmpWidth, nImageHeight);
             BitmapData bmpData = TmpBmp.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format8bppIndexed);
 
             //根据传进来的颜色设置调色板
@@ -486,8 +481,7 @@ namespace Nova.Control.Correct.PreviewForm
         {
             if (this.InvokeRequired)
             {
-                MessageBoxShowDel d = new MessageBoxShowDel(MessageBoxShow);
-                this.Invoke(d, new object[] { message, strTitle });
+                this.Invoke(new MessageBoxShowDel(MessageBoxShow), new object[] { message, strTitle });
             }
             else
                 CustomMessageBox.ShowTopMostCustomMessageBox(this.ParentForm, message, strTitle, MessageBoxButtons.OK);
@@ -671,8 +665,7 @@ namespace Nova.Control.Correct.PreviewForm
                 ColumnIso.DataPropertyName = "Iso";
                 ColumnIso.Name = "ISO";
                 ColumnIso.FillWeight = 75;
-                string strIso = "ISO";
-                ColumnIso.HeaderText = strIso;
+                ColumnIso.HeaderText = "ISO";
                 ColumnIso.DisplayIndex = 6;
                 ColumnIso.Resizable = DataGridViewTriState.False;
                 ColumnIso.Visible = true;
@@ -861,8 +854,7 @@ namespace Nova.Control.Correct.PreviewForm
                     this._viewer.Image = null;
                     //复制文件获得图片
                     System.IO.File.Copy(strPath, newfilepath, true);
-                    string savepath = newfilepath;
-                    System.IO.FileStream fs = new System.IO.FileStream(savepath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+                    System.IO.FileStream fs = new System.IO.FileStream(newfilepath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     int length = (int)fs.Length;
                     byte[] images = new byte[length];
                     fs.Read(images, 0, length);
