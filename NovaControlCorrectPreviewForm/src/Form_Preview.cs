@@ -763,7 +763,7 @@ namespace Nova.Control.Correct.PreviewForm
             }
             catch (Exception ex)
             {
-                logSend(AppDomain.CurrentDomain.FriendlyName.ToString() + ">>>>>>:Tab_Camera--AddColsRowsToDatagridView--ERROR!!" + ex.ToString());
+                logSend(AppDomain.CurrentDomain.FriendlyName + ">>>>>>:Tab_Camera--AddColsRowsToDatagridView--ERROR!!" + ex.ToString());
                 return;
             }
         }
@@ -880,7 +880,7 @@ namespace Nova.Control.Correct.PreviewForm
             }
             catch (Exception ex)
             {
-                this.logSend(AppDomain.CurrentDomain.FriendlyName.ToString() + ">>>>>>Form_MeasImg:测量图像RefreshShow" + ex.ToString());
+                this.logSend(AppDomain.CurrentDomain.FriendlyName + ">>>>>>Form_MeasImg:测量图像RefreshShow" + ex.ToString());
                 return;
             }
         }
