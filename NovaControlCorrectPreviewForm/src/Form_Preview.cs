@@ -329,60 +329,60 @@ namespace Nova.Control.Correct.PreviewForm
             // Rounds the bitmap width up to a multiple of 4, e.g. 1001 becomes 1004. Only
             // nImageWidth bytes per row are copied, so the padding columns keep whatever LockBits
             // returned.
-            int TmpWidth = nImageWidth;
-            if ((TmpWidth % 4) != 0)
+            int paddedWidth = nImageWidth;
+            if ((paddedWidth % 4) != 0)
             {
-                TmpWidth = (TmpWidth / 4 + 1) * 4;
+                paddedWidth = (paddedWidth / 4 + 1) * 4;
             }
 
-            Bitmap TmpBmp = new Bitmap(TmpWidth, nImageHeight, PixelFormat.Format8bppIndexed);
-            Rectangle rect = new Rectangle(0, 0, TmpWidth, nImageHeight);
-            BitmapData bmpData = TmpBmp.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format8bppIndexed);
+            Bitmap grayBmp = new Bitmap(paddedWidth, nImageHeight, PixelFormat.Format8bppIndexed);
+            Rectangle rect = new Rectangle(0, 0, paddedWidth, nImageHeight);
+            BitmapData bmpData = grayBmp.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format8bppIndexed);
 
             //根据传进来的颜色设置调色板
             #region 根据灯光颜色设置调色板
-            int i = 0, j = 0, k = 0;
+            int red = 0, blue = 0, green = 0;
             switch (nCurrentLedColor)
             {
                 case LEDColorType.Blue://蓝色
-                    j = 1;
+                    blue = 1;
                     break;
                 case LEDColorType.Green://绿色
-                    k = 1;
+                    green = 1;
                     break;
                 case LEDColorType.Red://红色
-                    i = 1;
+                    red = 1;
                     break;
                 case LEDColorType.White://混合
-                    j = 1; k = 1; i = 1;
+                    blue = 1; green = 1; red = 1;
                     break;
             }//end
 
             // Palette returns a copy. Edits only take effect once the whole palette is assigned
             // back on line 350.
-            ColorPalette cp = TmpBmp.Palette;   // 注意不能直接赋值，要先把 Bitmap.Palette 赋值后，修改该属性再赋值回去
+            ColorPalette palette = grayBmp.Palette;   // 注意不能直接赋值，要先把 Bitmap.Palette 赋值后，修改该属性再赋值回去
             for (int n = 0; n < 256; n++)
             {
-                cp.Entries[n] = Color.FromArgb(n * i, n * k, n * j);
+                palette.Entries[n] = Color.FromArgb(n * red, n * green, n * blue);
             }
-            TmpBmp.Palette = cp;
+            grayBmp.Palette = palette;
             #endregion
 
             #region 颜色处理
             byte* ptr = (byte*)bmpData.Scan0.ToPointer();
             for (int h = 0; h < nImageHeight; ++h)
             {
-                for (int k1 = 0; k1 < nImageWidth; ++k1)
+                for (int w = 0; w < nImageWidth; ++w)
                 {
-                    *ptr++ = PlayDataBuffer[h * nImageWidth + k1];
+                    *ptr++ = PlayDataBuffer[h * nImageWidth + w];
                 }
                 // Skips the stride padding so that each source row starts at the beginning of a
                 // bitmap row. Stride can be larger than nImageWidth.
                 ptr += (bmpData.Stride - nImageWidth);
             }
             #endregion
-            TmpBmp.UnlockBits(bmpData);
-            return TmpBmp;
+            grayBmp.UnlockBits(bmpData);
+            return grayBmp;
         }
         #endregion
 
