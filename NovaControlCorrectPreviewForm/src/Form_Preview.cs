@@ -48,7 +48,7 @@ namespace Nova.Control.Correct.PreviewForm
         private Bitmap bmp;
         private netPicview _viewerPreview;
         private ushort[] data; //图像数据
-        private ushort[] tempDatas = null;
+        private ushort[] receivedDatas = null;
         private int _targetWidth = 0; //目标区域框宽
         private int _targetHeight = 0; //目标区域框高
         private LEDColorType _ledColor = LEDColorType.Green;
@@ -395,7 +395,7 @@ namespace Nova.Control.Correct.PreviewForm
         {
             if (dataGridView_saturationAnalyse.Rows.Count > 0)
             {
-                string str = "{0}({1})";
+                string resultFormat = "{0}({1})";
                 string strImageResult = "正常";
 
                 int imageArea;
@@ -433,7 +433,7 @@ namespace Nova.Control.Correct.PreviewForm
                         }
                         else
                         {
-                            this.dataGridView_saturationAnalyse["ImageAreaResult", i].Value = string.Format(str, strImageResult, imageArea);
+                            this.dataGridView_saturationAnalyse["ImageAreaResult", i].Value = string.Format(resultFormat, strImageResult, imageArea);
                             
                         }
                         this.dataGridView_saturationAnalyse["ImageAreaResult", i].Style = style;
@@ -468,7 +468,7 @@ namespace Nova.Control.Correct.PreviewForm
                         }
                         else
                         {
-                            dataGridView_saturationAnalyse["Result", i].Value = string.Format(str, strResult, saturation);
+                            dataGridView_saturationAnalyse["Result", i].Value = string.Format(resultFormat, strResult, saturation);
                         }
                         dataGridView_saturationAnalyse["Result", i].Style = style;
                     }
@@ -648,12 +648,12 @@ namespace Nova.Control.Correct.PreviewForm
                 ColumnDiaphragm.DataPropertyName = "Aperture";
                 ColumnDiaphragm.Name = "Av";
                 ColumnDiaphragm.FillWeight = 100;
-                string strOpen = "光圈大小";
+                string strAperture = "光圈大小";
                 if (_infoTable != null && _infoTable.Contains(("str_Aperture").ToLower()))
                 {
-                    strOpen = (string)_infoTable[("str_Aperture").ToLower()];
+                    strAperture = (string)_infoTable[("str_Aperture").ToLower()];
                 }
-                ColumnDiaphragm.HeaderText = strOpen;
+                ColumnDiaphragm.HeaderText = strAperture;
                 ColumnDiaphragm.DisplayIndex = 5;
                 ColumnDiaphragm.Resizable = DataGridViewTriState.False;
                 ColumnDiaphragm.Visible = true;
@@ -941,9 +941,9 @@ namespace Nova.Control.Correct.PreviewForm
             {
                 this._myImage.Dispose();
             }
-            if (tempDatas != null)
+            if (receivedDatas != null)
             {
-                tempDatas = null;
+                receivedDatas = null;
             }
         }
 
@@ -965,7 +965,7 @@ namespace Nova.Control.Correct.PreviewForm
             }
             else
             {
-                tempDatas = datas;
+                receivedDatas = datas;
                 if (!_isStop)
                 {
                     // Drops frames whose length does not match the camera resolution, so the gray
@@ -1116,14 +1116,14 @@ namespace Nova.Control.Correct.PreviewForm
         }
 
         private ComboBox cbo;
-        private string text;
+        private string cboText;
         private void dataGridView_saturationAnalyse_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
             cbo = e.Control as ComboBox;
 
             if (null != cbo)
             {
-                text = cbo.Text;
+                cboText = cbo.Text;
 
                 cbo.TextChanged += new EventHandler(cbo_TextChanged); //当单元格状态值改变时进行事件处理
             }
@@ -1140,13 +1140,13 @@ namespace Nova.Control.Correct.PreviewForm
 
             ComboBox cbo = sender as ComboBox;
 
-            if (cbo.Text.Equals(text))
+            if (cbo.Text.Equals(cboText))
             {
                 return;
             }
             else
             {
-                text = cbo.Text;
+                cboText = cbo.Text;
 
 
                 // Maps the last clicked row to a color: 0 red, 1 green, 2 blue. Any other row
@@ -1172,7 +1172,7 @@ namespace Nova.Control.Correct.PreviewForm
                 {
                     int iLum = -1;
 
-                    if (int.TryParse(text, out iLum))
+                    if (int.TryParse(cboText, out iLum))
                     {
                         if (iLum >= 0 && iLum <= 100)
                         {
@@ -1188,7 +1188,7 @@ namespace Nova.Control.Correct.PreviewForm
                 {
                     double exposureTime = 0;
 
-                    if (double.TryParse(text, out exposureTime))
+                    if (double.TryParse(cboText, out exposureTime))
                     {
                         if (exposureTime > 0)
                         {
@@ -1296,12 +1296,12 @@ namespace Nova.Control.Correct.PreviewForm
             dataGridView_saturationAnalyse.Columns["Tv"].HeaderText = strExposuring;
 
             //某列名称
-            string strOpen = "光圈大小";
+            string strAperture = "光圈大小";
             if (_infoTable != null && _infoTable.Contains(("str_Aperture").ToLower()))
             {
-                strOpen = (string)_infoTable[("str_Aperture").ToLower()];
+                strAperture = (string)_infoTable[("str_Aperture").ToLower()];
             }
-            dataGridView_saturationAnalyse.Columns["Av"].HeaderText = strOpen;
+            dataGridView_saturationAnalyse.Columns["Av"].HeaderText = strAperture;
 
             //某列名称
             string strSaturatrion = "饱和度";
@@ -1425,10 +1425,10 @@ namespace Nova.Control.Correct.PreviewForm
         /// True selects automatic mode and false selects manual; the radio button change event then
         /// updates the Analyse button texts.
         /// </summary>
-        public void SetAutoAnalysisState(bool p)
+        public void SetAutoAnalysisState(bool isAuto)
         {
-            rbtnAuto.Checked = p;
-            rbtnManual.Checked = !p;
+            rbtnAuto.Checked = isAuto;
+            rbtnManual.Checked = !isAuto;
         }
 
         public void UpdateFont(Font font)
