@@ -359,7 +359,7 @@ namespace Nova.Control.Correct.PreviewForm
             }//end
 
             // Palette returns a copy. Edits only take effect once the whole palette is assigned
-            // back on line 350.
+            // back below.
             ColorPalette palette = grayBmp.Palette;   // 注意不能直接赋值，要先把 Bitmap.Palette 赋值后，修改该属性再赋值回去
             for (int n = 0; n < 256; n++)
             {
