@@ -41,7 +41,7 @@ namespace Nova.Control.Correct.PreviewForm
         public RequestPreviewImage OnRequestPreviewImage = null;
 
         private netPicview _viewer;
-        private Bitmap _myImage;
+        private Bitmap _measImage;
         private string _strLangResFile;
         private string _strFileFloder;
         private string _strImageSavePath;
@@ -860,12 +860,12 @@ namespace Nova.Control.Correct.PreviewForm
                     fs.Read(images, 0, length);
                     fs.Close();
                     fs.Dispose();
-                    if (this._myImage != null)
+                    if (this._measImage != null)
                     {
-                        this._myImage.Dispose();
+                        this._measImage.Dispose();
                     }
-                    _myImage = (Bitmap)Bitmap.FromStream(new System.IO.MemoryStream(images));
-                    this._viewer.Image = this._myImage;
+                    _measImage = (Bitmap)Bitmap.FromStream(new System.IO.MemoryStream(images));
+                    this._viewer.Image = this._measImage;
                     this._viewer.CurZoom = 0.15f;
                     fs.Close();
                     fs.Dispose();
@@ -937,9 +937,9 @@ namespace Nova.Control.Correct.PreviewForm
                 bmp = null;
             }
             _viewer.Dispose();
-            if (this._myImage != null)
+            if (this._measImage != null)
             {
-                this._myImage.Dispose();
+                this._measImage.Dispose();
             }
             if (receivedDatas != null)
             {
