@@ -69,20 +69,20 @@ namespace Nova.Control.CorrectDataGridView
             ((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
             this.SuspendLayout();
             // 
-            // FlashTopologyDataGridView
+            // CorrectCommonDataGridView
             // 
             this.RowTemplate.Height = 23;
-            this.CellMouseUp += new DataGridViewCellMouseEventHandler(FlashTopologyDataGridView_CellMouseUp);
-            this.Scroll += new ScrollEventHandler(FlashTopologyDataGridView_Scroll);
-            this.MouseDown += new MouseEventHandler(FlashTopologyDataGridView_MouseDown);
+            this.CellMouseUp += new DataGridViewCellMouseEventHandler(CorrectCommonDataGridView_CellMouseUp);
+            this.Scroll += new ScrollEventHandler(CorrectCommonDataGridView_Scroll);
+            this.MouseDown += new MouseEventHandler(CorrectCommonDataGridView_MouseDown);
 
-            this.CellMouseClick += new DataGridViewCellMouseEventHandler(FlashTopologyDataGridView_CellMouseClick);
-            this.CellMouseLeave += new DataGridViewCellEventHandler(FlashTopologyDataGridView_CellMouseLeave);
-            this.CellMouseDown += new DataGridViewCellMouseEventHandler(FlashTopologyDataGridView_CellMouseDown);
-            this.CellMouseMove += new DataGridViewCellMouseEventHandler(FlashTopologyDataGridView_CellMouseMove);
+            this.CellMouseClick += new DataGridViewCellMouseEventHandler(CorrectCommonDataGridView_CellMouseClick);
+            this.CellMouseLeave += new DataGridViewCellEventHandler(CorrectCommonDataGridView_CellMouseLeave);
+            this.CellMouseDown += new DataGridViewCellMouseEventHandler(CorrectCommonDataGridView_CellMouseDown);
+            this.CellMouseMove += new DataGridViewCellMouseEventHandler(CorrectCommonDataGridView_CellMouseMove);
             this.CellMouseEnter += new DataGridViewCellEventHandler(CorrectCommonDataGridView_CellMouseEnter);
-            this.Paint += new PaintEventHandler(FlashTopologyDataGridView_Paint);
-            this.KeyDown += new KeyEventHandler(FlashTopologyDataGridView_KeyDown);
+            this.Paint += new PaintEventHandler(CorrectCommonDataGridView_Paint);
+            this.KeyDown += new KeyEventHandler(CorrectCommonDataGridView_KeyDown);
             this.KeyUp += new KeyEventHandler(CorrectCommonDataGridView_KeyUp);
             this.MouseLeave += new EventHandler(CorrectCommonDataGridView_MouseLeave);
 
@@ -104,7 +104,7 @@ namespace Nova.Control.CorrectDataGridView
         /// </summary>
         /// <param name="sender">事务发送者</param>
         /// <param name="e">事务参数</param>
-        private void FlashTopologyDataGridView_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void CorrectCommonDataGridView_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             if (e.ColumnIndex < 0 || e.RowIndex < 0)
             {
@@ -124,7 +124,7 @@ namespace Nova.Control.CorrectDataGridView
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FlashTopologyDataGridView_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
+        private void CorrectCommonDataGridView_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
             if (e.ColumnIndex < 0 || e.RowIndex < 0)
             {
@@ -171,7 +171,7 @@ namespace Nova.Control.CorrectDataGridView
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FlashTopologyDataGridView_CellMouseLeave(object sender, DataGridViewCellEventArgs e)
+        private void CorrectCommonDataGridView_CellMouseLeave(object sender, DataGridViewCellEventArgs e)
         {
             _isMouseLeave = true;
         }
@@ -234,7 +234,7 @@ namespace Nova.Control.CorrectDataGridView
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FlashTopologyDataGridView_CellMouseMove(object sender, DataGridViewCellMouseEventArgs e)
+        private void CorrectCommonDataGridView_CellMouseMove(object sender, DataGridViewCellMouseEventArgs e)
         {
             if (e.ColumnIndex < 0 || e.RowIndex < 0)
             {
@@ -255,7 +255,7 @@ namespace Nova.Control.CorrectDataGridView
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FlashTopologyDataGridView_CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
+        private void CorrectCommonDataGridView_CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -268,7 +268,7 @@ namespace Nova.Control.CorrectDataGridView
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FlashTopologyDataGridView_KeyDown(object sender, KeyEventArgs e)
+        private void CorrectCommonDataGridView_KeyDown(object sender, KeyEventArgs e)
         {
             //如果按下的箭头键，直接从新设置选择，更新显示
             switch (e.KeyData & Keys.KeyCode)
@@ -319,7 +319,7 @@ namespace Nova.Control.CorrectDataGridView
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FlashTopologyDataGridView_MouseDown(object sender, MouseEventArgs e)
+        private void CorrectCommonDataGridView_MouseDown(object sender, MouseEventArgs e)
         {
             DataGridView.HitTestInfo hitPoint = this.HitTest(e.X, e.Y);
             object info = new object();
@@ -351,7 +351,7 @@ namespace Nova.Control.CorrectDataGridView
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FlashTopologyDataGridView_Paint(object sender, PaintEventArgs e)
+        private void CorrectCommonDataGridView_Paint(object sender, PaintEventArgs e)
         {
             UpdateConnectLine(e.Graphics);
         }
@@ -361,7 +361,7 @@ namespace Nova.Control.CorrectDataGridView
         /// </summary>
         /// <param name="sender">事务发送者</param>
         /// <param name="e">事务参数</param>
-        private void FlashTopologyDataGridView_Scroll(object sender, ScrollEventArgs e)
+        private void CorrectCommonDataGridView_Scroll(object sender, ScrollEventArgs e)
         {
             this.Invalidate();
         }
