@@ -35,9 +35,8 @@ namespace Nova.Control.CorrectDataGridView
                 {
                     // With the default empty format the result is empty even when IsShowText is
                     // true, so a format must be set before labels appear.
-                    string displayText = string.Format(_strFormatDisplay,
+                    return string.Format(_strFormatDisplay,
                     res.CabDBID, res.PixColsInCab, res.PixRowsInCab);
-                    return displayText;
                 }
                 else
                 {
