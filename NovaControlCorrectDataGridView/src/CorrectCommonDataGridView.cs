@@ -871,8 +871,7 @@ namespace Nova.Control.CorrectDataGridView
             string key = GetPosKey(colIndex, rowIndex);
             if (_scannerInfDic.ContainsKey(key))
             {
-                object  info = _scannerInfDic[key] ;
-                return IsUseGridInfo(info);
+                return IsUseGridInfo(_scannerInfDic[key]);
             }
             return false;
         }
