@@ -30,13 +30,13 @@ namespace Nova.Control.CorrectDataGridView
         {
             if (info is ObjectInfo)
             {
-                ObjectInfo res = info as ObjectInfo;
-                if (res.IsShowText)
+                ObjectInfo objectInfo = info as ObjectInfo;
+                if (objectInfo.IsShowText)
                 {
                     // With the default empty format the result is empty even when IsShowText is
                     // true, so a format must be set before labels appear.
                     return string.Format(_strFormatDisplay,
-                    res.CabDBID, res.PixColsInCab, res.PixRowsInCab);
+                    objectInfo.CabDBID, objectInfo.PixColsInCab, objectInfo.PixRowsInCab);
                 }
                 else
                 {
@@ -86,11 +86,11 @@ namespace Nova.Control.CorrectDataGridView
             strDisplay = "";
             if (info is ObjectInfo)
             {
-                ObjectInfo res = info as ObjectInfo;
-                if (res.IsShowText)
+                ObjectInfo objectInfo = info as ObjectInfo;
+                if (objectInfo.IsShowText)
                 {
                     strDisplay = string.Format(_strFormatDisplay,
-                    res.CabDBID, res.PixColsInCab, res.PixRowsInCab);
+                    objectInfo.CabDBID, objectInfo.PixColsInCab, objectInfo.PixRowsInCab);
                 }
             }
             else
