@@ -80,7 +80,7 @@ namespace Nova.Control.CorrectDataGridView
                 {
                     int iAddCols = value- this.Columns.Count;
                     int iStart = this.Columns.Count;
-                    object objTemp;
+                    object initialInfo;
                     for (int iLoop = 0; iLoop< iAddCols; iLoop++)
                     {
                         // The header text is 1-based, so column index 0 shows "1".
@@ -91,17 +91,17 @@ namespace Nova.Control.CorrectDataGridView
                         //更新数据
                         for (int iRow = 0; iRow < this.Rows.Count; iRow++)
                         {
-                            objTemp = GetInitialObject(iStart, iRow);
+                            initialInfo = GetInitialObject(iStart, iRow);
                             // Any stale entry for this position is removed first, because
                             // Dictionary.Add throws on a duplicate key.
                             if (_scannerInfDic.ContainsKey(GetPosKey(iStart, iRow)))
                             {
                                 _scannerInfDic.Remove(GetPosKey(iStart, iRow));
                             }
-                            _scannerInfDic.Add(GetPosKey(iStart, iRow), objTemp);
+                            _scannerInfDic.Add(GetPosKey(iStart, iRow), initialInfo);
                             // GetInfoDisplayText also writes the object back into _scannerInfDic
                             // under the same key.
-                            this[iStart, iRow].Value = GetInfoDisplayText(GetPosKey(iStart, iRow), objTemp);
+                            this[iStart, iRow].Value = GetInfoDisplayText(GetPosKey(iStart, iRow), initialInfo);
                             this[iStart, iRow].Style.BackColor = Color.FromArgb(0,255,154);
                             this[iStart, iRow].Style.SelectionBackColor = Color.FromArgb(255,99,71);
                             this[iStart, iRow].Style.SelectionForeColor = Color.Black;
@@ -162,7 +162,7 @@ namespace Nova.Control.CorrectDataGridView
                     // Adds all the rows in one call. The loop below fills them starting at the old
                     // row count.
                     this.Rows.Add(iAddRows);
-                    object objTemp;
+                    object initialInfo;
                     //更新数据
                     for (int iLoop = 0; iLoop < iAddRows; iLoop++)
                     {
@@ -170,15 +170,15 @@ namespace Nova.Control.CorrectDataGridView
                         this.Rows[iStart].HeaderCell.Value = (iStart + 1).ToString();
                         for (int iLoopCols = 0; iLoopCols < this.Columns.Count; iLoopCols++)
                         {
-                            objTemp = GetInitialObject(iLoopCols, iStart);
+                            initialInfo = GetInitialObject(iLoopCols, iStart);
                             // Remove-then-Add avoids the duplicate-key exception if an entry is
                             // left over from an earlier, larger grid.
                             if (_scannerInfDic.ContainsKey(GetPosKey(iLoopCols, iStart)))
                             {
                                 _scannerInfDic.Remove(GetPosKey(iLoopCols, iStart));
                             }
-                            _scannerInfDic.Add(GetPosKey(iLoopCols, iStart), objTemp);
-                            this[iLoopCols, iStart].Value = GetInfoDisplayText(GetPosKey(iLoopCols, iStart), objTemp);
+                            _scannerInfDic.Add(GetPosKey(iLoopCols, iStart), initialInfo);
+                            this[iLoopCols, iStart].Value = GetInfoDisplayText(GetPosKey(iLoopCols, iStart), initialInfo);
                             this[iLoopCols, iStart].Style.BackColor = Color.FromArgb(0,255,154);
                             this[iLoopCols, iStart].Style.SelectionBackColor = Color.FromArgb(255,99,71);
                             this[iLoopCols, iStart].Style.SelectionForeColor = Color.Black;
@@ -671,8 +671,8 @@ namespace Nova.Control.CorrectDataGridView
         /// 修改相应的格子背景色
         /// </summary>
         /// <param name="dgvKey"></param>
-        /// <param name="c"></param>
-        public void  ModifyCellBackColor(string dgvKey,Color c)
+        /// <param name="backColor"></param>
+        public void  ModifyCellBackColor(string dgvKey,Color backColor)
         {
             int col = 0;
             int row = 0;
@@ -680,7 +680,7 @@ namespace Nova.Control.CorrectDataGridView
             row = int.Parse(dgvKey.Split('-')[1]);
             // Deselected first, so the new back colour shows instead of the selection colour.
             this[col, row].Selected = false;
-            this[col, row].Style.BackColor = c;
+            this[col, row].Style.BackColor = backColor;
         }
         /// <summary>
         /// 获取格子位置的关键字
@@ -705,15 +705,15 @@ namespace Nova.Control.CorrectDataGridView
         {
             col = 0;
             row = 0;
-            string[] strCols = key.Split('-');
+            string[] strParts = key.Split('-');
             // Exactly two parts are required. A negative index such as "-1-2" splits into three
             // parts and is rejected.
-            if (strCols.Length == 2)
+            if (strParts.Length == 2)
             {
                 try
                 {
-                    col = int.Parse(strCols[0]);
-                    row = int.Parse(strCols[1]);
+                    col = int.Parse(strParts[0]);
+                    row = int.Parse(strParts[1]);
                 }
                 catch 
                 { 
