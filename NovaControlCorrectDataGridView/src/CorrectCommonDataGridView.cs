@@ -939,9 +939,6 @@ namespace Nova.Control.CorrectDataGridView
             if (_paintLineColor.ContainsKey(colorName))
             {
                 _paintLineColor[colorName] = color;
-                _paintLineColor[colorName] = color;
-                _paintLineColor[colorName] = color;
-                _paintLineColor[colorName] = color;
             }
             else
             {
