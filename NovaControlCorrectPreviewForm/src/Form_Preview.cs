@@ -41,14 +41,14 @@ namespace Nova.Control.Correct.PreviewForm
         public RequestPreviewImage OnRequestPreviewImage = null;
 
         private netPicview _viewer;
-        private Bitmap _myImage;
+        private Bitmap _measImage;
         private string _strLangResFile;
         private string _strFileFloder;
         private string _strImageSavePath;
         private Bitmap bmp;
         private netPicview _viewerPreview;
         private ushort[] data; //图像数据
-        private ushort[] tempDatas = null;
+        private ushort[] receivedDatas = null;
         private int _targetWidth = 0; //目标区域框宽
         private int _targetHeight = 0; //目标区域框高
         private LEDColorType _ledColor = LEDColorType.Green;
@@ -296,11 +296,8 @@ namespace Nova.Control.Correct.PreviewForm
         /// <param name="color"></param>
         private void DrawImageData(ref Bitmap bmp, LEDColorType color)
         {
-            Byte[] PlayDataBuffer = Nova.Correct.Base.CameraImageProcessor.ColorToGrayByQSI(this.data
-                , _cameraInfo.NImageWidth, _cameraInfo.NImageHeight);
-
-            bmp = CreatGrayImage(_cameraInfo.NImageWidth, _cameraInfo.NImageHeight, color, PlayDataBuffer, false);
-            PlayDataBuffer = null;
+            bmp = CreatGrayImage(_cameraInfo.NImageWidth, _cameraInfo.NImageHeight, color,
+                Nova.Correct.Base.CameraImageProcessor.ColorToGrayByQSI(this.data, _cameraInfo.NImageWidth, _cameraInfo.NImageHeight), false);
         }
 
         /// <summary>
@@ -332,62 +329,60 @@ namespace Nova.Control.Correct.PreviewForm
             // Rounds the bitmap width up to a multiple of 4, e.g. 1001 becomes 1004. Only
             // nImageWidth bytes per row are copied, so the padding columns keep whatever LockBits
             // returned.
-            int TmpWidth = nImageWidth;
-            if ((TmpWidth % 4) != 0)
+            int paddedWidth = nImageWidth;
+            if ((paddedWidth % 4) != 0)
             {
-                TmpWidth = (TmpWidth / 4 + 1) * 4;
+                paddedWidth = (paddedWidth / 4 + 1) * 4;
             }
 
-            int nHeight = nImageHeight;
-
-            Bitmap TmpBmp = new Bitmap(TmpWidth, nImageHeight, PixelFormat.Format8bppIndexed);
-            Rectangle rect = new Rectangle(0, 0, TmpWidth, nHeight);
-            BitmapData bmpData = TmpBmp.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format8bppIndexed);
+            Bitmap grayBmp = new Bitmap(paddedWidth, nImageHeight, PixelFormat.Format8bppIndexed);
+            Rectangle rect = new Rectangle(0, 0, paddedWidth, nImageHeight);
+            BitmapData bmpData = grayBmp.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format8bppIndexed);
 
             //根据传进来的颜色设置调色板
             #region 根据灯光颜色设置调色板
-            int i = 0, j = 0, k = 0;
+            int red = 0, blue = 0, green = 0;
             switch (nCurrentLedColor)
             {
                 case LEDColorType.Blue://蓝色
-                    j = 1;
+                    blue = 1;
                     break;
                 case LEDColorType.Green://绿色
-                    k = 1;
+                    green = 1;
                     break;
                 case LEDColorType.Red://红色
-                    i = 1;
+                    red = 1;
                     break;
                 case LEDColorType.White://混合
-                    j = 1; k = 1; i = 1;
+                    blue = 1; green = 1; red = 1;
                     break;
             }//end
 
             // Palette returns a copy. Edits only take effect once the whole palette is assigned
-            // back on line 350.
-            ColorPalette cp = TmpBmp.Palette;   // 注意不能直接赋值，要先把 Bitmap.Palette 赋值后，修改该属性再赋值回去
+            // back below.
+            ColorPalette palette = grayBmp.Palette;   // 注意不能直接赋值，要先把 Bitmap.Palette 赋值后，修改该属性再赋值回去
             for (int n = 0; n < 256; n++)
             {
-                cp.Entries[n] = Color.FromArgb(n * i, n * k, n * j);
+                palette.Entries[n] = Color.FromArgb(n * red, n * green, n * blue);
             }
-            TmpBmp.Palette = cp;
+            grayBmp.Palette = palette;
             #endregion
 
             #region 颜色处理
             byte* ptr = (byte*)bmpData.Scan0.ToPointer();
             for (int h = 0; h < nImageHeight; ++h)
             {
-                for (int k1 = 0; k1 < nImageWidth; ++k1)
+                for (int w = 0; w < nImageWidth; ++w)
                 {
-                    *ptr++ = PlayDataBuffer[h * nImageWidth + k1];
+                    *ptr++ = PlayDataBuffer[h * nImageWidth + w];
                 }
                 // Skips the stride padding so that each source row starts at the beginning of a
                 // bitmap row. Stride can be larger than nImageWidth.
                 ptr += (bmpData.Stride - nImageWidth);
             }
             #endregion
-            TmpBmp.UnlockBits(bmpData);
-            return TmpBmp;
+            grayBmp.UnlockBits(bmpData);
+            return grayBmp;
         }
         #endregion
 
@@ -400,7 +395,7 @@ namespace Nova.Control.Correct.PreviewForm
         {
             if (dataGridView_saturationAnalyse.Rows.Count > 0)
             {
-                string str = "{0}({1})";
+                string resultFormat = "{0}({1})";
                 string strImageResult = "正常";
 
                 int imageArea;
@@ -438,7 +433,7 @@ namespace Nova.Control.Correct.PreviewForm
                         }
                         else
                         {
-                            this.dataGridView_saturationAnalyse["ImageAreaResult", i].Value = string.Format(str, strImageResult, imageArea);
+                            this.dataGridView_saturationAnalyse["ImageAreaResult", i].Value = string.Format(resultFormat, strImageResult, imageArea);
                             
                         }
                         this.dataGridView_saturationAnalyse["ImageAreaResult", i].Style = style;
@@ -473,7 +468,7 @@ namespace Nova.Control.Correct.PreviewForm
                         }
                         else
                         {
-                            dataGridView_saturationAnalyse["Result", i].Value = string.Format(str, strResult, saturation);
+                            dataGridView_saturationAnalyse["Result", i].Value = string.Format(resultFormat, strResult, saturation);
                         }
                         dataGridView_saturationAnalyse["Result", i].Style = style;
                     }
@@ -486,8 +481,7 @@ namespace Nova.Control.Correct.PreviewForm
         {
             if (this.InvokeRequired)
             {
-                MessageBoxShowDel d = new MessageBoxShowDel(MessageBoxShow);
-                this.Invoke(d, new object[] { message, strTitle });
+                this.Invoke(new MessageBoxShowDel(MessageBoxShow), new object[] { message, strTitle });
             }
             else
                 CustomMessageBox.ShowTopMostCustomMessageBox(this.ParentForm, message, strTitle, MessageBoxButtons.OK);
@@ -654,12 +648,12 @@ namespace Nova.Control.Correct.PreviewForm
                 ColumnDiaphragm.DataPropertyName = "Aperture";
                 ColumnDiaphragm.Name = "Av";
                 ColumnDiaphragm.FillWeight = 100;
-                string strOpen = "光圈大小";
+                string strAperture = "光圈大小";
                 if (_infoTable != null && _infoTable.Contains(("str_Aperture").ToLower()))
                 {
-                    strOpen = (string)_infoTable[("str_Aperture").ToLower()];
+                    strAperture = (string)_infoTable[("str_Aperture").ToLower()];
                 }
-                ColumnDiaphragm.HeaderText = strOpen;
+                ColumnDiaphragm.HeaderText = strAperture;
                 ColumnDiaphragm.DisplayIndex = 5;
                 ColumnDiaphragm.Resizable = DataGridViewTriState.False;
                 ColumnDiaphragm.Visible = true;
@@ -671,8 +665,7 @@ namespace Nova.Control.Correct.PreviewForm
                 ColumnIso.DataPropertyName = "Iso";
                 ColumnIso.Name = "ISO";
                 ColumnIso.FillWeight = 75;
-                string strIso = "ISO";
-                ColumnIso.HeaderText = strIso;
+                ColumnIso.HeaderText = "ISO";
                 ColumnIso.DisplayIndex = 6;
                 ColumnIso.Resizable = DataGridViewTriState.False;
                 ColumnIso.Visible = true;
@@ -770,7 +763,7 @@ namespace Nova.Control.Correct.PreviewForm
             }
             catch (Exception ex)
             {
-                logSend(AppDomain.CurrentDomain.FriendlyName.ToString() + ">>>>>>:Tab_Camera--AddColsRowsToDatagridView--ERROR!!" + ex.ToString());
+                logSend(AppDomain.CurrentDomain.FriendlyName + ">>>>>>:Tab_Camera--AddColsRowsToDatagridView--ERROR!!" + ex.ToString());
                 return;
             }
         }
@@ -861,19 +854,18 @@ namespace Nova.Control.Correct.PreviewForm
                     this._viewer.Image = null;
                     //复制文件获得图片
                     System.IO.File.Copy(strPath, newfilepath, true);
-                    string savepath = newfilepath;
-                    System.IO.FileStream fs = new System.IO.FileStream(savepath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+                    System.IO.FileStream fs = new System.IO.FileStream(newfilepath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     int length = (int)fs.Length;
                     byte[] images = new byte[length];
                     fs.Read(images, 0, length);
                     fs.Close();
                     fs.Dispose();
-                    if (this._myImage != null)
+                    if (this._measImage != null)
                     {
-                        this._myImage.Dispose();
+                        this._measImage.Dispose();
                     }
-                    _myImage = (Bitmap)Bitmap.FromStream(new System.IO.MemoryStream(images));
-                    this._viewer.Image = this._myImage;
+                    _measImage = (Bitmap)Bitmap.FromStream(new System.IO.MemoryStream(images));
+                    this._viewer.Image = this._measImage;
                     this._viewer.CurZoom = 0.15f;
                     fs.Close();
                     fs.Dispose();
@@ -888,7 +880,7 @@ namespace Nova.Control.Correct.PreviewForm
             }
             catch (Exception ex)
             {
-                this.logSend(AppDomain.CurrentDomain.FriendlyName.ToString() + ">>>>>>Form_MeasImg:测量图像RefreshShow" + ex.ToString());
+                this.logSend(AppDomain.CurrentDomain.FriendlyName + ">>>>>>Form_MeasImg:测量图像RefreshShow" + ex.ToString());
                 return;
             }
         }
@@ -945,13 +937,13 @@ namespace Nova.Control.Correct.PreviewForm
                 bmp = null;
             }
             _viewer.Dispose();
-            if (this._myImage != null)
+            if (this._measImage != null)
             {
-                this._myImage.Dispose();
+                this._measImage.Dispose();
             }
-            if (tempDatas != null)
+            if (receivedDatas != null)
             {
-                tempDatas = null;
+                receivedDatas = null;
             }
         }
 
@@ -973,7 +965,7 @@ namespace Nova.Control.Correct.PreviewForm
             }
             else
             {
-                tempDatas = datas;
+                receivedDatas = datas;
                 if (!_isStop)
                 {
                     // Drops frames whose length does not match the camera resolution, so the gray
@@ -1124,14 +1116,14 @@ namespace Nova.Control.Correct.PreviewForm
         }
 
         private ComboBox cbo;
-        private string text;
+        private string cboText;
         private void dataGridView_saturationAnalyse_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
             cbo = e.Control as ComboBox;
 
             if (null != cbo)
             {
-                text = cbo.Text;
+                cboText = cbo.Text;
 
                 cbo.TextChanged += new EventHandler(cbo_TextChanged); //当单元格状态值改变时进行事件处理
             }
@@ -1148,13 +1140,13 @@ namespace Nova.Control.Correct.PreviewForm
 
             ComboBox cbo = sender as ComboBox;
 
-            if (cbo.Text.Equals(text))
+            if (cbo.Text.Equals(cboText))
             {
                 return;
             }
             else
             {
-                text = cbo.Text;
+                cboText = cbo.Text;
 
 
                 // Maps the last clicked row to a color: 0 red, 1 green, 2 blue. Any other row
@@ -1180,7 +1172,7 @@ namespace Nova.Control.Correct.PreviewForm
                 {
                     int iLum = -1;
 
-                    if (int.TryParse(text, out iLum))
+                    if (int.TryParse(cboText, out iLum))
                     {
                         if (iLum >= 0 && iLum <= 100)
                         {
@@ -1196,7 +1188,7 @@ namespace Nova.Control.Correct.PreviewForm
                 {
                     double exposureTime = 0;
 
-                    if (double.TryParse(text, out exposureTime))
+                    if (double.TryParse(cboText, out exposureTime))
                     {
                         if (exposureTime > 0)
                         {
@@ -1304,12 +1296,12 @@ namespace Nova.Control.Correct.PreviewForm
             dataGridView_saturationAnalyse.Columns["Tv"].HeaderText = strExposuring;
 
             //某列名称
-            string strOpen = "光圈大小";
+            string strAperture = "光圈大小";
             if (_infoTable != null && _infoTable.Contains(("str_Aperture").ToLower()))
             {
-                strOpen = (string)_infoTable[("str_Aperture").ToLower()];
+                strAperture = (string)_infoTable[("str_Aperture").ToLower()];
             }
-            dataGridView_saturationAnalyse.Columns["Av"].HeaderText = strOpen;
+            dataGridView_saturationAnalyse.Columns["Av"].HeaderText = strAperture;
 
             //某列名称
             string strSaturatrion = "饱和度";
@@ -1433,10 +1425,10 @@ namespace Nova.Control.Correct.PreviewForm
         /// True selects automatic mode and false selects manual; the radio button change event then
         /// updates the Analyse button texts.
         /// </summary>
-        public void SetAutoAnalysisState(bool p)
+        public void SetAutoAnalysisState(bool isAuto)
         {
-            rbtnAuto.Checked = p;
-            rbtnManual.Checked = !p;
+            rbtnAuto.Checked = isAuto;
+            rbtnManual.Checked = !isAuto;
         }
 
         public void UpdateFont(Font font)
