@@ -105,7 +105,7 @@ namespace Nova.Correct.QSICaptureImage
         /// <summary>
         /// 当前采集失败，捕获的信息
         /// </summary>
-        CaptureCompleteEvengArgs tmp = new CaptureCompleteEvengArgs();
+        CaptureCompleteEvengArgs _failedCaptureArgs = new CaptureCompleteEvengArgs();
 
         #endregion
 
@@ -306,8 +306,8 @@ namespace Nova.Correct.QSICaptureImage
                 // controller's event thread.
                 if (_isThreadRunning)
                 {
-                    tmp.CaptureResult = (uint)CalibrationCaptureErrorCode.CalibrationCaptureErrorCode_LCT_DISCONNECT;
-                    tmp.CaptureParam = _cpTemp;
+                    _failedCaptureArgs.CaptureResult = (uint)CalibrationCaptureErrorCode.CalibrationCaptureErrorCode_LCT_DISCONNECT;
+                    _failedCaptureArgs.CaptureParam = _cpTemp;
                     Thread tH = new Thread(CaptureFalied);
                     tH.Start();
                 }
@@ -1765,7 +1765,7 @@ namespace Nova.Correct.QSICaptureImage
         {
             bool isFalied = false;
             _isThreadRunning = true;
-            CaptureCompleteEvengArgs tmp = new CaptureCompleteEvengArgs();
+            CaptureCompleteEvengArgs completeArgs = new CaptureCompleteEvengArgs();
             while (true)
             {
                 if (_captureThreadExit)
@@ -1831,10 +1831,10 @@ namespace Nova.Correct.QSICaptureImage
                 {
                     break;
                 }
-                // tmp here is the thread-local args for successful shots. The failure path below
-                // fills the field this.tmp instead, because CaptureFalied reports from that field
-                // on a separate thread.
-                tmp.CaptureParam = _cpTemp;
+                // completeArgs here is the thread-local args for successful shots. The failure path
+                // below fills the field _failedCaptureArgs instead, because CaptureFalied reports
+                // from that field on a separate thread.
+                completeArgs.CaptureParam = _cpTemp;
                 PauseHandler();
                 if (_captureThreadExit)
                 {
@@ -1864,7 +1864,7 @@ namespace Nova.Correct.QSICaptureImage
                 // exposure and capture steps. The other public overloads never check that config.
                 captureResult = GetCalibrationImage(_cpTemp.ImageSaveFileName, _cpTemp.ColorType, _cpTemp.GetImageLedZoonInfo, _cpTemp.Bright, _cpTemp.IsEnableCalibration, _cpTemp.ScreenViewInfo, _cpTemp.WaitTimeCapture, _cpTemp.CorrectCoefCoef, _cpTemp.IsWaitCoefMode, _pauseAnCancelConfig,_cpTemp.FilterWheelType);
                 _bCapturing = false;
-                tmp.CaptureResult = captureResult;
+                completeArgs.CaptureResult = captureResult;
                 // After StopCapture or ClearCapture the thread leaves without reporting this shot,
                 // even when it succeeded.
                 if (_captureThreadExit)
@@ -1875,9 +1875,9 @@ namespace Nova.Correct.QSICaptureImage
                 if (captureResult != (uint)CalibrationCaptureErrorCode.CalibrationCaptureErrorCode_SUCCESS)
                 {
                     ErrMessageWrite.OutputTraceString("采集图像失败====================="+captureResult);
-                    this.tmp.FailMessageInfo = _failMessageInfo;
-                    this.tmp.CaptureResult = captureResult;
-                    this.tmp.CaptureParam = _cpTemp;
+                    _failedCaptureArgs.FailMessageInfo = _failMessageInfo;
+                    _failedCaptureArgs.CaptureResult = captureResult;
+                    _failedCaptureArgs.CaptureParam = _cpTemp;
                     // A failed shot ends the whole loop. Later queued items stay in the lists
                     // until ClearCapture or a new Start picks them up, and ReCaptureList is the
                     // place for a caller to queue a retry.
@@ -1889,7 +1889,7 @@ namespace Nova.Correct.QSICaptureImage
                     // Pausing right after a good shot holds back its completion event until the
                     // shot is resumed or the thread exits.
                     PauseHandler();
-                    OnCaptureComplete(this, tmp);
+                    OnCaptureComplete(this, completeArgs);
                 }
                 ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "完成执行Step:" + _cpTemp.ImageSaveFileName.ToString());
             }//end while
@@ -1921,7 +1921,7 @@ namespace Nova.Correct.QSICaptureImage
             _threadCapture = null;
             ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "步骤完成。。。。");
             _isThreadRunning = false;
-            OnCaptureComplete(this, tmp);
+            OnCaptureComplete(this, _failedCaptureArgs);
         }
 
         #region 细化操作
