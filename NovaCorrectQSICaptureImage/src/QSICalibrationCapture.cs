@@ -21,8 +21,8 @@ namespace Nova.Correct.QSICaptureImage
 {
     /// <summary>
     /// Drives one display controller and one camera through a queued sequence of calibration shots.
-    /// Shared per-shot state (flags, _manualWaitEvent, _cpTemp) assumes only one shot runs at a
-    /// time.
+    /// Shared per-shot state (flags, _manualWaitEvent, _currentCaptureParam) assumes only one shot
+    /// runs at a time.
     /// </summary>
     public class QSICalibrationCapture : ICalibrationCapture, IDisposable
     {
@@ -307,7 +307,7 @@ namespace Nova.Correct.QSICaptureImage
                 if (_isThreadRunning)
                 {
                     _failedCaptureArgs.CaptureResult = (uint)CalibrationCaptureErrorCode.CalibrationCaptureErrorCode_LCT_DISCONNECT;
-                    _failedCaptureArgs.CaptureParam = _cpTemp;
+                    _failedCaptureArgs.CaptureParam = _currentCaptureParam;
                     Thread tH = new Thread(CaptureFalied);
                     tH.Start();
                 }
@@ -1795,8 +1795,8 @@ namespace Nova.Correct.QSICaptureImage
                         // InsertIndexCapture take.
                         if (ReCaptureList.Count != 0)
                         {
-                            _cpTemp = ReCaptureList[0];
-                            ReCaptureList.Remove(_cpTemp);
+                            _currentCaptureParam = ReCaptureList[0];
+                            ReCaptureList.Remove(_currentCaptureParam);
                         }
                         else
                         {
@@ -1807,16 +1807,16 @@ namespace Nova.Correct.QSICaptureImage
                                 // block's finally runs on the way out.
                                 continue;
                             }
-                            _cpTemp = _captureList[0];
-                             _captureList.Remove(_cpTemp);
+                            _currentCaptureParam = _captureList[0];
+                             _captureList.Remove(_currentCaptureParam);
                         }
 
                         // _captureList is assigned once and never set to null, so this check
                         // always passes and every dequeued shot is recorded.
                         if (_captureList != null)
                         {
-                            LastTwoPictureList.Add(_cpTemp);
-                           ErrMessageWrite.OutputTraceString("_lastTwoPictureList添加一个新的对象"+_cpTemp.ColorType.ToString()+_cpTemp.ScreenViewInfo.CurrentRow);
+                            LastTwoPictureList.Add(_currentCaptureParam);
+                           ErrMessageWrite.OutputTraceString("_lastTwoPictureList添加一个新的对象"+_currentCaptureParam.ColorType.ToString()+_currentCaptureParam.ScreenViewInfo.CurrentRow);
                         }
                         // This keeps only the two most recent shots. After the third is added, the
                         // oldest is dropped, so with shots A, B and C the list holds B and C.
@@ -1834,13 +1834,13 @@ namespace Nova.Correct.QSICaptureImage
                 // completeArgs here is the thread-local args for successful shots. The failure path
                 // below fills the field _failedCaptureArgs instead, because CaptureFalied reports
                 // from that field on a separate thread.
-                completeArgs.CaptureParam = _cpTemp;
+                completeArgs.CaptureParam = _currentCaptureParam;
                 PauseHandler();
                 if (_captureThreadExit)
                 {
                     break;
                 }
-                SingleColorTempratureResultHandlerArgs e = new SingleColorTempratureResultHandlerArgs(_cpTemp.ColorType);
+                SingleColorTempratureResultHandlerArgs e = new SingleColorTempratureResultHandlerArgs(_currentCaptureParam.ColorType);
                 OnCaptureTempratureResultEvent(this, e);
                 // A result of -1 from the temperature handler stops the run. ClearCapture is
                 // called from this thread, so it does not join it; the thread then ends as after a
@@ -1858,11 +1858,11 @@ namespace Nova.Correct.QSICaptureImage
 
                 ErrMessageWrite.OutputTraceString("_threadCapture唯一标识：" + _threadCapture.ManagedThreadId);
 
-                ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "开始执行Step:" + _cpTemp.ImageSaveFileName.ToString());
+                ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "开始执行Step:" + _currentCaptureParam.ImageSaveFileName.ToString());
                 // Each queued shot runs through the private overload that takes the pause/cancel
                 // config, so StopCapture, ClearCapture and Pause are seen between display,
                 // exposure and capture steps. The other public overloads never check that config.
-                captureResult = GetCalibrationImage(_cpTemp.ImageSaveFileName, _cpTemp.ColorType, _cpTemp.GetImageLedZoonInfo, _cpTemp.Bright, _cpTemp.IsEnableCalibration, _cpTemp.ScreenViewInfo, _cpTemp.WaitTimeCapture, _cpTemp.CorrectCoefCoef, _cpTemp.IsWaitCoefMode, _pauseAnCancelConfig,_cpTemp.FilterWheelType);
+                captureResult = GetCalibrationImage(_currentCaptureParam.ImageSaveFileName, _currentCaptureParam.ColorType, _currentCaptureParam.GetImageLedZoonInfo, _currentCaptureParam.Bright, _currentCaptureParam.IsEnableCalibration, _currentCaptureParam.ScreenViewInfo, _currentCaptureParam.WaitTimeCapture, _currentCaptureParam.CorrectCoefCoef, _currentCaptureParam.IsWaitCoefMode, _pauseAnCancelConfig,_currentCaptureParam.FilterWheelType);
                 _bCapturing = false;
                 completeArgs.CaptureResult = captureResult;
                 // After StopCapture or ClearCapture the thread leaves without reporting this shot,
@@ -1877,7 +1877,7 @@ namespace Nova.Correct.QSICaptureImage
                     ErrMessageWrite.OutputTraceString("采集图像失败====================="+captureResult);
                     _failedCaptureArgs.FailMessageInfo = _failMessageInfo;
                     _failedCaptureArgs.CaptureResult = captureResult;
-                    _failedCaptureArgs.CaptureParam = _cpTemp;
+                    _failedCaptureArgs.CaptureParam = _currentCaptureParam;
                     // A failed shot ends the whole loop. Later queued items stay in the lists
                     // until ClearCapture or a new Start picks them up, and ReCaptureList is the
                     // place for a caller to queue a retry.
@@ -1891,7 +1891,7 @@ namespace Nova.Correct.QSICaptureImage
                     PauseHandler();
                     OnCaptureComplete(this, completeArgs);
                 }
-                ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "完成执行Step:" + _cpTemp.ImageSaveFileName.ToString());
+                ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "完成执行Step:" + _currentCaptureParam.ImageSaveFileName.ToString());
             }//end while
 
             if (isFalied)
@@ -1913,7 +1913,7 @@ namespace Nova.Correct.QSICaptureImage
         }
 
 
-        CaptureParam _cpTemp;
+        CaptureParam _currentCaptureParam;
         private void CaptureFalied()
         {
             // The run is marked ended before the report, so a handler that calls Start keeps the
