@@ -762,12 +762,12 @@ namespace Nova.Correct.QSICaptureImage
                         // request can end the 15 s wait below. The hardware path sends no
                         // confirmation and does not wait.
                         _manualWaitEvent.Reset();
-                        DisplayInfo tmp = new DisplayInfo();
-                        tmp.UintCol = screenViewInfo.UintCol;
-                        tmp.UintRow = screenViewInfo.UintRow;
-                        tmp.CurrentCol = screenViewInfo.CurrentCol;
-                        tmp.CurrentRow = screenViewInfo.CurrentRow;
-                        lctErr = _lctCorrection.LCT3_SetDisplaySection(sx, sy, ex, ey, bright, (int)colorType, tmp);
+                        DisplayInfo displayInfo = new DisplayInfo();
+                        displayInfo.UintCol = screenViewInfo.UintCol;
+                        displayInfo.UintRow = screenViewInfo.UintRow;
+                        displayInfo.CurrentCol = screenViewInfo.CurrentCol;
+                        displayInfo.CurrentRow = screenViewInfo.CurrentRow;
+                        lctErr = _lctCorrection.LCT3_SetDisplaySection(sx, sy, ex, ey, bright, (int)colorType, displayInfo);
                     }
                     if (lctErr != 0)
                     {
@@ -821,25 +821,25 @@ namespace Nova.Correct.QSICaptureImage
             }
             else
             {
-                SetDisplayNotOnLineEventArgs tmp = new SetDisplayNotOnLineEventArgs();
+                SetDisplayNotOnLineEventArgs notOnLineArgs = new SetDisplayNotOnLineEventArgs();
                 switch (colorType)
                 {
                     case DisplayColorType.Red:
-                        tmp.CurrectLedColorType = LEDColorType.Red;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Red;
                         break;
                     case DisplayColorType.Green:
-                        tmp.CurrectLedColorType = LEDColorType.Green;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Green;
                         break;
                     case DisplayColorType.Blue:
-                        tmp.CurrectLedColorType = LEDColorType.Blue;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Blue;
                         break;
                 }
-                tmp.Bright = bright;
-                tmp.CurrentCorrectInfo = getImageLedZoonInfo;
-                OnSetDisplayNotOnLine(this, tmp);
+                notOnLineArgs.Bright = bright;
+                notOnLineArgs.CurrentCorrectInfo = getImageLedZoonInfo;
+                OnSetDisplayNotOnLine(this, notOnLineArgs);
                 // In offline mode a subscriber must display the pattern and set IsSetDisplayOk.
                 // With no subscriber this always fails.
-                if (!tmp.IsSetDisplayOk)
+                if (!notOnLineArgs.IsSetDisplayOk)
                 {
                     _bCapturing = false;
                     ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "LCT离线校正模式,打屏未完成，步骤结束");
@@ -1252,23 +1252,23 @@ namespace Nova.Correct.QSICaptureImage
             }
             else
             {
-                SetDisplayNotOnLineEventArgs tmp = new SetDisplayNotOnLineEventArgs();
+                SetDisplayNotOnLineEventArgs notOnLineArgs = new SetDisplayNotOnLineEventArgs();
                 switch (colorType)
                 {
                     case DisplayColorType.Red:
-                        tmp.CurrectLedColorType = LEDColorType.Red;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Red;
                         break;
                     case DisplayColorType.Green:
-                        tmp.CurrectLedColorType = LEDColorType.Green;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Green;
                         break;
                     case DisplayColorType.Blue:
-                        tmp.CurrectLedColorType = LEDColorType.Blue;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Blue;
                         break;
                 }
-                tmp.Bright = bright;
+                notOnLineArgs.Bright = bright;
                 // Unlike the other offline paths, CurrentCorrectInfo is not filled in here.
-                OnSetDisplayNotOnLine(this, tmp);
-                if (!tmp.IsSetDisplayOk)
+                OnSetDisplayNotOnLine(this, notOnLineArgs);
+                if (!notOnLineArgs.IsSetDisplayOk)
                 {
                     _bCapturing = false;
                     ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "LCT离线校正模式,打屏未完成，步骤结束");
@@ -2105,12 +2105,12 @@ namespace Nova.Correct.QSICaptureImage
                     else
                     {
                         _manualWaitEvent.Reset();
-                        DisplayInfo tmp = new DisplayInfo();
-                        tmp.UintCol = screenViewInfo.UintCol;
-                        tmp.UintRow = screenViewInfo.UintRow;
-                        tmp.CurrentCol = screenViewInfo.CurrentCol;
-                        tmp.CurrentRow = screenViewInfo.CurrentRow;
-                        lctErr = _lctCorrection.LCT3_SetDisplaySection(sx, sy, ex, ey, bright, (int)colorType, tmp);
+                        DisplayInfo displayInfo = new DisplayInfo();
+                        displayInfo.UintCol = screenViewInfo.UintCol;
+                        displayInfo.UintRow = screenViewInfo.UintRow;
+                        displayInfo.CurrentCol = screenViewInfo.CurrentCol;
+                        displayInfo.CurrentRow = screenViewInfo.CurrentRow;
+                        lctErr = _lctCorrection.LCT3_SetDisplaySection(sx, sy, ex, ey, bright, (int)colorType, displayInfo);
                     }
                     ErrMessageWrite.OutputTraceString("隔点位置：" + screenViewInfo.CurrentCol + "," + screenViewInfo.CurrentRow);
                     if (lctErr != 0)
@@ -2221,23 +2221,23 @@ namespace Nova.Correct.QSICaptureImage
             }
             else
             {
-                SetDisplayNotOnLineEventArgs tmp = new SetDisplayNotOnLineEventArgs();
+                SetDisplayNotOnLineEventArgs notOnLineArgs = new SetDisplayNotOnLineEventArgs();
                 switch (colorType)
                 {
                     case DisplayColorType.Red:
-                        tmp.CurrectLedColorType = LEDColorType.Red;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Red;
                         break;
                     case DisplayColorType.Green:
-                        tmp.CurrectLedColorType = LEDColorType.Green;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Green;
                         break;
                     case DisplayColorType.Blue:
-                        tmp.CurrectLedColorType = LEDColorType.Blue;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Blue;
                         break;
                 }
-                tmp.Bright = bright;
-                tmp.CurrentCorrectInfo = getImageLedZoonInfo;
-                OnSetDisplayNotOnLine(this, tmp);
-                if (!tmp.IsSetDisplayOk)
+                notOnLineArgs.Bright = bright;
+                notOnLineArgs.CurrentCorrectInfo = getImageLedZoonInfo;
+                OnSetDisplayNotOnLine(this, notOnLineArgs);
+                if (!notOnLineArgs.IsSetDisplayOk)
                 {
                     _bCapturing = false;
                     ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "LCT离线校正模式,打屏未完成，步骤结束");
