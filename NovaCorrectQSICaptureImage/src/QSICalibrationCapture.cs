@@ -2177,26 +2177,26 @@ namespace Nova.Correct.QSICaptureImage
                 }
                 // MtxMode leaves the YccMode default, and GammaMode maps to LumMode, because
                 // CorrectCoefMode has no value for either.
-                CorrectCoefMode correctCoefMode1 = CorrectCoefMode.YccMode;
+                CorrectCoefMode coefMode = CorrectCoefMode.YccMode;
                 switch (correctCoefMode)
                 {
                     case CorrectModeType.YccMode:
-                        correctCoefMode1 = CorrectCoefMode.YccMode;
+                        coefMode = CorrectCoefMode.YccMode;
                         break;
                     case CorrectModeType.LumMode:
-                        correctCoefMode1 = CorrectCoefMode.LumMode;
+                        coefMode = CorrectCoefMode.LumMode;
                         break;
                     case CorrectModeType.MtxMode:
                         break;
                     case CorrectModeType.GammaMode:
-                        correctCoefMode1 = CorrectCoefMode.LumMode;
+                        coefMode = CorrectCoefMode.LumMode;
                         break;
                 }
                 // The correction mode is sent only when the global PublicData.IsEnable is set.
                 // Otherwise the controller keeps whatever mode it had before.
                 if (Application.PublicData.IsEnable)
                 {
-                    lctErr = _lctCorrection.LCT3_SetCorrectionMode(isEnableCalibration, (long)correctCoefMode1, true);
+                    lctErr = _lctCorrection.LCT3_SetCorrectionMode(isEnableCalibration, (long)coefMode, true);
                     ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "启用亮色度校正模式" + correctCoefMode);
                     if (lctErr != 0)
                     {
