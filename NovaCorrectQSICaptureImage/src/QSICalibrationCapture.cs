@@ -308,8 +308,7 @@ namespace Nova.Correct.QSICaptureImage
                 {
                     _failedCaptureArgs.CaptureResult = (uint)CalibrationCaptureErrorCode.CalibrationCaptureErrorCode_LCT_DISCONNECT;
                     _failedCaptureArgs.CaptureParam = _currentCaptureParam;
-                    Thread tH = new Thread(CaptureFalied);
-                    tH.Start();
+                    new Thread(CaptureFalied).Start();
                 }
             }
             // The flag is set and the shared event is signalled so that any display or capture
@@ -479,8 +478,7 @@ namespace Nova.Correct.QSICaptureImage
                 // blocked in a 15 s display wait or in WaitTime is therefore usually aborted.
                 if (_threadCapture != null && _threadCapture.ThreadState != ThreadState.Stopped)
                 {
-                    bool bb = _threadCapture.Join(1000);
-                    if (!bb)
+                    if (!_threadCapture.Join(1000))
                     {
                         _threadCapture.Abort();
                     }
@@ -515,8 +513,7 @@ namespace Nova.Correct.QSICaptureImage
                 // aborts it: the thread ends at its next exit check.
                 if (_threadCapture != null && _threadCapture != Thread.CurrentThread && _threadCapture.ThreadState != ThreadState.Stopped)
                 {
-                    bool bb = _threadCapture.Join(1000);
-                    if (!bb)
+                    if (!_threadCapture.Join(1000))
                     {
                         _threadCapture.Abort();
                     }
@@ -1899,8 +1896,7 @@ namespace Nova.Correct.QSICaptureImage
                 // The failure report is raised from a new thread, so this capture thread can
                 // finish first. Handlers that call Start or ClearCapture then are not joining the
                 // thread that is raising the event.
-                Thread tH = new Thread(CaptureFalied);
-                tH.Start();
+                new Thread(CaptureFalied).Start();
             }
             else
             {
