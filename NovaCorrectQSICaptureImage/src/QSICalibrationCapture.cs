@@ -1718,10 +1718,8 @@ namespace Nova.Correct.QSICaptureImage
                 using (StreamReader sr = new StreamReader(path, Encoding.Default))
                 {
                     String line;
-                    StringBuilder sb = new StringBuilder();
                     while ((line = sr.ReadLine()) != null)
                     {
-                        sb.Append(line).Append("\r");
                         if (!int.TryParse(line.Trim(), out time))
                         {
                             time = 200;
