@@ -153,17 +153,17 @@ namespace Nova.Correct.LocationExtend
             switch (ledColorType)
             {
                 case LEDColorType.Red:
-                    _captureParam.Bright = (int)_calibrationCapture.CameraProperys.RLed.lum;
+                    _captureParam.Bright = _calibrationCapture.CameraProperys.RLed.lum;
                     _captureParam.ImageSaveFileName = Path.Combine(_fileDirectory, "red-area");
                     displaycolortype = DisplayColorType.Red;
                     break;
                 case LEDColorType.Green:
-                    _captureParam.Bright = (int)_calibrationCapture.CameraProperys.GLed.lum;
+                    _captureParam.Bright = _calibrationCapture.CameraProperys.GLed.lum;
                     _captureParam.ImageSaveFileName = Path.Combine(_fileDirectory, "green-area");
                     displaycolortype = DisplayColorType.Green;
                     break;
                 case LEDColorType.Blue:
-                    _captureParam.Bright = (int)_calibrationCapture.CameraProperys.BLed.lum;
+                    _captureParam.Bright = _calibrationCapture.CameraProperys.BLed.lum;
                     _captureParam.ImageSaveFileName = Path.Combine(_fileDirectory, "blue-area");
                     displaycolortype = DisplayColorType.Blue;
                     break;
@@ -248,7 +248,7 @@ namespace Nova.Correct.LocationExtend
             {
                 // Waits up to _captureOverTime seconds (30 × 1000 = 30000 ms) for the capture
                 // callback; on timeout the else branch reports LocateRectTimeOut.
-                if (_manualWaitEvent.WaitOne((int)(_captureOverTime * 1000), false))
+                if (_manualWaitEvent.WaitOne(_captureOverTime * 1000, false))
                 {
                     // A nonzero result from the capture is passed to listeners unchanged as the
                     // error code and no image is read.
@@ -302,7 +302,7 @@ namespace Nova.Correct.LocationExtend
                         {
                             _isExitThread = true;
                             imageBuffer = null;
-                            OnAreaLocationResultEvent(this, new AreaLocationResultArgs((uint)resData));
+                            OnAreaLocationResultEvent(this, new AreaLocationResultArgs(resData));
                             break;
                         }
                         byte[] grayDataBuffer = CameraImageProcessor.ColorToGray(_ledColorType,imageBuffer, _cameraInfo.NImageWidth, _cameraInfo.NImageHeight);
@@ -312,7 +312,7 @@ namespace Nova.Correct.LocationExtend
                             _isExitThread = true;
                             imageBuffer = null;
                             grayDataBuffer = null;
-                            OnAreaLocationResultEvent(this, new AreaLocationResultArgs((uint)resData));
+                            OnAreaLocationResultEvent(this, new AreaLocationResultArgs(resData));
                             break;
                         }
 
@@ -343,7 +343,7 @@ namespace Nova.Correct.LocationExtend
                         {
                             _isExitThread = true;
                             imageBuffer = null;
-                            OnAreaLocationResultEvent(this, new AreaLocationResultArgs((uint)resData));
+                            OnAreaLocationResultEvent(this, new AreaLocationResultArgs(resData));
                             break;
                         }
                         byte[] grayDataBuffer = CameraImageProcessor.ColorToGrayByQSI(imageBuffer, _cameraInfo.NImageWidth, _cameraInfo.NImageHeight);
@@ -353,7 +353,7 @@ namespace Nova.Correct.LocationExtend
                             _isExitThread = true;
                             imageBuffer = null;
                             grayDataBuffer = null;
-                            OnAreaLocationResultEvent(this, new AreaLocationResultArgs((uint)resData));
+                            OnAreaLocationResultEvent(this, new AreaLocationResultArgs(resData));
                             break;
                         }
 
