@@ -224,8 +224,8 @@ namespace Nova.Correct.LocationExtend
             try
             {
                 string rootPath = Directory.GetDirectoryRoot(directory);        // 获取指定的目录所在的驱动器
-                DriveInfo drives = new DriveInfo(rootPath);
-                long totalFreespace = drives.TotalFreeSpace;             //计算出驱动器剩余大小 
+                DriveInfo drive = new DriveInfo(rootPath);
+                long totalFreespace = drive.TotalFreeSpace;             //计算出驱动器剩余大小 
                 // Free bytes are converted to megabytes; below 120 MB counts as low, e.g. 100 ×
                 // 1024 × 1024 bytes gives 100 and returns true.
                 if ((totalFreespace / 1024.0 / 1024.0) < 120)
