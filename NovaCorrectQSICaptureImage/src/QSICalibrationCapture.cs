@@ -21,8 +21,8 @@ namespace Nova.Correct.QSICaptureImage
 {
     /// <summary>
     /// Drives one display controller and one camera through a queued sequence of calibration shots.
-    /// Shared per-shot state (flags, _manualWaitEvent, _cpTemp) assumes only one shot runs at a
-    /// time.
+    /// Shared per-shot state (flags, _manualWaitEvent, _currentCaptureParam) assumes only one shot
+    /// runs at a time.
     /// </summary>
     public class QSICalibrationCapture : ICalibrationCapture, IDisposable
     {
@@ -105,7 +105,7 @@ namespace Nova.Correct.QSICaptureImage
         /// <summary>
         /// 当前采集失败，捕获的信息
         /// </summary>
-        CaptureCompleteEvengArgs tmp = new CaptureCompleteEvengArgs();
+        CaptureCompleteEvengArgs _failedCaptureArgs = new CaptureCompleteEvengArgs();
 
         #endregion
 
@@ -306,10 +306,9 @@ namespace Nova.Correct.QSICaptureImage
                 // controller's event thread.
                 if (_isThreadRunning)
                 {
-                    tmp.CaptureResult = (uint)CalibrationCaptureErrorCode.CalibrationCaptureErrorCode_LCT_DISCONNECT;
-                    tmp.CaptureParam = _cpTemp;
-                    Thread tH = new Thread(CaptureFalied);
-                    tH.Start();
+                    _failedCaptureArgs.CaptureResult = (uint)CalibrationCaptureErrorCode.CalibrationCaptureErrorCode_LCT_DISCONNECT;
+                    _failedCaptureArgs.CaptureParam = _currentCaptureParam;
+                    new Thread(CaptureFalied).Start();
                 }
             }
             // The flag is set and the shared event is signalled so that any display or capture
@@ -479,8 +478,7 @@ namespace Nova.Correct.QSICaptureImage
                 // blocked in a 15 s display wait or in WaitTime is therefore usually aborted.
                 if (_threadCapture != null && _threadCapture.ThreadState != ThreadState.Stopped)
                 {
-                    bool bb = _threadCapture.Join(1000);
-                    if (!bb)
+                    if (!_threadCapture.Join(1000))
                     {
                         _threadCapture.Abort();
                     }
@@ -515,8 +513,7 @@ namespace Nova.Correct.QSICaptureImage
                 // aborts it: the thread ends at its next exit check.
                 if (_threadCapture != null && _threadCapture != Thread.CurrentThread && _threadCapture.ThreadState != ThreadState.Stopped)
                 {
-                    bool bb = _threadCapture.Join(1000);
-                    if (!bb)
+                    if (!_threadCapture.Join(1000))
                     {
                         _threadCapture.Abort();
                     }
@@ -762,12 +759,12 @@ namespace Nova.Correct.QSICaptureImage
                         // request can end the 15 s wait below. The hardware path sends no
                         // confirmation and does not wait.
                         _manualWaitEvent.Reset();
-                        DisplayInfo tmp = new DisplayInfo();
-                        tmp.UintCol = screenViewInfo.UintCol;
-                        tmp.UintRow = screenViewInfo.UintRow;
-                        tmp.CurrentCol = screenViewInfo.CurrentCol;
-                        tmp.CurrentRow = screenViewInfo.CurrentRow;
-                        lctErr = _lctCorrection.LCT3_SetDisplaySection(sx, sy, ex, ey, bright, (int)colorType, tmp);
+                        DisplayInfo displayInfo = new DisplayInfo();
+                        displayInfo.UintCol = screenViewInfo.UintCol;
+                        displayInfo.UintRow = screenViewInfo.UintRow;
+                        displayInfo.CurrentCol = screenViewInfo.CurrentCol;
+                        displayInfo.CurrentRow = screenViewInfo.CurrentRow;
+                        lctErr = _lctCorrection.LCT3_SetDisplaySection(sx, sy, ex, ey, bright, (int)colorType, displayInfo);
                     }
                     if (lctErr != 0)
                     {
@@ -821,25 +818,25 @@ namespace Nova.Correct.QSICaptureImage
             }
             else
             {
-                SetDisplayNotOnLineEventArgs tmp = new SetDisplayNotOnLineEventArgs();
+                SetDisplayNotOnLineEventArgs notOnLineArgs = new SetDisplayNotOnLineEventArgs();
                 switch (colorType)
                 {
                     case DisplayColorType.Red:
-                        tmp.CurrectLedColorType = LEDColorType.Red;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Red;
                         break;
                     case DisplayColorType.Green:
-                        tmp.CurrectLedColorType = LEDColorType.Green;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Green;
                         break;
                     case DisplayColorType.Blue:
-                        tmp.CurrectLedColorType = LEDColorType.Blue;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Blue;
                         break;
                 }
-                tmp.Bright = bright;
-                tmp.CurrentCorrectInfo = getImageLedZoonInfo;
-                OnSetDisplayNotOnLine(this, tmp);
+                notOnLineArgs.Bright = bright;
+                notOnLineArgs.CurrentCorrectInfo = getImageLedZoonInfo;
+                OnSetDisplayNotOnLine(this, notOnLineArgs);
                 // In offline mode a subscriber must display the pattern and set IsSetDisplayOk.
                 // With no subscriber this always fails.
-                if (!tmp.IsSetDisplayOk)
+                if (!notOnLineArgs.IsSetDisplayOk)
                 {
                     _bCapturing = false;
                     ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "LCT离线校正模式,打屏未完成，步骤结束");
@@ -1252,23 +1249,23 @@ namespace Nova.Correct.QSICaptureImage
             }
             else
             {
-                SetDisplayNotOnLineEventArgs tmp = new SetDisplayNotOnLineEventArgs();
+                SetDisplayNotOnLineEventArgs notOnLineArgs = new SetDisplayNotOnLineEventArgs();
                 switch (colorType)
                 {
                     case DisplayColorType.Red:
-                        tmp.CurrectLedColorType = LEDColorType.Red;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Red;
                         break;
                     case DisplayColorType.Green:
-                        tmp.CurrectLedColorType = LEDColorType.Green;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Green;
                         break;
                     case DisplayColorType.Blue:
-                        tmp.CurrectLedColorType = LEDColorType.Blue;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Blue;
                         break;
                 }
-                tmp.Bright = bright;
+                notOnLineArgs.Bright = bright;
                 // Unlike the other offline paths, CurrentCorrectInfo is not filled in here.
-                OnSetDisplayNotOnLine(this, tmp);
-                if (!tmp.IsSetDisplayOk)
+                OnSetDisplayNotOnLine(this, notOnLineArgs);
+                if (!notOnLineArgs.IsSetDisplayOk)
                 {
                     _bCapturing = false;
                     ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "LCT离线校正模式,打屏未完成，步骤结束");
@@ -1721,10 +1718,8 @@ namespace Nova.Correct.QSICaptureImage
                 using (StreamReader sr = new StreamReader(path, Encoding.Default))
                 {
                     String line;
-                    StringBuilder sb = new StringBuilder();
                     while ((line = sr.ReadLine()) != null)
                     {
-                        sb.Append(line).Append("\r");
                         if (!int.TryParse(line.Trim(), out time))
                         {
                             time = 200;
@@ -1765,7 +1760,7 @@ namespace Nova.Correct.QSICaptureImage
         {
             bool isFalied = false;
             _isThreadRunning = true;
-            CaptureCompleteEvengArgs tmp = new CaptureCompleteEvengArgs();
+            CaptureCompleteEvengArgs completeArgs = new CaptureCompleteEvengArgs();
             while (true)
             {
                 if (_captureThreadExit)
@@ -1795,8 +1790,8 @@ namespace Nova.Correct.QSICaptureImage
                         // InsertIndexCapture take.
                         if (ReCaptureList.Count != 0)
                         {
-                            _cpTemp = ReCaptureList[0];
-                            ReCaptureList.Remove(_cpTemp);
+                            _currentCaptureParam = ReCaptureList[0];
+                            ReCaptureList.Remove(_currentCaptureParam);
                         }
                         else
                         {
@@ -1807,16 +1802,16 @@ namespace Nova.Correct.QSICaptureImage
                                 // block's finally runs on the way out.
                                 continue;
                             }
-                            _cpTemp = _captureList[0];
-                             _captureList.Remove(_cpTemp);
+                            _currentCaptureParam = _captureList[0];
+                             _captureList.Remove(_currentCaptureParam);
                         }
 
                         // _captureList is assigned once and never set to null, so this check
                         // always passes and every dequeued shot is recorded.
                         if (_captureList != null)
                         {
-                            LastTwoPictureList.Add(_cpTemp);
-                           ErrMessageWrite.OutputTraceString("_lastTwoPictureList添加一个新的对象"+_cpTemp.ColorType.ToString()+_cpTemp.ScreenViewInfo.CurrentRow);
+                            LastTwoPictureList.Add(_currentCaptureParam);
+                           ErrMessageWrite.OutputTraceString("_lastTwoPictureList添加一个新的对象"+_currentCaptureParam.ColorType.ToString()+_currentCaptureParam.ScreenViewInfo.CurrentRow);
                         }
                         // This keeps only the two most recent shots. After the third is added, the
                         // oldest is dropped, so with shots A, B and C the list holds B and C.
@@ -1831,16 +1826,16 @@ namespace Nova.Correct.QSICaptureImage
                 {
                     break;
                 }
-                // tmp here is the thread-local args for successful shots. The failure path below
-                // fills the field this.tmp instead, because CaptureFalied reports from that field
-                // on a separate thread.
-                tmp.CaptureParam = _cpTemp;
+                // completeArgs here is the thread-local args for successful shots. The failure path
+                // below fills the field _failedCaptureArgs instead, because CaptureFalied reports
+                // from that field on a separate thread.
+                completeArgs.CaptureParam = _currentCaptureParam;
                 PauseHandler();
                 if (_captureThreadExit)
                 {
                     break;
                 }
-                SingleColorTempratureResultHandlerArgs e = new SingleColorTempratureResultHandlerArgs(_cpTemp.ColorType);
+                SingleColorTempratureResultHandlerArgs e = new SingleColorTempratureResultHandlerArgs(_currentCaptureParam.ColorType);
                 OnCaptureTempratureResultEvent(this, e);
                 // A result of -1 from the temperature handler stops the run. ClearCapture is
                 // called from this thread, so it does not join it; the thread then ends as after a
@@ -1858,13 +1853,13 @@ namespace Nova.Correct.QSICaptureImage
 
                 ErrMessageWrite.OutputTraceString("_threadCapture唯一标识：" + _threadCapture.ManagedThreadId);
 
-                ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "开始执行Step:" + _cpTemp.ImageSaveFileName.ToString());
+                ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "开始执行Step:" + _currentCaptureParam.ImageSaveFileName.ToString());
                 // Each queued shot runs through the private overload that takes the pause/cancel
                 // config, so StopCapture, ClearCapture and Pause are seen between display,
                 // exposure and capture steps. The other public overloads never check that config.
-                captureResult = GetCalibrationImage(_cpTemp.ImageSaveFileName, _cpTemp.ColorType, _cpTemp.GetImageLedZoonInfo, _cpTemp.Bright, _cpTemp.IsEnableCalibration, _cpTemp.ScreenViewInfo, _cpTemp.WaitTimeCapture, _cpTemp.CorrectCoefCoef, _cpTemp.IsWaitCoefMode, _pauseAnCancelConfig,_cpTemp.FilterWheelType);
+                captureResult = GetCalibrationImage(_currentCaptureParam.ImageSaveFileName, _currentCaptureParam.ColorType, _currentCaptureParam.GetImageLedZoonInfo, _currentCaptureParam.Bright, _currentCaptureParam.IsEnableCalibration, _currentCaptureParam.ScreenViewInfo, _currentCaptureParam.WaitTimeCapture, _currentCaptureParam.CorrectCoefCoef, _currentCaptureParam.IsWaitCoefMode, _pauseAnCancelConfig,_currentCaptureParam.FilterWheelType);
                 _bCapturing = false;
-                tmp.CaptureResult = captureResult;
+                completeArgs.CaptureResult = captureResult;
                 // After StopCapture or ClearCapture the thread leaves without reporting this shot,
                 // even when it succeeded.
                 if (_captureThreadExit)
@@ -1875,9 +1870,9 @@ namespace Nova.Correct.QSICaptureImage
                 if (captureResult != (uint)CalibrationCaptureErrorCode.CalibrationCaptureErrorCode_SUCCESS)
                 {
                     ErrMessageWrite.OutputTraceString("采集图像失败====================="+captureResult);
-                    this.tmp.FailMessageInfo = _failMessageInfo;
-                    this.tmp.CaptureResult = captureResult;
-                    this.tmp.CaptureParam = _cpTemp;
+                    _failedCaptureArgs.FailMessageInfo = _failMessageInfo;
+                    _failedCaptureArgs.CaptureResult = captureResult;
+                    _failedCaptureArgs.CaptureParam = _currentCaptureParam;
                     // A failed shot ends the whole loop. Later queued items stay in the lists
                     // until ClearCapture or a new Start picks them up, and ReCaptureList is the
                     // place for a caller to queue a retry.
@@ -1889,9 +1884,9 @@ namespace Nova.Correct.QSICaptureImage
                     // Pausing right after a good shot holds back its completion event until the
                     // shot is resumed or the thread exits.
                     PauseHandler();
-                    OnCaptureComplete(this, tmp);
+                    OnCaptureComplete(this, completeArgs);
                 }
-                ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "完成执行Step:" + _cpTemp.ImageSaveFileName.ToString());
+                ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "完成执行Step:" + _currentCaptureParam.ImageSaveFileName.ToString());
             }//end while
 
             if (isFalied)
@@ -1899,8 +1894,7 @@ namespace Nova.Correct.QSICaptureImage
                 // The failure report is raised from a new thread, so this capture thread can
                 // finish first. Handlers that call Start or ClearCapture then are not joining the
                 // thread that is raising the event.
-                Thread tH = new Thread(CaptureFalied);
-                tH.Start();
+                new Thread(CaptureFalied).Start();
             }
             else
             {
@@ -1913,7 +1907,7 @@ namespace Nova.Correct.QSICaptureImage
         }
 
 
-        CaptureParam _cpTemp;
+        CaptureParam _currentCaptureParam;
         private void CaptureFalied()
         {
             // The run is marked ended before the report, so a handler that calls Start keeps the
@@ -1921,7 +1915,7 @@ namespace Nova.Correct.QSICaptureImage
             _threadCapture = null;
             ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "步骤完成。。。。");
             _isThreadRunning = false;
-            OnCaptureComplete(this, tmp);
+            OnCaptureComplete(this, _failedCaptureArgs);
         }
 
         #region 细化操作
@@ -2105,12 +2099,12 @@ namespace Nova.Correct.QSICaptureImage
                     else
                     {
                         _manualWaitEvent.Reset();
-                        DisplayInfo tmp = new DisplayInfo();
-                        tmp.UintCol = screenViewInfo.UintCol;
-                        tmp.UintRow = screenViewInfo.UintRow;
-                        tmp.CurrentCol = screenViewInfo.CurrentCol;
-                        tmp.CurrentRow = screenViewInfo.CurrentRow;
-                        lctErr = _lctCorrection.LCT3_SetDisplaySection(sx, sy, ex, ey, bright, (int)colorType, tmp);
+                        DisplayInfo displayInfo = new DisplayInfo();
+                        displayInfo.UintCol = screenViewInfo.UintCol;
+                        displayInfo.UintRow = screenViewInfo.UintRow;
+                        displayInfo.CurrentCol = screenViewInfo.CurrentCol;
+                        displayInfo.CurrentRow = screenViewInfo.CurrentRow;
+                        lctErr = _lctCorrection.LCT3_SetDisplaySection(sx, sy, ex, ey, bright, (int)colorType, displayInfo);
                     }
                     ErrMessageWrite.OutputTraceString("隔点位置：" + screenViewInfo.CurrentCol + "," + screenViewInfo.CurrentRow);
                     if (lctErr != 0)
@@ -2177,26 +2171,26 @@ namespace Nova.Correct.QSICaptureImage
                 }
                 // MtxMode leaves the YccMode default, and GammaMode maps to LumMode, because
                 // CorrectCoefMode has no value for either.
-                CorrectCoefMode correctCoefMode1 = CorrectCoefMode.YccMode;
+                CorrectCoefMode coefMode = CorrectCoefMode.YccMode;
                 switch (correctCoefMode)
                 {
                     case CorrectModeType.YccMode:
-                        correctCoefMode1 = CorrectCoefMode.YccMode;
+                        coefMode = CorrectCoefMode.YccMode;
                         break;
                     case CorrectModeType.LumMode:
-                        correctCoefMode1 = CorrectCoefMode.LumMode;
+                        coefMode = CorrectCoefMode.LumMode;
                         break;
                     case CorrectModeType.MtxMode:
                         break;
                     case CorrectModeType.GammaMode:
-                        correctCoefMode1 = CorrectCoefMode.LumMode;
+                        coefMode = CorrectCoefMode.LumMode;
                         break;
                 }
                 // The correction mode is sent only when the global PublicData.IsEnable is set.
                 // Otherwise the controller keeps whatever mode it had before.
                 if (Application.PublicData.IsEnable)
                 {
-                    lctErr = _lctCorrection.LCT3_SetCorrectionMode(isEnableCalibration, (long)correctCoefMode1, true);
+                    lctErr = _lctCorrection.LCT3_SetCorrectionMode(isEnableCalibration, (long)coefMode, true);
                     ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "启用亮色度校正模式" + correctCoefMode);
                     if (lctErr != 0)
                     {
@@ -2221,23 +2215,23 @@ namespace Nova.Correct.QSICaptureImage
             }
             else
             {
-                SetDisplayNotOnLineEventArgs tmp = new SetDisplayNotOnLineEventArgs();
+                SetDisplayNotOnLineEventArgs notOnLineArgs = new SetDisplayNotOnLineEventArgs();
                 switch (colorType)
                 {
                     case DisplayColorType.Red:
-                        tmp.CurrectLedColorType = LEDColorType.Red;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Red;
                         break;
                     case DisplayColorType.Green:
-                        tmp.CurrectLedColorType = LEDColorType.Green;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Green;
                         break;
                     case DisplayColorType.Blue:
-                        tmp.CurrectLedColorType = LEDColorType.Blue;
+                        notOnLineArgs.CurrectLedColorType = LEDColorType.Blue;
                         break;
                 }
-                tmp.Bright = bright;
-                tmp.CurrentCorrectInfo = getImageLedZoonInfo;
-                OnSetDisplayNotOnLine(this, tmp);
-                if (!tmp.IsSetDisplayOk)
+                notOnLineArgs.Bright = bright;
+                notOnLineArgs.CurrentCorrectInfo = getImageLedZoonInfo;
+                OnSetDisplayNotOnLine(this, notOnLineArgs);
+                if (!notOnLineArgs.IsSetDisplayOk)
                 {
                     _bCapturing = false;
                     ErrMessageWrite.OutputTraceString(AppDomain.CurrentDomain.FriendlyName.ToString() + "LCT离线校正模式,打屏未完成，步骤结束");
