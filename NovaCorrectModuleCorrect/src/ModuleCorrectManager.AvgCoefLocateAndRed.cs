@@ -338,7 +338,7 @@ namespace Nova.Correct.ModuleCorrect
                             if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] != Errors.ErrNoErr)
                             {
                                 OnCurrentEndStepEvent(sender, type,
-                                    (uint)_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect]);
+                                    _captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect]);
                                 ClearAllSteps();
                                 break;
                             }
@@ -528,7 +528,7 @@ namespace Nova.Correct.ModuleCorrect
                             //如果失败退出
                             if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] != Errors.ErrNoErr)
                             {
-                                OnCurrentEndStepEvent(sender, currentType, (uint)_captureAnalyseConfig
+                                OnCurrentEndStepEvent(sender, currentType, _captureAnalyseConfig
                                     .CaptureAnalyseResult[StepsType.RedCorrect]);
                                 ClearAllSteps();
                                 break;
@@ -565,7 +565,7 @@ namespace Nova.Correct.ModuleCorrect
                             //如果失败退出
                             if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] != Errors.ErrNoErr)
                             {
-                                OnCurrentEndStepEvent(sender, currentType, (uint)_captureAnalyseConfig
+                                OnCurrentEndStepEvent(sender, currentType, _captureAnalyseConfig
                                     .CaptureAnalyseResult[StepsType.RedCorrect]);
                                 ClearAllSteps();
                                 break;
@@ -600,7 +600,7 @@ namespace Nova.Correct.ModuleCorrect
                             //如果失败退出
                             if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] != Errors.ErrNoErr)
                             {
-                                OnCurrentEndStepEvent(sender, currentType, (uint)_captureAnalyseConfig
+                                OnCurrentEndStepEvent(sender, currentType, _captureAnalyseConfig
                                     .CaptureAnalyseResult[StepsType.RedCorrect]);
                                 ClearAllSteps();
                                 break;
@@ -646,7 +646,7 @@ namespace Nova.Correct.ModuleCorrect
                             //如果失败退出
                             if (_captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] != Errors.ErrNoErr)
                             {
-                                OnCurrentEndStepEvent(sender, currentType, (uint)_captureAnalyseConfig
+                                OnCurrentEndStepEvent(sender, currentType, _captureAnalyseConfig
                                     .CaptureAnalyseResult[StepsType.RedCorrect]);
                                 ClearAllSteps();
                                 break;

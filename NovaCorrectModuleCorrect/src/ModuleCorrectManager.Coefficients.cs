@@ -577,7 +577,7 @@ namespace Nova.Correct.ModuleCorrect
                     deadList = null;
                     if (ft2 != DBOperationType.CabinetDB_Operate_Success)
                     {
-                        OnCurrentEndStepEvent(sender, steps, (uint)DBErr.ConvertToErrType(ft2));
+                        OnCurrentEndStepEvent(sender, steps, DBErr.ConvertToErrType(ft2));
                         ClearAllSteps();
                         return;
                     }
@@ -600,7 +600,7 @@ namespace Nova.Correct.ModuleCorrect
                 // WriteCoefsCompletedEvent.
                 if (ft2 != DBOperationType.CabinetDB_Operate_Success)
                 {
-                    OnCurrentEndStepEvent(sender, steps, (uint)DBErr.ConvertToErrType(ft2));
+                    OnCurrentEndStepEvent(sender, steps, DBErr.ConvertToErrType(ft2));
                     ClearAllSteps();
                     return;
                 }
@@ -726,15 +726,15 @@ namespace Nova.Correct.ModuleCorrect
             {
                 case LEDColorType.Blue:
                     singleColorManage.LedColorType = LEDColorType.Blue;
-                    singleColorManage.Bright = (int)_cameraProperys.BLed.lum;
+                    singleColorManage.Bright = _cameraProperys.BLed.lum;
                     break;
                 case LEDColorType.Green:
                     singleColorManage.LedColorType = LEDColorType.Green;
-                    singleColorManage.Bright = (int)_cameraProperys.GLed.lum;
+                    singleColorManage.Bright = _cameraProperys.GLed.lum;
                     break;
                 case LEDColorType.Red:
                     singleColorManage.LedColorType = LEDColorType.Red;
-                    singleColorManage.Bright = (int)_cameraProperys.RLed.lum;
+                    singleColorManage.Bright = _cameraProperys.RLed.lum;
                     break;
             }
             return singleColorManage;
