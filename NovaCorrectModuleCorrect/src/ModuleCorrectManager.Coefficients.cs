@@ -212,11 +212,11 @@ namespace Nova.Correct.ModuleCorrect
                 _avgNewOutCoef = new float[9];
                 float[] avgBaseNum = new float[9];
 
-                int j1 = 0;
+                int indexCoef = 0;
                 int totalNumb = 0;
                 // The coefficient array holds 9 values per pixel in row-major order over the whole
-                // current zone. j1 therefore advances by 9 for every visited pixel in either
-                // branch.
+                // current zone. indexCoef therefore advances by 9 for every visited pixel in
+                // either branch.
                 for (j = _currentLedZoneInfo.PixelBegRow; j < _currentLedZoneInfo.PixelBegRow + _currentLedZoneInfo.PixelRowCount; j++)
                 {
                     for (int i1 = _currentLedZoneInfo.PixelBegCol; i1 < _currentLedZoneInfo.PixelBegCol + _currentLedZoneInfo.PixelColCount; i1++)
@@ -229,29 +229,29 @@ namespace Nova.Correct.ModuleCorrect
                             i1 < _currentModuleLedZoneInfo.PixelBegCol + _currentModuleLedZoneInfo.PixelColCount &&
                             j < _currentModuleLedZoneInfo.PixelBegRow + _currentModuleLedZoneInfo.PixelRowCount))
                         {
-                            avgBaseNum[0] += _ledZoneCoefficient.Coefficient[j1];
-                            avgBaseNum[1] += _ledZoneCoefficient.Coefficient[j1 + 1];
-                            avgBaseNum[2] += _ledZoneCoefficient.Coefficient[j1 + 2];
-                            avgBaseNum[3] += _ledZoneCoefficient.Coefficient[j1 + 3];
-                            avgBaseNum[4] += _ledZoneCoefficient.Coefficient[j1 + 4];
-                            avgBaseNum[5] += _ledZoneCoefficient.Coefficient[j1 + 5];
-                            avgBaseNum[6] += _ledZoneCoefficient.Coefficient[j1 + 6];
-                            avgBaseNum[7] += _ledZoneCoefficient.Coefficient[j1 + 7];
-                            avgBaseNum[8] += _ledZoneCoefficient.Coefficient[j1 + 8];
-                            j1 += 9;
+                            avgBaseNum[0] += _ledZoneCoefficient.Coefficient[indexCoef];
+                            avgBaseNum[1] += _ledZoneCoefficient.Coefficient[indexCoef + 1];
+                            avgBaseNum[2] += _ledZoneCoefficient.Coefficient[indexCoef + 2];
+                            avgBaseNum[3] += _ledZoneCoefficient.Coefficient[indexCoef + 3];
+                            avgBaseNum[4] += _ledZoneCoefficient.Coefficient[indexCoef + 4];
+                            avgBaseNum[5] += _ledZoneCoefficient.Coefficient[indexCoef + 5];
+                            avgBaseNum[6] += _ledZoneCoefficient.Coefficient[indexCoef + 6];
+                            avgBaseNum[7] += _ledZoneCoefficient.Coefficient[indexCoef + 7];
+                            avgBaseNum[8] += _ledZoneCoefficient.Coefficient[indexCoef + 8];
+                            indexCoef += 9;
                         }
                         else
                         {
-                            _avgNewOutCoef[0] += _ledZoneCoefficient.Coefficient[j1];
-                            _avgNewOutCoef[1] += _ledZoneCoefficient.Coefficient[j1 + 1];
-                            _avgNewOutCoef[2] += _ledZoneCoefficient.Coefficient[j1 + 2];
-                            _avgNewOutCoef[3] += _ledZoneCoefficient.Coefficient[j1 + 3];
-                            _avgNewOutCoef[4] += _ledZoneCoefficient.Coefficient[j1 + 4];
-                            _avgNewOutCoef[5] += _ledZoneCoefficient.Coefficient[j1 + 5];
-                            _avgNewOutCoef[6] += _ledZoneCoefficient.Coefficient[j1 + 6];
-                            _avgNewOutCoef[7] += _ledZoneCoefficient.Coefficient[j1 + 7];
-                            _avgNewOutCoef[8] += _ledZoneCoefficient.Coefficient[j1 + 8];
-                            j1 += 9;
+                            _avgNewOutCoef[0] += _ledZoneCoefficient.Coefficient[indexCoef];
+                            _avgNewOutCoef[1] += _ledZoneCoefficient.Coefficient[indexCoef + 1];
+                            _avgNewOutCoef[2] += _ledZoneCoefficient.Coefficient[indexCoef + 2];
+                            _avgNewOutCoef[3] += _ledZoneCoefficient.Coefficient[indexCoef + 3];
+                            _avgNewOutCoef[4] += _ledZoneCoefficient.Coefficient[indexCoef + 4];
+                            _avgNewOutCoef[5] += _ledZoneCoefficient.Coefficient[indexCoef + 5];
+                            _avgNewOutCoef[6] += _ledZoneCoefficient.Coefficient[indexCoef + 6];
+                            _avgNewOutCoef[7] += _ledZoneCoefficient.Coefficient[indexCoef + 7];
+                            _avgNewOutCoef[8] += _ledZoneCoefficient.Coefficient[indexCoef + 8];
+                            indexCoef += 9;
                             totalNumb++;
                         }
                     }
@@ -311,7 +311,7 @@ namespace Nova.Correct.ModuleCorrect
                     _avgNewOutCoef[8]
                 ));
 
-                j1 = 0;
+                indexCoef = 0;
                 int indexCoefNew = 0;
                 ushort[] newCoefValue = new ushort[_currentModuleLedZoneInfo.PixelColCount
                     * _currentModuleLedZoneInfo.PixelRowCount * 9];
@@ -327,37 +327,37 @@ namespace Nova.Correct.ModuleCorrect
                             // average over the outside average. For example, coefficient 4000 with
                             // base average 1.05 and outside average 1.0 becomes 4200. Results
                             // above 65535 wrap when cast to ushort.
-                            newCoefValue[indexCoefNew] = (ushort)(_ledZoneCoefficient.Coefficient[j1] * _avgModuleBaseCoef[0] / _avgNewOutCoef[0]);
-                            newCoefValue[indexCoefNew + 4] = (ushort)(_ledZoneCoefficient.Coefficient[j1 + 4] * _avgModuleBaseCoef[4] / _avgNewOutCoef[4]);
-                            newCoefValue[indexCoefNew + 8] = (ushort)(_ledZoneCoefficient.Coefficient[j1 + 8] * _avgModuleBaseCoef[8] / _avgNewOutCoef[8]);
+                            newCoefValue[indexCoefNew] = (ushort)(_ledZoneCoefficient.Coefficient[indexCoef] * _avgModuleBaseCoef[0] / _avgNewOutCoef[0]);
+                            newCoefValue[indexCoefNew + 4] = (ushort)(_ledZoneCoefficient.Coefficient[indexCoef + 4] * _avgModuleBaseCoef[4] / _avgNewOutCoef[4]);
+                            newCoefValue[indexCoefNew + 8] = (ushort)(_ledZoneCoefficient.Coefficient[indexCoef + 8] * _avgModuleBaseCoef[8] / _avgNewOutCoef[8]);
 
                             // The off-diagonal terms ignore the pixel's own off-diagonal values.
                             // They use _avgBaseCoef times the pixel's diagonal term of the same
                             // row block, over that row's outside average, so index 1 and 2 follow
                             // term 0, 3 and 5 follow term 4, and 6 and 7 follow term 8.
-                            newCoefValue[indexCoefNew + 1] = (ushort)(_avgBaseCoef[1] * _ledZoneCoefficient.Coefficient[j1]
+                            newCoefValue[indexCoefNew + 1] = (ushort)(_avgBaseCoef[1] * _ledZoneCoefficient.Coefficient[indexCoef]
                                 / _avgNewOutCoef[0]);
 
-                            newCoefValue[indexCoefNew + 2] = (ushort)(_avgBaseCoef[2] * _ledZoneCoefficient.Coefficient[j1]
+                            newCoefValue[indexCoefNew + 2] = (ushort)(_avgBaseCoef[2] * _ledZoneCoefficient.Coefficient[indexCoef]
                                 / _avgNewOutCoef[0]);
 
-                            newCoefValue[indexCoefNew + 3] = (ushort)(_avgBaseCoef[3] * _ledZoneCoefficient.Coefficient[j1 + 4]
+                            newCoefValue[indexCoefNew + 3] = (ushort)(_avgBaseCoef[3] * _ledZoneCoefficient.Coefficient[indexCoef + 4]
                                 / _avgNewOutCoef[4]);
-                            newCoefValue[indexCoefNew + 5] = (ushort)(_avgBaseCoef[5] * _ledZoneCoefficient.Coefficient[j1 + 4]
+                            newCoefValue[indexCoefNew + 5] = (ushort)(_avgBaseCoef[5] * _ledZoneCoefficient.Coefficient[indexCoef + 4]
                                 / _avgNewOutCoef[4]);
-                            newCoefValue[indexCoefNew + 6] = (ushort)(_avgBaseCoef[6] * _ledZoneCoefficient.Coefficient[j1 + 8]
+                            newCoefValue[indexCoefNew + 6] = (ushort)(_avgBaseCoef[6] * _ledZoneCoefficient.Coefficient[indexCoef + 8]
                                 / _avgNewOutCoef[8]);
-                            newCoefValue[indexCoefNew + 7] = (ushort)(_avgBaseCoef[7] * _ledZoneCoefficient.Coefficient[j1 + 8]
+                            newCoefValue[indexCoefNew + 7] = (ushort)(_avgBaseCoef[7] * _ledZoneCoefficient.Coefficient[indexCoef + 8]
                                 / _avgNewOutCoef[8]);
 
 
                             indexCoefNew += 9;
                         }
 
-                        // j1 advances for every zone pixel, inside or outside the module, so it
-                        // stays aligned with the full-zone coefficient array. indexCoefNew
+                        // indexCoef advances for every zone pixel, inside or outside the module, so
+                        // it stays aligned with the full-zone coefficient array. indexCoefNew
                         // advances only for module pixels.
-                        j1 += 9;
+                        indexCoef += 9;
                     }
                 }
 
