@@ -528,7 +528,7 @@ namespace Nova.Correct.ModuleCorrect
             }
 
             {
-                DBOperationType ft2 = DBOperationType.CabinetDB_Operate_Success;
+                DBOperationType dbResult = DBOperationType.CabinetDB_Operate_Success;
                 // The database must already be loaded. Otherwise the step fails before any start
                 // event is raised.
                 if (!_fullScreenAccessor.IsLoadDataBase)
@@ -573,11 +573,11 @@ namespace Nova.Correct.ModuleCorrect
                 // exists.
                 if (deadList != null && deadList.Count != 0)
                 {
-                    ft2 = _fullScreenAccessor.AddDeadLed(deadList);
+                    dbResult = _fullScreenAccessor.AddDeadLed(deadList);
                     deadList = null;
-                    if (ft2 != DBOperationType.CabinetDB_Operate_Success)
+                    if (dbResult != DBOperationType.CabinetDB_Operate_Success)
                     {
-                        OnCurrentEndStepEvent(sender, steps, DBErr.ConvertToErrType(ft2));
+                        OnCurrentEndStepEvent(sender, steps, DBErr.ConvertToErrType(dbResult));
                         ClearAllSteps();
                         return;
                     }
@@ -590,7 +590,7 @@ namespace Nova.Correct.ModuleCorrect
 
                 // The database range uses inclusive end coordinates (begin+count-1). This differs
                 // from the exclusive ends sent to the controller.
-                ft2 = _fullScreenAccessor.WriteCoefficients(_ledZoneCoefficient.LedZone.AreaID,
+                dbResult = _fullScreenAccessor.WriteCoefficients(_ledZoneCoefficient.LedZone.AreaID,
                     _ledZoneCoefficient.LedZone.PixelBegCol,
                     _ledZoneCoefficient.LedZone.PixelBegRow,
                     _ledZoneCoefficient.LedZone.PixelBegCol + _ledZoneCoefficient.LedZone.PixelColCount - 1,
@@ -598,9 +598,9 @@ namespace Nova.Correct.ModuleCorrect
                     _ledZoneCoefficient.Coefficient);
                 // No success end event is raised here. Completion is left to
                 // WriteCoefsCompletedEvent.
-                if (ft2 != DBOperationType.CabinetDB_Operate_Success)
+                if (dbResult != DBOperationType.CabinetDB_Operate_Success)
                 {
-                    OnCurrentEndStepEvent(sender, steps, DBErr.ConvertToErrType(ft2));
+                    OnCurrentEndStepEvent(sender, steps, DBErr.ConvertToErrType(dbResult));
                     ClearAllSteps();
                     return;
                 }
