@@ -178,8 +178,8 @@ namespace Nova.Correct.ModuleCorrect
                 }
                 // Holds one entry per colour whose success has already been reported; the loop
                 // ends once every configured colour has an entry.
-                Dictionary<StepsType, bool> tempResult = new Dictionary<StepsType, bool>();
-                // Kept apart from tempResult so the area data of a colour is saved once, even
+                Dictionary<StepsType, bool> finishedSteps = new Dictionary<StepsType, bool>();
+                // Kept apart from finishedSteps so the area data of a colour is saved once, even
                 // though its event keeps signalling on later passes.
                 bool isSaveRgbAndAreaRed = false, isSaveRgbAndAreaGreen = false, isSaveRgbAndAreaBlue = false;
                 while (true)
@@ -190,7 +190,7 @@ namespace Nova.Correct.ModuleCorrect
                     {
                         foreach (StepsType colorStep in new StepsType[] { StepsType.RedCorrect, StepsType.GreenCorrect, StepsType.BlueCorrect })
                         {
-                            if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(colorStep) && !tempResult.ContainsKey(colorStep))
+                            if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(colorStep) && !finishedSteps.ContainsKey(colorStep))
                             {
                                 OnCurrentEndStepEvent(sender, colorStep, ErrorCode.CURRENT_CANCEL_MANUAL);
                             }
@@ -218,10 +218,10 @@ namespace Nova.Correct.ModuleCorrect
                             // The first signal reports success for a colour whose result is a
                             // success; a failed colour, and on later passes the same signal, still
                             // set, release the finished job.
-                            if (!tempResult.ContainsKey(StepsType.RedCorrect) &&
+                            if (!finishedSteps.ContainsKey(StepsType.RedCorrect) &&
                                 _captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] == ErrorCode.SUCCESS)
                             {
-                                tempResult.Add(StepsType.RedCorrect, true);
+                                finishedSteps.Add(StepsType.RedCorrect, true);
                                 OnCurrentEndStepEvent(sender, StepsType.RedCorrect, ErrorCode.SUCCESS);
                             }
                             else
@@ -240,7 +240,7 @@ namespace Nova.Correct.ModuleCorrect
                             // a cancel end event only if its success was not yet reported.
                             if (_isCancel)
                             {
-                                if (!tempResult.ContainsKey(StepsType.RedCorrect))
+                                if (!finishedSteps.ContainsKey(StepsType.RedCorrect))
                                 {
                                     OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                         ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -284,10 +284,10 @@ namespace Nova.Correct.ModuleCorrect
                     {
                         if (_greenManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                         {
-                            if (!tempResult.ContainsKey(StepsType.GreenCorrect) &&
+                            if (!finishedSteps.ContainsKey(StepsType.GreenCorrect) &&
                                 _captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCorrect] == ErrorCode.SUCCESS)
                             {
-                                tempResult.Add(StepsType.GreenCorrect, true);
+                                finishedSteps.Add(StepsType.GreenCorrect, true);
                                 OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, ErrorCode.SUCCESS);
                             }
                             else
@@ -301,7 +301,7 @@ namespace Nova.Correct.ModuleCorrect
                             }
                             if (_isCancel)
                             {
-                                if (!tempResult.ContainsKey(StepsType.GreenCorrect))
+                                if (!finishedSteps.ContainsKey(StepsType.GreenCorrect))
                                 {
                                     OnCurrentEndStepEvent(sender, StepsType.GreenCorrect,
                                         ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -338,10 +338,10 @@ namespace Nova.Correct.ModuleCorrect
                     {
                         if (_blueManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                         {
-                            if (!tempResult.ContainsKey(StepsType.BlueCorrect) &&
+                            if (!finishedSteps.ContainsKey(StepsType.BlueCorrect) &&
                                 _captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCorrect] == ErrorCode.SUCCESS)
                             {
-                                tempResult.Add(StepsType.BlueCorrect, true);
+                                finishedSteps.Add(StepsType.BlueCorrect, true);
                                 OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, ErrorCode.SUCCESS);
                             }
                             else
@@ -355,7 +355,7 @@ namespace Nova.Correct.ModuleCorrect
                             }
                             if (_isCancel)
                             {
-                                if (!tempResult.ContainsKey(StepsType.BlueCorrect))
+                                if (!finishedSteps.ContainsKey(StepsType.BlueCorrect))
                                 {
                                     OnCurrentEndStepEvent(sender, StepsType.BlueCorrect,
                                         ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -391,21 +391,21 @@ namespace Nova.Correct.ModuleCorrect
                     bool isSingleColorAnalyseComplete = true;
                     if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                     {
-                        if (!tempResult.ContainsKey(StepsType.RedCorrect))
+                        if (!finishedSteps.ContainsKey(StepsType.RedCorrect))
                         {
                             isSingleColorAnalyseComplete = false;
                         }
                     }
                     if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                     {
-                        if (!tempResult.ContainsKey(StepsType.GreenCorrect))
+                        if (!finishedSteps.ContainsKey(StepsType.GreenCorrect))
                         {
                             isSingleColorAnalyseComplete = false;
                         }
                     }
                     if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                     {
-                        if (!tempResult.ContainsKey(StepsType.BlueCorrect))
+                        if (!finishedSteps.ContainsKey(StepsType.BlueCorrect))
                         {
                             isSingleColorAnalyseComplete = false;
                         }
@@ -733,7 +733,7 @@ namespace Nova.Correct.ModuleCorrect
                 }
                 // Red, green and blue hold the Y save flags; the X and Z flags exist only for
                 // spectrophotometer mode.
-                Dictionary<StepsType, bool> tempResult = new Dictionary<StepsType, bool>();
+                Dictionary<StepsType, bool> finishedSteps = new Dictionary<StepsType, bool>();
                 bool isSaveRgbAndAreaRed = false, isSaveRgbAndAreaGreen = false, isSaveRgbAndAreaBlue = false,
                      isSaveXyzAndAreaRedX = false, isSaveXyzAndAreaGreenX = false, isSaveXyzAndAreaBlueX = false,
                      isSaveXyzAndAreaRedZ = false, isSaveXyzAndAreaGreenZ = false, isSaveXyzAndAreaBlueZ = false;
@@ -743,7 +743,7 @@ namespace Nova.Correct.ModuleCorrect
                     {
                         foreach (StepsType colorStep in new StepsType[] { StepsType.RedCorrect, StepsType.GreenCorrect, StepsType.BlueCorrect })
                         {
-                            if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(colorStep) && !tempResult.ContainsKey(colorStep))
+                            if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(colorStep) && !finishedSteps.ContainsKey(colorStep))
                             {
                                 OnCurrentEndStepEvent(sender, colorStep, ErrorCode.CURRENT_CANCEL_MANUAL);
                             }
@@ -763,14 +763,14 @@ namespace Nova.Correct.ModuleCorrect
                     {
                         if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                         {
-                            // Y and X signals add nothing to tempResult in this mode and report no
-                            // success, so they never count toward completion.
+                            // Y and X signals add nothing to finishedSteps in this mode and report
+                            // no success, so they never count toward completion.
                             if (_redManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
                                 // The Y job is released only once the same colour's Z job has
-                                // finished and recorded the colour, since until then tempResult
+                                // finished and recorded the colour, since until then finishedSteps
                                 // has no entry for it.
-                                if (tempResult.ContainsKey(StepsType.RedCorrect))
+                                if (finishedSteps.ContainsKey(StepsType.RedCorrect))
                                 {
                                     if (_redSingleColorManage != null)
                                     {
@@ -783,7 +783,7 @@ namespace Nova.Correct.ModuleCorrect
                                 // colour only when Z has not yet recorded it.
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.RedCorrect))
+                                    if (!finishedSteps.ContainsKey(StepsType.RedCorrect))
                                     {
                                         OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -812,7 +812,7 @@ namespace Nova.Correct.ModuleCorrect
                         {
                             if (_greenManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (tempResult.ContainsKey(StepsType.GreenCorrect))
+                                if (finishedSteps.ContainsKey(StepsType.GreenCorrect))
                                 {
                                     if (_greenSingleColorManage != null)
                                     {
@@ -823,7 +823,7 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.GreenCorrect))
+                                    if (!finishedSteps.ContainsKey(StepsType.GreenCorrect))
                                     {
                                         OnCurrentEndStepEvent(sender, StepsType.GreenCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -848,7 +848,7 @@ namespace Nova.Correct.ModuleCorrect
                         {
                             if (_blueManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (tempResult.ContainsKey(StepsType.BlueCorrect))
+                                if (finishedSteps.ContainsKey(StepsType.BlueCorrect))
                                 {
                                     if (_blueSingleColorManage != null)
                                     {
@@ -859,7 +859,7 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.BlueCorrect))
+                                    if (!finishedSteps.ContainsKey(StepsType.BlueCorrect))
                                     {
                                         OnCurrentEndStepEvent(sender, StepsType.BlueCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -889,7 +889,7 @@ namespace Nova.Correct.ModuleCorrect
                             {
                                 // As with Y, the X job is kept until the Z job of the same colour
                                 // has recorded the colour.
-                                if (tempResult.ContainsKey(StepsType.RedCorrect))
+                                if (finishedSteps.ContainsKey(StepsType.RedCorrect))
                                 {
                                     if (_redXSingleColorManage != null)
                                     {
@@ -900,7 +900,7 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.RedCorrect))
+                                    if (!finishedSteps.ContainsKey(StepsType.RedCorrect))
                                     {
                                         OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -927,7 +927,7 @@ namespace Nova.Correct.ModuleCorrect
                         {
                             if (_greenXManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (tempResult.ContainsKey(StepsType.GreenCorrect))
+                                if (finishedSteps.ContainsKey(StepsType.GreenCorrect))
                                 {
                                     if (_greenXSingleColorManage != null)
                                     {
@@ -938,7 +938,7 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.GreenCorrect))
+                                    if (!finishedSteps.ContainsKey(StepsType.GreenCorrect))
                                     {
                                         OnCurrentEndStepEvent(sender, StepsType.GreenCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -963,7 +963,7 @@ namespace Nova.Correct.ModuleCorrect
                         {
                             if (_blueXManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (tempResult.ContainsKey(StepsType.BlueCorrect))
+                                if (finishedSteps.ContainsKey(StepsType.BlueCorrect))
                                 {
                                     if (_blueXSingleColorManage != null)
                                     {
@@ -974,7 +974,7 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.BlueCorrect))
+                                    if (!finishedSteps.ContainsKey(StepsType.BlueCorrect))
                                     {
                                         OnCurrentEndStepEvent(sender, StepsType.BlueCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -995,8 +995,9 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                             }
                         }
-                        // Only the Z signal adds the colour to tempResult and reports its success,
-                        // so a colour whose Y or X job never signals can still be marked done.
+                        // Only the Z signal adds the colour to finishedSteps and reports its
+                        // success, so a colour whose Y or X job never signals can still be marked
+                        // done.
                         if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                         {
                             if (_redZManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
@@ -1004,10 +1005,10 @@ namespace Nova.Correct.ModuleCorrect
                                 // Because Z runs last in a pass, the Y and X jobs of this colour
                                 // are released on a later pass, when their still-set events find
                                 // the colour already recorded.
-                                if (!tempResult.ContainsKey(StepsType.RedCorrect) &&
+                                if (!finishedSteps.ContainsKey(StepsType.RedCorrect) &&
                                     _captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] == ErrorCode.SUCCESS)
                                 {
-                                    tempResult.Add(StepsType.RedCorrect, true);
+                                    finishedSteps.Add(StepsType.RedCorrect, true);
                                     OnCurrentEndStepEvent(sender, StepsType.RedCorrect, ErrorCode.SUCCESS);
                                 }
                                 else
@@ -1021,7 +1022,7 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.RedCorrect))
+                                    if (!finishedSteps.ContainsKey(StepsType.RedCorrect))
                                     {
                                         OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -1061,10 +1062,10 @@ namespace Nova.Correct.ModuleCorrect
                         {
                             if (_greenZManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (!tempResult.ContainsKey(StepsType.GreenCorrect) &&
+                                if (!finishedSteps.ContainsKey(StepsType.GreenCorrect) &&
                                     _captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCorrect] == ErrorCode.SUCCESS)
                                 {
-                                    tempResult.Add(StepsType.GreenCorrect, true);
+                                    finishedSteps.Add(StepsType.GreenCorrect, true);
                                     OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, ErrorCode.SUCCESS);
                                 }
                                 else
@@ -1078,7 +1079,7 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.GreenCorrect))
+                                    if (!finishedSteps.ContainsKey(StepsType.GreenCorrect))
                                     {
                                         OnCurrentEndStepEvent(sender, StepsType.GreenCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -1114,10 +1115,10 @@ namespace Nova.Correct.ModuleCorrect
                         {
                             if (_blueZManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (!tempResult.ContainsKey(StepsType.BlueCorrect) &&
+                                if (!finishedSteps.ContainsKey(StepsType.BlueCorrect) &&
                                     _captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCorrect] == ErrorCode.SUCCESS)
                                 {
-                                    tempResult.Add(StepsType.BlueCorrect, true);
+                                    finishedSteps.Add(StepsType.BlueCorrect, true);
                                     OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, ErrorCode.SUCCESS);
                                 }
                                 else
@@ -1131,7 +1132,7 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.BlueCorrect))
+                                    if (!finishedSteps.ContainsKey(StepsType.BlueCorrect))
                                     {
                                         OnCurrentEndStepEvent(sender, StepsType.BlueCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -1173,10 +1174,10 @@ namespace Nova.Correct.ModuleCorrect
                             {
                                 // Here the Y signal records the colour and reports its success,
                                 // because no Z job was started.
-                                if (!tempResult.ContainsKey(StepsType.RedCorrect) &&
+                                if (!finishedSteps.ContainsKey(StepsType.RedCorrect) &&
                                     _captureAnalyseConfig.CaptureAnalyseResult[StepsType.RedCorrect] == ErrorCode.SUCCESS)
                                 {
-                                    tempResult.Add(StepsType.RedCorrect, true);
+                                    finishedSteps.Add(StepsType.RedCorrect, true);
                                     OnCurrentEndStepEvent(sender, StepsType.RedCorrect, ErrorCode.SUCCESS);
                                 }
                                 else
@@ -1190,7 +1191,7 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.RedCorrect))
+                                    if (!finishedSteps.ContainsKey(StepsType.RedCorrect))
                                     {
                                         OnCurrentEndStepEvent(sender, StepsType.RedCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -1225,10 +1226,10 @@ namespace Nova.Correct.ModuleCorrect
                         {
                             if (_greenManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (!tempResult.ContainsKey(StepsType.GreenCorrect) &&
+                                if (!finishedSteps.ContainsKey(StepsType.GreenCorrect) &&
                                     _captureAnalyseConfig.CaptureAnalyseResult[StepsType.GreenCorrect] == ErrorCode.SUCCESS)
                                 {
-                                    tempResult.Add(StepsType.GreenCorrect, true);
+                                    finishedSteps.Add(StepsType.GreenCorrect, true);
                                     OnCurrentEndStepEvent(sender, StepsType.GreenCorrect, ErrorCode.SUCCESS);
                                 }
                                 else
@@ -1242,7 +1243,7 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.GreenCorrect))
+                                    if (!finishedSteps.ContainsKey(StepsType.GreenCorrect))
                                     {
                                         OnCurrentEndStepEvent(sender, StepsType.GreenCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -1276,10 +1277,10 @@ namespace Nova.Correct.ModuleCorrect
                         {
                             if (_blueManualResetEvent.WaitOne(_captureAndAnalyseTimes, false))
                             {
-                                if (!tempResult.ContainsKey(StepsType.BlueCorrect) &&
+                                if (!finishedSteps.ContainsKey(StepsType.BlueCorrect) &&
                                     _captureAnalyseConfig.CaptureAnalyseResult[StepsType.BlueCorrect] == ErrorCode.SUCCESS)
                                 {
-                                    tempResult.Add(StepsType.BlueCorrect, true);
+                                    finishedSteps.Add(StepsType.BlueCorrect, true);
                                     OnCurrentEndStepEvent(sender, StepsType.BlueCorrect, ErrorCode.SUCCESS);
                                 }
                                 else
@@ -1293,7 +1294,7 @@ namespace Nova.Correct.ModuleCorrect
                                 }
                                 if (_isCancel)
                                 {
-                                    if (!tempResult.ContainsKey(StepsType.BlueCorrect))
+                                    if (!finishedSteps.ContainsKey(StepsType.BlueCorrect))
                                     {
                                         OnCurrentEndStepEvent(sender, StepsType.BlueCorrect,
                                             ErrorCode.CURRENT_CANCEL_MANUAL);
@@ -1324,26 +1325,26 @@ namespace Nova.Correct.ModuleCorrect
                             }
                         }
                     }
-                    // The same completion test serves both modes, since only tempResult is read:
+                    // The same completion test serves both modes, since only finishedSteps is read:
                     // in spectrophotometer mode it follows the Z jobs, and otherwise the Y jobs.
                     bool isSingleColorAnalyseComplete = true;
                     if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.RedCorrect))
                     {
-                        if (!tempResult.ContainsKey(StepsType.RedCorrect))
+                        if (!finishedSteps.ContainsKey(StepsType.RedCorrect))
                         {
                             isSingleColorAnalyseComplete = false;
                         }
                     }
                     if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.GreenCorrect))
                     {
-                        if (!tempResult.ContainsKey(StepsType.GreenCorrect))
+                        if (!finishedSteps.ContainsKey(StepsType.GreenCorrect))
                         {
                             isSingleColorAnalyseComplete = false;
                         }
                     }
                     if (_captureAnalyseConfig.CaptureAnalyseStep.Contains(StepsType.BlueCorrect))
                     {
-                        if (!tempResult.ContainsKey(StepsType.BlueCorrect))
+                        if (!finishedSteps.ContainsKey(StepsType.BlueCorrect))
                         {
                             isSingleColorAnalyseComplete = false;
                         }
