@@ -253,22 +253,22 @@ namespace Nova.Correct.ModuleCorrect
                                     }
                                     else
                                     {
-                                        CaptureObj temp = new CaptureObj();
-                                        temp.FilterWheel = QSICalibrationCapture.LastTwoPictureList[_iSave].FilterWheelType;
-                                        temp.Ledcolor = LEDColorType.Red;
+                                        CaptureObj captureObj = new CaptureObj();
+                                        captureObj.FilterWheel = QSICalibrationCapture.LastTwoPictureList[_iSave].FilterWheelType;
+                                        captureObj.Ledcolor = LEDColorType.Red;
                                         // Wheel Y maps to the unsuffixed processor, and wheels X
                                         // and Z map to the X and Z processors.
-                                        if (temp.FilterWheel == FilterWheelType.Y)
+                                        if (captureObj.FilterWheel == FilterWheelType.Y)
                                         {
-                                            if (_redSingleColorManage != null) _redSingleColorManage.CurrentDic[temp] -= 1;
+                                            if (_redSingleColorManage != null) _redSingleColorManage.CurrentDic[captureObj] -= 1;
                                         }
-                                        if (temp.FilterWheel == FilterWheelType.X)
+                                        if (captureObj.FilterWheel == FilterWheelType.X)
                                         {
-                                            if (_redXSingleColorManage != null) _redXSingleColorManage.CurrentDic[temp] -= 1;
+                                            if (_redXSingleColorManage != null) _redXSingleColorManage.CurrentDic[captureObj] -= 1;
                                         }
-                                        if (temp.FilterWheel == FilterWheelType.Z)
+                                        if (captureObj.FilterWheel == FilterWheelType.Z)
                                         {
-                                            if (_redZSingleColorManage != null) _redZSingleColorManage.CurrentDic[temp] -= 1;
+                                            if (_redZSingleColorManage != null) _redZSingleColorManage.CurrentDic[captureObj] -= 1;
                                         }
                                     }
                                     break;
@@ -279,20 +279,20 @@ namespace Nova.Correct.ModuleCorrect
                                     }
                                     else
                                     {
-                                        CaptureObj temp = new CaptureObj();
-                                        temp.FilterWheel = QSICalibrationCapture.LastTwoPictureList[_iSave].FilterWheelType;
-                                        temp.Ledcolor = LEDColorType.Green;
-                                        if (temp.FilterWheel == FilterWheelType.Y)
+                                        CaptureObj captureObj = new CaptureObj();
+                                        captureObj.FilterWheel = QSICalibrationCapture.LastTwoPictureList[_iSave].FilterWheelType;
+                                        captureObj.Ledcolor = LEDColorType.Green;
+                                        if (captureObj.FilterWheel == FilterWheelType.Y)
                                         {
-                                            if (_greenSingleColorManage != null) _greenSingleColorManage.CurrentDic[temp] -= 1;
+                                            if (_greenSingleColorManage != null) _greenSingleColorManage.CurrentDic[captureObj] -= 1;
                                         }
-                                        if (temp.FilterWheel == FilterWheelType.X)
+                                        if (captureObj.FilterWheel == FilterWheelType.X)
                                         {
-                                            if (_greenXSingleColorManage != null) _greenXSingleColorManage.CurrentDic[temp] -= 1;
+                                            if (_greenXSingleColorManage != null) _greenXSingleColorManage.CurrentDic[captureObj] -= 1;
                                         }
-                                        if (temp.FilterWheel == FilterWheelType.Z)
+                                        if (captureObj.FilterWheel == FilterWheelType.Z)
                                         {
-                                            if (_greenZSingleColorManage != null) _greenZSingleColorManage.CurrentDic[temp] -= 1;
+                                            if (_greenZSingleColorManage != null) _greenZSingleColorManage.CurrentDic[captureObj] -= 1;
                                         }
                                     }
                                     break;
@@ -303,20 +303,20 @@ namespace Nova.Correct.ModuleCorrect
                                     }
                                     else
                                     {
-                                        CaptureObj temp = new CaptureObj();
-                                        temp.FilterWheel = QSICalibrationCapture.LastTwoPictureList[_iSave].FilterWheelType;
-                                        temp.Ledcolor = LEDColorType.Blue;
-                                        if (temp.FilterWheel == FilterWheelType.Y)
+                                        CaptureObj captureObj = new CaptureObj();
+                                        captureObj.FilterWheel = QSICalibrationCapture.LastTwoPictureList[_iSave].FilterWheelType;
+                                        captureObj.Ledcolor = LEDColorType.Blue;
+                                        if (captureObj.FilterWheel == FilterWheelType.Y)
                                         {
-                                            if (_blueSingleColorManage != null) _blueSingleColorManage.CurrentDic[temp] -= 1;
+                                            if (_blueSingleColorManage != null) _blueSingleColorManage.CurrentDic[captureObj] -= 1;
                                         }
-                                        if (temp.FilterWheel == FilterWheelType.X)
+                                        if (captureObj.FilterWheel == FilterWheelType.X)
                                         {
-                                            if (_blueXSingleColorManage != null) _blueXSingleColorManage.CurrentDic[temp] -= 1;
+                                            if (_blueXSingleColorManage != null) _blueXSingleColorManage.CurrentDic[captureObj] -= 1;
                                         }
-                                        if (temp.FilterWheel == FilterWheelType.Z)
+                                        if (captureObj.FilterWheel == FilterWheelType.Z)
                                         {
-                                            if (_blueZSingleColorManage != null) _blueZSingleColorManage.CurrentDic[temp] -= 1;
+                                            if (_blueZSingleColorManage != null) _blueZSingleColorManage.CurrentDic[captureObj] -= 1;
                                         }
                                     }
                                     break;
