@@ -390,74 +390,74 @@ namespace Nova.Correct.ModuleCorrect
             // nothing to the queue.
             for (int i = 0; i < stepTypes.Count; i++)
             {
-                StepInfo s = new StepInfo();
+                StepInfo stepInfo = new StepInfo();
                 switch (stepTypes[i])
                 {
                     case StepsType.ReadAvgCoefValue:
-                        s = new StepInfo();
-                        s.StepValue = StepsType.ReadAvgCoefValue;
-                        s.StepProcedure = new EventHandler(GetAvgCoefFromLCT);
-                        this.AddStep(s);
+                        stepInfo = new StepInfo();
+                        stepInfo.StepValue = StepsType.ReadAvgCoefValue;
+                        stepInfo.StepProcedure = new EventHandler(GetAvgCoefFromLCT);
+                        this.AddStep(stepInfo);
                         break;
                     case StepsType.LocateArea:
-                        s = new StepInfo();
-                        s.StepValue = StepsType.LocateArea;
-                        s.StepProcedure = new EventHandler(LocateArea);
-                        this.AddStep(s);
+                        stepInfo = new StepInfo();
+                        stepInfo.StepValue = StepsType.LocateArea;
+                        stepInfo.StepProcedure = new EventHandler(LocateArea);
+                        this.AddStep(stepInfo);
                         break;
                     case StepsType.RedCorrect:
-                        s = new StepInfo();
-                        s.StepValue = StepsType.RedCorrect;
-                        s.StepProcedure = new EventHandler(StartRedCorrect);
-                        this.AddStep(s);
+                        stepInfo = new StepInfo();
+                        stepInfo.StepValue = StepsType.RedCorrect;
+                        stepInfo.StepProcedure = new EventHandler(StartRedCorrect);
+                        this.AddStep(stepInfo);
                         break;
                     case StepsType.GreenCorrect:
-                        s = new StepInfo();
-                        s.StepValue = StepsType.GreenCorrect;
-                        s.StepProcedure = new EventHandler(StartGreenCorrect);
-                        this.AddStep(s);
+                        stepInfo = new StepInfo();
+                        stepInfo.StepValue = StepsType.GreenCorrect;
+                        stepInfo.StepProcedure = new EventHandler(StartGreenCorrect);
+                        this.AddStep(stepInfo);
                         break;
                     case StepsType.BlueCorrect:
-                        s = new StepInfo();
-                        s.StepValue = StepsType.BlueCorrect;
-                        s.StepProcedure = new EventHandler(StartBlueCorrect);
-                        this.AddStep(s);
+                        stepInfo = new StepInfo();
+                        stepInfo.StepValue = StepsType.BlueCorrect;
+                        stepInfo.StepProcedure = new EventHandler(StartBlueCorrect);
+                        this.AddStep(stepInfo);
                         break;
                     case StepsType.CaptureAndAnalyse:
-                        s = new StepInfo();
-                        s.StepValue = StepsType.CaptureAndAnalyse;
-                        s.StepProcedure = new EventHandler(StartCaptureAndAnalyse);
-                        this.AddStep(s);
+                        stepInfo = new StepInfo();
+                        stepInfo.StepValue = StepsType.CaptureAndAnalyse;
+                        stepInfo.StepProcedure = new EventHandler(StartCaptureAndAnalyse);
+                        this.AddStep(stepInfo);
                         break;
                     case StepsType.CreateCoef:
-                        s = new StepInfo();
-                        s.StepValue = StepsType.CreateCoef;
-                        s.StepProcedure = new EventHandler(CreateCoef);
-                        this.AddStep(s);
+                        stepInfo = new StepInfo();
+                        stepInfo.StepValue = StepsType.CreateCoef;
+                        stepInfo.StepProcedure = new EventHandler(CreateCoef);
+                        this.AddStep(stepInfo);
                         break;
                     case StepsType.UpdateCoef:
-                        s = new StepInfo();
-                        s.StepValue = StepsType.UpdateCoef;
-                        s.StepProcedure = new EventHandler(UpLoadCoefficient);
-                        this.AddStep(s);
+                        stepInfo = new StepInfo();
+                        stepInfo.StepValue = StepsType.UpdateCoef;
+                        stepInfo.StepProcedure = new EventHandler(UpLoadCoefficient);
+                        this.AddStep(stepInfo);
                         break;
                     case StepsType.SaveToFlash:
-                        s = new StepInfo();
-                        s.StepValue = StepsType.SaveToFlash;
-                        s.StepProcedure = new EventHandler(SaveToFlash);
-                        this.AddStep(s);
+                        stepInfo = new StepInfo();
+                        stepInfo.StepValue = StepsType.SaveToFlash;
+                        stepInfo.StepProcedure = new EventHandler(SaveToFlash);
+                        this.AddStep(stepInfo);
                         break;
                     case StepsType.SaveToDataBase:
-                        s = new StepInfo();
-                        s.StepValue = StepsType.SaveToDataBase;
-                        s.StepProcedure = new EventHandler(SaveToDatabase);
-                        this.AddStep(s);
+                        stepInfo = new StepInfo();
+                        stepInfo.StepValue = StepsType.SaveToDataBase;
+                        stepInfo.StepProcedure = new EventHandler(SaveToDatabase);
+                        this.AddStep(stepInfo);
                         break;
                     case StepsType.CancelCoef:
-                        s = new StepInfo();
-                        s.StepValue = StepsType.CancelCoef;
-                        s.StepProcedure = new EventHandler(CancelCoef);
-                        this.AddStep(s);
+                        stepInfo = new StepInfo();
+                        stepInfo.StepValue = StepsType.CancelCoef;
+                        stepInfo.StepProcedure = new EventHandler(CancelCoef);
+                        this.AddStep(stepInfo);
                         break;
                     case StepsType.ReLocateSmallArea:
                         break;
@@ -477,12 +477,12 @@ namespace Nova.Correct.ModuleCorrect
                         break;
                 }
 
-                // Parameters are matched to stepTypes by position. When a type adds no step, s is
-                // a StepInfo that is not queued, so that position's parameter is dropped. Extra
-                // parameters beyond stepTypes.Count are ignored.
+                // Parameters are matched to stepTypes by position. When a type adds no step,
+                // stepInfo is a StepInfo that is not queued, so that position's parameter is
+                // dropped. Extra parameters beyond stepTypes.Count are ignored.
                 if (i < stepParamValues.Length)
                 {
-                    s.StepParamValue = stepParamValues[i];
+                    stepInfo.StepParamValue = stepParamValues[i];
                 }
             }
         }
