@@ -433,12 +433,7 @@ namespace Nova.Correct.ModuleCorrect
             }
 
             cabinetAreaInfo.CabinetName = cabinetName;
-            cabinetAreaInfo.CabinetRedArea = cabinetAreaInfo.CabinetRedArea;
-            cabinetAreaInfo.CabinetGreenArea = cabinetAreaInfo.CabinetGreenArea;
-            cabinetAreaInfo.CabinetBlueArea = cabinetAreaInfo.CabinetBlueArea;
-            CabinetDBOperateResType operateResult = _cabinetScreenAccessor.WriteCabinetAreaInfo(cabinetName, cabinetAreaInfo);
-
-            return operateResult;
+            return _cabinetScreenAccessor.WriteCabinetAreaInfo(cabinetName, cabinetAreaInfo);
         }
 
         /// <summary>
