@@ -273,8 +273,7 @@ namespace Nova.Correct.ModuleCorrect
 
                 // A new GUID is written on each save, so every saved correction of the cabinet
                 // gets a fresh identifier.
-                Guid guid = Guid.NewGuid();
-                writeResult = _cabinetScreenAccessor.WriteCabinetGuid(_currentLedZoneInfo.AreaID, guid.ToString());
+                writeResult = _cabinetScreenAccessor.WriteCabinetGuid(_currentLedZoneInfo.AreaID, Guid.NewGuid().ToString());
                 if (writeResult != CabinetDBOperateResType.Success)
                 {
                     OnCurrentEndStepEvent(sender, type, Nova.Correct.Application.DBErr.ConvertToErrType(writeResult));
