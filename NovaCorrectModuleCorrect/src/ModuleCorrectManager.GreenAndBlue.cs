@@ -5,6 +5,7 @@ using Nova.Correct.SingleColorHandle;
 using Nova.Database;
 using Nova.LCT.AccessDataBase;
 using Nova.Correct.Base;
+using Nova.Correct.CommonEnum;
 using CorrectModeType = Nova.Correct.Application.CorrectModeType;
 
 namespace Nova.Correct.ModuleCorrect
@@ -19,17 +20,17 @@ namespace Nova.Correct.ModuleCorrect
         /// <summary>
         /// 步骤执行成功
         /// </summary>
-        private const uint StepResultOk = 0u;
+        private const uint StepResultOk = Errors.ErrNoErr;
 
         /// <summary>
         /// 单色处理启动失败
         /// </summary>
-        private const uint StepResultStartFailed = 1281u;
+        private const uint StepResultStartFailed = Errors.ErrRedFailed;
 
         /// <summary>
         /// 采集分析配置或单色处理对象缺失
         /// </summary>
-        private const uint StepResultManageMissing = 1287u;
+        private const uint StepResultManageMissing = Errors.ErrCreateCaptureAndAnalyseManageFialed;
 
         #endregion
 
