@@ -273,8 +273,7 @@ namespace Nova.Correct.ModuleCorrect
 
                 // A new GUID is written on each save, so every saved correction of the cabinet
                 // gets a fresh identifier.
-                Guid guid = Guid.NewGuid();
-                writeResult = _cabinetScreenAccessor.WriteCabinetGuid(_currentLedZoneInfo.AreaID, guid.ToString());
+                writeResult = _cabinetScreenAccessor.WriteCabinetGuid(_currentLedZoneInfo.AreaID, Guid.NewGuid().ToString());
                 if (writeResult != CabinetDBOperateResType.Success)
                 {
                     OnCurrentEndStepEvent(sender, type, Nova.Correct.Application.DBErr.ConvertToErrType(writeResult));
@@ -433,12 +432,7 @@ namespace Nova.Correct.ModuleCorrect
             }
 
             cabinetAreaInfo.CabinetName = cabinetName;
-            cabinetAreaInfo.CabinetRedArea = cabinetAreaInfo.CabinetRedArea;
-            cabinetAreaInfo.CabinetGreenArea = cabinetAreaInfo.CabinetGreenArea;
-            cabinetAreaInfo.CabinetBlueArea = cabinetAreaInfo.CabinetBlueArea;
-            CabinetDBOperateResType operateResult = _cabinetScreenAccessor.WriteCabinetAreaInfo(cabinetName, cabinetAreaInfo);
-
-            return operateResult;
+            return _cabinetScreenAccessor.WriteCabinetAreaInfo(cabinetName, cabinetAreaInfo);
         }
 
         /// <summary>
