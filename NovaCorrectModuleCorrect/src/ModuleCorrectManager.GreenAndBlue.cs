@@ -20,17 +20,17 @@ namespace Nova.Correct.ModuleCorrect
         /// <summary>
         /// 步骤执行成功
         /// </summary>
-        private const uint StepResultOk = Errors.ErrNoErr;
+        private const uint StepResultOk = ErrorCode.SUCCESS;
 
         /// <summary>
         /// 单色处理启动失败
         /// </summary>
-        private const uint StepResultStartFailed = Errors.ErrRedFailed;
+        private const uint StepResultStartFailed = ErrorCode.SINGLECOLOR_CAPTUREANALYSE_ERROR;
 
         /// <summary>
         /// 采集分析配置或单色处理对象缺失
         /// </summary>
-        private const uint StepResultManageMissing = Errors.ErrCreateCaptureAndAnalyseManageFialed;
+        private const uint StepResultManageMissing = ErrorCode.CREATE_SINGLECOLORMANAGER_ERROR;
 
         #endregion
 
