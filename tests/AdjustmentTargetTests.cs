@@ -11,7 +11,7 @@ using Xunit;
 namespace Nova.Correct.Tests
 {
     /// <summary>
-    /// UCAdjustmentTarget (004) with its chart and luminance dialogs. Measured primaries are the
+    /// UCAdjustmentTarget with its chart and luminance dialogs. Measured primaries are the
     /// sRGB ones with luminances that mix to the D65 white (100, 0.3127, 0.3290).
     /// </summary>
     public class AdjustmentTargetTests : IDisposable

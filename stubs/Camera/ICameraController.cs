@@ -1,5 +1,5 @@
 // Stand-in for the camera SDK's controller interface (Nova.Correct.CameraInterface), written from
-// its callers (013 QSICalibrationCapture, 012 Form_Preview, 007 AreaLocationSelf); not the maker's code.
+// its callers (QSICalibrationCapture, Form_Preview, AreaLocationSelf); not the maker's code.
 using System;
 
 namespace Nova.Correct.CameraInterface

@@ -1,5 +1,5 @@
 // Stand-in for the camera SDK's image information interface (namespace CameraCtrl), written from its
-// callers (007 AreaLocationSelf, 012 Form_Preview, 003 ModuleCorrectManager); not the maker's code.
+// callers (AreaLocationSelf, Form_Preview, ModuleCorrectManager); not the maker's code.
 namespace CameraCtrl
 {
     /// <summary>

@@ -1,5 +1,6 @@
 // Stand-in for the LED controller's protocol library (LCT3Lib): the interface of the sending card
-// with the members that 003, 006 and 013 call. Not the maker's code.
+// with the members that ModuleCorrectManager, CoefController and QSICalibrationCapture call.
+// Not the maker's code.
 using System;
 using Nova.LCT.GigabitSystem.Common;
 
